@@ -1,0 +1,415 @@
+using System;
+using System.Collections;
+using System.Management;
+using System.Runtime.CompilerServices;
+
+namespace App.HardwareInfo
+{
+	internal sealed partial class ColorTools
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static string ReadWmiSerialNumber()
+		{
+			if (cachedFlag3)
+			{
+				return cachedSerialNumber;
+			}
+			// The flag is set before any query runs, so a query that throws or finds nothing is
+			// not repeated on later calls, which return the cached field as it stands.
+			cachedFlag3 = true;
+			try
+			{
+				// Keys of drives that pass the filters but have no usable serial of their own.
+				// They are looked up again in a second query below.
+				ArrayList arrayList = new ArrayList();
+				ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher((string)prnjM5H7pP1jo2L7vMs(1192));
+				using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator)pBa2e0HKoLGlpFV5YdG(cH1eTPHhCCS2LoT0HnC(managementObjectSearcher)))
+				{
+					while (managementObjectEnumerator.MoveNext())
+					{
+						ManagementObject managementObject = (ManagementObject)zmdCQnHq40Zvy31cW8D(managementObjectEnumerator);
+						if (E4eSqsHc2j0JbYWXkJV(managementObject, Resources2.Strings.IfH6Q52Rg(1254)) == null)
+						{
+							continue;
+						}
+						// A drive must match both values tested here and below to be considered.
+						// Failing either one skips it.
+						if (E4eSqsHc2j0JbYWXkJV(managementObject, Resources2.Strings.IfH6Q52Rg(1140)) == null || !wFTDavHpslwQQ9RAxuc(managementObject[(string)prnjM5H7pP1jo2L7vMs(1140)].ToString(), prnjM5H7pP1jo2L7vMs(1170)))
+						{
+							continue;
+						}
+						if (!wFTDavHpslwQQ9RAxuc(managementObject[(string)prnjM5H7pP1jo2L7vMs(1140)].ToString(), prnjM5H7pP1jo2L7vMs(1180)))
+						{
+							continue;
+						}
+						// Drives whose property equals this value are skipped before any serial is
+						// read.
+						if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1096)) != null && managementObject[(string)prnjM5H7pP1jo2L7vMs(1096)].ToString() == Resources2.Strings.IfH6Q52Rg(1274))
+						{
+							continue;
+						}
+						object serial = E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1308));
+						// A serial counts only if it is non-null, not empty after the transform,
+						// and its first character is not the one built from 31. An all-empty
+						// serial falls through to the second pass.
+						if (serial != null && !JHI9llHwPY1Jrqyf6Z0(j5HYrCHPNGVP6wDjapI(serial.ToString()), string.Empty) && xxVM0vHvBgyD17qGx0v(serial.ToString(), 0) != GFP46CHrNYsZcZfNqQb(31))
+						{
+							cachedSerialNumber = (string)j5HYrCHPNGVP6wDjapI(serial.ToString());
+							return cachedSerialNumber;
+						}
+						// This is reached only when the drive passed every filter but its serial
+						// was unusable, so its key is queued for the fallback lookup.
+						hE5NWTHzAGcwNinLJoR(arrayList, E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1254)).ToString());
+					}
+				}
+				// The collection is fetched once and then enumerated again for each queued key.
+				managementObjectSearcher = new ManagementObjectSearcher(Resources2.Strings.IfH6Q52Rg(1336));
+				ManagementObjectCollection managementObjectCollection2 = (ManagementObjectCollection)cH1eTPHhCCS2LoT0HnC(managementObjectSearcher);
+				IEnumerator enumerator = (IEnumerator)AiJDL067UEO71OhWE7B(arrayList);
+				try
+				{
+					while (sUOPqU69HPTNhsro2aD(enumerator))
+					{
+						string value = (string)enumerator.Current;
+						// A fresh enumerator per key restarts the scan from the first object for
+						// every candidate.
+						using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator2 = (ManagementObjectCollection.ManagementObjectEnumerator)pBa2e0HKoLGlpFV5YdG(managementObjectCollection2))
+						{
+							while (ByC5TxHdUN4s7axTBow(managementObjectEnumerator2))
+							{
+								ManagementObject managementObject = (ManagementObject)zmdCQnHq40Zvy31cW8D(managementObjectEnumerator2);
+								if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1406)) == null)
+								{
+									continue;
+								}
+								string deviceId = E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1406)).ToString();
+								if (!(deviceId == value))
+								{
+									continue;
+								}
+								if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1308)) == null)
+								{
+									continue;
+								}
+								object serial = E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1308));
+								if (serial == null || JHI9llHwPY1Jrqyf6Z0(serial.ToString(), string.Empty) || xxVM0vHvBgyD17qGx0v(serial.ToString(), 0) == GFP46CHrNYsZcZfNqQb(31))
+								{
+									// A matching object with an unusable serial ends the search
+									// for this key only, and the next queued key is tried.
+									break;
+								}
+								// Surrounding whitespace is trimmed and every occurrence of this
+								// substring is removed before caching.
+								cachedSerialNumber = serial.ToString().Trim().Replace((string)prnjM5H7pP1jo2L7vMs(320), "");
+								return cachedSerialNumber;
+							}
+						}
+					}
+				}
+				finally
+				{
+					// This disposes the key enumerator the way a foreach would, whether the loop
+					// returns, finishes or throws.
+					IDisposable disposable = enumerator as IDisposable;
+					if (disposable != null)
+					{
+						pubAZ0HQussNCCJR30E(disposable);
+					}
+				}
+			}
+			catch
+			{
+				// Any failure in either pass caches an empty string. The method itself returns an
+				// empty string on every path that does not find a serial.
+				cachedSerialNumber = "";
+			}
+			return "";
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static string ReadSystemUuid()
+		{
+			if (cachedFlag4)
+			{
+				return cachedSystemUuid;
+			}
+			// As with the other readers, a failure is cached rather than retried.
+			cachedFlag4 = true;
+			try
+			{
+				cachedSystemUuid = (string)WYsLFX6kuAJ3OqqeUs2();
+			}
+			catch
+			{
+				// If the lookup throws, a fixed fallback text is cached in place of the
+				// identifier.
+				cachedSystemUuid = Resources2.Strings.IfH6Q52Rg(1416);
+			}
+			return cachedSystemUuid;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static string ReadBaseboardSerial()
+		{
+			if (baseboardSerialLoaded)
+			{
+				return cachedBaseboardSerial;
+			}
+			baseboardSerialLoaded = true;
+			try
+			{
+				// This uses the same two-pass scheme as ReadWmiSerialNumber: filter drives, then
+				// resolve their keys in a second collection. Unlike that method, every drive
+				// passing the filters is queued, and none is checked for its own serial.
+				ArrayList arrayList = new ArrayList();
+				using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator)pBa2e0HKoLGlpFV5YdG(XtL3rH6RWwSxs3QjP0t(new ManagementObjectSearcher((string)prnjM5H7pP1jo2L7vMs(1192)))))
+				{
+					while (ByC5TxHdUN4s7axTBow(managementObjectEnumerator))
+					{
+						ManagementObject managementObject = (ManagementObject)zmdCQnHq40Zvy31cW8D(managementObjectEnumerator);
+						if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1254)) == null)
+						{
+							continue;
+						}
+						if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1140)) == null)
+						{
+							continue;
+						}
+						if (!wFTDavHpslwQQ9RAxuc(E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1140)).ToString(), prnjM5H7pP1jo2L7vMs(1170)))
+						{
+							continue;
+						}
+						if (!wFTDavHpslwQQ9RAxuc(E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1140)).ToString(), Resources2.Strings.IfH6Q52Rg(1180)))
+						{
+							continue;
+						}
+						arrayList.Add(E4eSqsHc2j0JbYWXkJV(managementObject, Resources2.Strings.IfH6Q52Rg(1254)).ToString());
+					}
+				}
+				ManagementObjectCollection managementObjectCollection = new ManagementObjectSearcher((string)prnjM5H7pP1jo2L7vMs(1336)).Get();
+				IEnumerator enumerator = (IEnumerator)AiJDL067UEO71OhWE7B(arrayList);
+				try
+				{
+					while (enumerator.MoveNext())
+					{
+						string value = (string)enumerator.Current;
+						using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator2 = (ManagementObjectCollection.ManagementObjectEnumerator)pBa2e0HKoLGlpFV5YdG(managementObjectCollection))
+						{
+							while (managementObjectEnumerator2.MoveNext())
+							{
+								ManagementObject managementObject = (ManagementObject)zmdCQnHq40Zvy31cW8D(managementObjectEnumerator2);
+								if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1406)) == null)
+								{
+									continue;
+								}
+								if (!JHI9llHwPY1Jrqyf6Z0(E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1406)).ToString(), value))
+								{
+									continue;
+								}
+								if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1308)) == null)
+								{
+									continue;
+								}
+								object serial = E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1308));
+								if (serial == null || JHI9llHwPY1Jrqyf6Z0(serial.ToString(), string.Empty) || xxVM0vHvBgyD17qGx0v(serial.ToString(), 0) == GFP46CHrNYsZcZfNqQb(31))
+								{
+									// An unusable serial on the matching object moves on to the
+									// next queued key.
+									break;
+								}
+								cachedBaseboardSerial = (string)j5HYrCHPNGVP6wDjapI(serial.ToString());
+								return cachedBaseboardSerial;
+							}
+						}
+					}
+				}
+				finally
+				{
+					IDisposable disposable = enumerator as IDisposable;
+					if (disposable != null)
+					{
+						pubAZ0HQussNCCJR30E(disposable);
+					}
+				}
+			}
+			catch
+			{
+				cachedBaseboardSerial = "";
+			}
+			return "";
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static string ReadBiosVersion()
+		{
+			// Here the loaded flag is set only after the query, but whether it succeeds or throws,
+			// so either way the query runs once.
+			if (!biosVersionLoaded)
+			{
+				try
+				{
+					string value = string.Empty;
+					ManagementClass managementClass = new ManagementClass((string)prnjM5H7pP1jo2L7vMs(908));
+					ManagementObjectCollection managementObjectCollection = (ManagementObjectCollection)LPb8LSHJvrsubFxkDPR(managementClass);
+					using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator)pBa2e0HKoLGlpFV5YdG(managementObjectCollection))
+					{
+						while (ByC5TxHdUN4s7axTBow(managementObjectEnumerator))
+						{
+							ManagementObject managementObject = (ManagementObject)(object)managementObjectEnumerator.Current;
+							if (value == string.Empty)
+							{
+								// A property read that throws on one object is swallowed so the
+								// remaining objects are still tried.
+								try
+								{
+									value = ((PropertyData)fqMiDQHSOhwEBnLunTa(N2NNQQH8MTQ6D6JMqnP(managementObject), prnjM5H7pP1jo2L7vMs(964))).Value.ToString();
+									// The first object with a non-empty value wins. An empty value
+									// is reset so the next object is tried.
+									if (NhcD7OH9IKMrpVZFLiZ(value) != 0)
+									{
+										break;
+									}
+									value = string.Empty;
+								}
+								catch
+								{
+								}
+							}
+						}
+					}
+					cachedBiosVersion = value;
+				}
+				catch
+				{
+				}
+				biosVersionLoaded = true;
+			}
+			// An empty result is normalised to "" and still counts as loaded.
+			if (!JHI9llHwPY1Jrqyf6Z0(cachedBiosVersion, string.Empty))
+			{
+				return cachedBiosVersion;
+			}
+			cachedBiosVersion = "";
+			return cachedBiosVersion;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static string ReadDiskSerial()
+		{
+			if (!cachedFlag7)
+			{
+				string text = string.Empty;
+				try
+				{
+					// This test is always true here, since text was just set to empty.
+					if (text == string.Empty)
+					{
+						ManagementClass managementClass = new ManagementClass((string)prnjM5H7pP1jo2L7vMs(1450));
+						ManagementObjectCollection managementObjectCollection = (ManagementObjectCollection)LPb8LSHJvrsubFxkDPR(managementClass);
+						using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator)pBa2e0HKoLGlpFV5YdG(managementObjectCollection))
+						{
+							while (ByC5TxHdUN4s7axTBow(managementObjectEnumerator))
+							{
+								ManagementObject managementObject = (ManagementObject)zmdCQnHq40Zvy31cW8D(managementObjectEnumerator);
+								if (JHI9llHwPY1Jrqyf6Z0(text, string.Empty))
+								{
+									try
+									{
+										string value2 = FBTUoYHyVh0ivCqdVsr(((PropertyDataCollection)N2NNQQH8MTQ6D6JMqnP(managementObject))[(string)prnjM5H7pP1jo2L7vMs(1308)]).ToString();
+										text = value2;
+										// The loop stops at the first object with a non-empty
+										// serial. Empty ones are skipped.
+										if (text.Length != 0)
+										{
+											break;
+										}
+										text = string.Empty;
+									}
+									catch
+									{
+									}
+								}
+							}
+						}
+					}
+				}
+				catch
+				{
+				}
+				cachedDiskSerial = text;
+				// The flag is set after the result is stored, including when the query threw, so a
+				// failure yields "" on every later call.
+				cachedFlag7 = true;
+			}
+			if (JHI9llHwPY1Jrqyf6Z0(cachedDiskSerial, string.Empty))
+			{
+				cachedDiskSerial = "";
+			}
+			return cachedDiskSerial;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static string ReadProcessorId()
+		{
+			if (!cachedFlag8)
+			{
+				try
+				{
+					string value = string.Empty;
+					ManagementClass managementClass = new ManagementClass((string)prnjM5H7pP1jo2L7vMs(1492));
+					ManagementObjectCollection managementObjectCollection = (ManagementObjectCollection)LPb8LSHJvrsubFxkDPR(managementClass);
+					using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator = managementObjectCollection.GetEnumerator())
+					{
+						while (ByC5TxHdUN4s7axTBow(managementObjectEnumerator))
+						{
+							ManagementObject managementObject = (ManagementObject)zmdCQnHq40Zvy31cW8D(managementObjectEnumerator);
+							// Once a value has been found, the next iteration ends the loop, so
+							// only the first qualifying object is used.
+							if (!(value == string.Empty))
+							{
+								break;
+							}
+							try
+							{
+								if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1562)) != null)
+								{
+									// Objects whose flag property is false are skipped. An object
+									// missing that property entirely is skipped without reading
+									// the identifier.
+									if (!(bool)E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1562)))
+									{
+										continue;
+									}
+									if (managementObject[Resources2.Strings.IfH6Q52Rg(1584)] == null)
+									{
+										continue;
+									}
+									value = E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1584)).ToString();
+									// Every occurrence of this substring is removed from the
+									// identifier before caching.
+									value = value.Replace((string)prnjM5H7pP1jo2L7vMs(1608), "");
+								}
+							}
+							catch
+							{
+							}
+						}
+					}
+					// An exception on a single object leaves value empty and moves on. An
+					// exception outside the loop leaves the cached field unchanged.
+					D5ih2Kdexi = value;
+				}
+				catch
+				{
+				}
+				cachedFlag8 = true;
+			}
+			if (!JHI9llHwPY1Jrqyf6Z0(D5ih2Kdexi, string.Empty))
+			{
+				return D5ih2Kdexi;
+			}
+			D5ih2Kdexi = "";
+			return D5ih2Kdexi;
+		}
+	}
+}

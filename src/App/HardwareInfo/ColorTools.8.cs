@@ -1,0 +1,355 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+
+namespace App.HardwareInfo {
+    internal sealed partial class ColorTools {
+        internal sealed partial class ByteSource {
+            	/// <summary>
+            	/// Warmup runs before the fields are set, so it runs before any section or comment
+            	/// list exists.
+            	/// </summary>
+            	[MethodImpl(MethodImplOptions.NoInlining)] public ByteSource()
+            	{
+            		Startup.InitializerHost.Warmup();
+            		AC7qacheBs = new ConfigReader();
+            		keyNames = new ArrayList();
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] public ConfigReader Sections()
+            	{
+            		return AC7qacheBs;
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] public void WriteTo(TextWriter textWriter)
+            	{
+            		OutputWriter writer;
+            		ConfigSetting setting;
+            		ConfigNode section;
+            		int sectionIndex;
+            		int settingIndex;
+            		IEnumerator enumerator;
+            		writer = new OutputWriter(textWriter);
+            		setting = null;
+            		section = null;
+            		// Top-level comment lines are written before any section, in the order they
+            		// were read.
+            		enumerator = keyNames.GetEnumerator();
+            		try
+            		{
+            			while (MoveNextOf(enumerator))
+            			{
+            				string line = (string)CurrentOf(enumerator);
+            				WriteLine(writer, line);
+            			}
+            		}
+            		finally
+            		{
+            			// Some enumerators implement IDisposable, so the check mirrors what
+            			// foreach does and releases it even if a write throws.
+            			IDisposable disposable = (enumerator as IDisposable);
+            			if (disposable != null)
+            			{
+            				disposable.Dispose();
+            			}
+            		}
+            		// Sections follow any leading comment lines, so a comment read before the
+            		// first section header is written back above it.
+            		for (sectionIndex = 0; sectionIndex < CountSections(AC7qacheBs); sectionIndex++)
+            		{
+            			section = (ConfigNode)GetSectionAt(AC7qacheBs, sectionIndex);
+            			WriteEntry(writer, section.Name, GetValueOf(section));
+            			for (settingIndex = 0; settingIndex < section.Fip3lZe4g2(); settingIndex++)
+            			{
+            				setting = (ConfigSetting)GetEntryAt(section, settingIndex);
+            				// Only key and comment entries are written; an entry of any other kind
+            				// is skipped without output.
+            				switch (setting.GetKind())
+            				{
+            					case TokenKind.Key:
+            						// A key's comment is passed alongside its value so it is
+            						// written on the same entry line.
+            						WriteKeyValue(writer, GetKeyName(setting), GetKeyValue(setting), GetKeyKind(setting));
+            						break;
+            					case TokenKind.Comment:
+            						WriteLine(writer, GetKeyKind(setting));
+            						break;
+            				}
+            			}
+            		}
+            		// Flushing is needed for buffered output to reach the TextWriter; the
+            		// TextWriter itself is left open for the caller.
+            		Flush(writer);
+            	}
+            	/// <summary>
+            	/// Creating the StreamWriter replaces any existing file at the path. If WriteTo
+            	/// throws, Close is skipped and the file handle stays open until the writer is
+            	/// finalised.
+            	/// </summary>
+            	[MethodImpl(MethodImplOptions.NoInlining)] public void SaveTo(string path)
+            	{
+            		StreamWriter writer;
+            		writer = new StreamWriter(path);
+            		WriteTo(writer);
+            		writer.Close();
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] private void ReadEntry(ConfigReader2 reader)
+            	{
+            		bool inSection;
+            		ConfigNode section;
+            		// SetAtEnd is cleared before reading so the reader starts from a fresh state
+            		// for this pass.
+            		SetFlag(reader, false);
+            		inSection = false;
+            		section = null;
+            		// The loop runs while the reader reports another token; the helper is named
+            		// IsAtEnd but returns the reader's ReadEntry result, so true means keep going.
+            		while (IsAtEnd(reader))
+            		{
+            			switch (GetTokenKind(reader))
+            			{
+            				case TokenKind.Section:
+            					inSection = true;
+            					// When a section name repeats, the earlier section is handed to
+            					// aZduFaO9CU before the new one is added, so a later header with
+            					// the same name does not sit beside the first.
+            					if (FindSection(AC7qacheBs, reader.Name) != null)
+            					{
+            						AC7qacheBs.aZduFaO9CU((string)GetName(reader));
+            					}
+            					section = new ConfigNode((string)GetName(reader), (string)GetText(reader));
+            					AddSection(AC7qacheBs, section);
+            					break;
+            				case TokenKind.Key:
+            					// A key before any section header reaches AddEntry with a null
+            					// section, so the text is expected to open with a section or with
+            					// comments only.
+            					AddEntry(section, GetName(reader), reader.GetValueText(), GetText(reader));
+            					break;
+            				case TokenKind.Comment:
+            					// Comments after the first header stay with the current section so
+            					// their order among its keys is kept; comments before any header
+            					// go into keyNames and are written first by WriteTo.
+            					if (inSection)
+            					{
+            						section.FrpuQxEhtb((string)GetText(reader));
+            					}
+            					else
+            					{
+            						AddKeyName(keyNames, GetText(reader));
+            					}
+            					break;
+            			}
+            		}
+            		// The reader is closed only after the loop ends; an exception thrown while
+            		// reading leaves it open.
+            		SkipLine(reader);
+            	}
+            	/// <summary>
+            	/// Builds a reader for one layout variant. Any style other than ColonSeparated and
+            	/// Strict keeps the reader's own defaults.
+            	/// </summary>
+            	[MethodImpl(MethodImplOptions.NoInlining)] private ConfigReader2 CreateReader(TextReader textReader, ParseState style)
+            	{
+            		ConfigReader2 reader;
+            		reader = new ConfigReader2(textReader);
+            		switch (style)
+            		{
+            			// The colon variant turns off SetIgnoreSpace and splits keys from values
+            			// on ':' only.
+            			case ParseState.ColonSeparated:
+            				SetQuoted(reader, false);
+            				char[] separators = new char[1];
+            				separators[0] = ':';
+            				reader.SetValueSeparators(separators);
+            				break;
+            			// The strict variant turns off SetIgnoreSpace and calls SetHasValue(true).
+            			case ParseState.Strict:
+            				SetQuoted(reader, false);
+            				MarkComplete(reader, true);
+            				break;
+            		}
+            		return reader;
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] static ByteSource()
+            	{
+            		InitStatics();
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static bool AlwaysTrue()
+            	{
+            		return true;
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static bool AlwaysFalse()
+            	{
+            		return false;
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void Refresh()
+            	{
+            		Startup.InitializerHost.Warmup();
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object CurrentOf(object enumerator)
+            	{
+            		return ((IEnumerator)enumerator).Current;
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static bool MoveNextOf(object enumerator)
+            	{
+            		return ((IEnumerator)enumerator).MoveNext();
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetSectionAt(object sections, int index)
+            	{
+            		return ((ConfigReader)sections).gx33I0bUfd(index);
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetValueOf(object section)
+            	{
+            		return ((ConfigNode)section).gVy3m8KZtG();
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void WriteEntry(object writer, object name, object comment)
+            	{
+            		((OutputWriter)writer).ioJunK13bM((string)name, (string)comment);
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetEntryAt(object section, int index)
+            	{
+            		return ((ConfigNode)section).vuAusOttvk(index);
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetKeyName(object setting)
+            	{
+            		return ((ConfigSetting)setting).Name;
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetKeyValue(object setting)
+            	{
+            		return ((ConfigSetting)setting).GetValue();
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetKeyKind(object setting)
+            	{
+            		return ((ConfigSetting)setting).GetComment();
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void WriteKeyValue(object writer, object key, object value, object comment)
+            	{
+            		((OutputWriter)writer).j0DuAnxJa7((string)key, (string)value, (string)comment);
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void WriteLine(object writer, object text)
+            	{
+            		((OutputWriter)writer).LBNuM5lv6P((string)text);
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static int CountSections(object sections)
+            	{
+            		return ((ConfigReader)sections).Count;
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void Flush(object writer)
+            	{
+            		((OutputWriter)writer).mVDumZe4nF();
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void SetFlag(object reader, bool value)
+            	{
+            		((ConfigReader2)reader).SetAtEnd(value);
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static TokenKind GetTokenKind(object reader)
+            	{
+            		return ((ConfigReader2)reader).GetState();
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetText(object reader)
+            	{
+            		return ((ConfigReader2)reader).GetComment();
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static int AddKeyName(object list, object value)
+            	{
+            		return ((ArrayList)list).Add(value);
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object FindSection(object sections, object name)
+            	{
+            		return ((ConfigReader)sections).wt93J26867((string)name);
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetName(object reader)
+            	{
+            		return ((ConfigReader2)reader).Name;
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void AddSection(object sections, object section)
+            	{
+            		((ConfigReader)sections).S6Zu09YpnC((ConfigNode)section);
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void AddEntry(object section, object key, object value, object comment)
+            	{
+            		((ConfigNode)section).TbHu6UVGT4((string)key, (string)value, (string)comment);
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static bool IsAtEnd(object reader)
+            	{
+            		return ((ConfigReader2)reader).ReadEntry();
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void SkipLine(object reader)
+            	{
+            		((ConfigReader2)reader).CloseReader();
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void SetQuoted(object reader, bool value)
+            	{
+            		((ConfigReader2)reader).SetIgnoreSpace(value);
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void MarkComplete(object reader, bool value)
+            	{
+            		((ConfigReader2)reader).SetHasValue(value);
+            	}
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void InitStatics()
+            	{
+            		EmbeddedResources.ResourceBootstrap.EnsureRegistered();
+            	}
+            }
+        [Serializable] internal sealed partial class ConfigException : SystemException
+        {
+            ConfigReader2 lineParser;
+            string detail = "";
+            [MethodImpl(MethodImplOptions.NoInlining)] public int LineNumber()
+            {
+                	// The line comes from the reader given by GetReaderLine; with no reader
+                	// attached, 0 means no position is known.
+                	if (lineParser != null) return GetReaderLine(lineParser); return 0;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)] public int ColumnNumber()
+            {
+            	// The column is read from the reader's GetLine; it is 0 when no reader is
+            	// attached.
+            	if (lineParser != null) return lineParser.GetLine(); return 0;
+            }
+            public override string Message
+            {
+            	[MethodImpl(MethodImplOptions.NoInlining)]get
+            	{
+            		// With no reader attached, the base message is returned unchanged. Otherwise
+            		// it is formatted with the invariant culture so the numbers do not vary with
+            		// the user's locale, and the column is passed before the line.
+            		if (lineParser == null) return (string)GetMessage(this);
+            		else return (string)FormatMessage(GetInvariantCulture(), BoxInt(2736), new object[] { GetMessage(this), ColumnNumber(), LineNumber() });
+            	}
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)] public ConfigException() : base()
+            {
+                TouchDiagnostics();
+                // The parameterless constructor fills detail from the resource string, so detail
+                // is never left empty.
+                detail = (string)BoxInt(2802);
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)] public ConfigException(string message, Exception innerException) : base(message, innerException)
+            {
+                TouchDiagnostics();
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)] public ConfigException(string message) : base(message)
+            {
+                TouchDiagnostics();
+                detail = message;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)] public override void GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+            	GetObjectDataInto(this, info, context);
+            	// Position values are stored only when a reader is attached, so a reader must
+            	// handle serialized data that lacks both names.
+            	if (lineParser == null) return;
+            	// The column and the line go under two separate names so both can be read back
+            	// independently.
+            	AddSerializedValue(info, BoxInt(2848), lineParser.GetLine());
+            	info.AddValue((string)BoxInt(2872), GetReaderLine(lineParser));
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)] static ConfigException()
+            {
+                EmbeddedResources.ResourceBootstrap.EnsureRegistered();
+            }
+        }
+    }
+}

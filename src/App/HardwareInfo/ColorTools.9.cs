@@ -1,0 +1,479 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Net.NetworkInformation;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+using System.Runtime.Versioning;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using System.Timers;
+using System.Windows.Forms;
+using System.Xml.Schema;
+
+namespace App.HardwareInfo {
+	internal sealed partial class ColorTools {
+		internal sealed partial class ConfigException : System.SystemException
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static int GetReaderLine(object e)
+			{
+				return ((ConfigReader2)e).GetColumn();
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static object GetMessage(object e)
+			{
+				return ((System.Exception)e).Message;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static object GetInvariantCulture()
+			{
+				return CultureInfo.InvariantCulture;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static object BoxInt(int e)
+			{
+				return Resources2.Strings.IfH6Q52Rg(e);
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static object FormatMessage(object e, object o, object @as)
+			{
+				// Formats the message with the given provider, so numbers in the message do not
+				// depend on the current thread culture.
+				return string.Format((IFormatProvider)e, (string)o, (object[])@as);
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static void GetObjectDataInto(object e, object o, StreamingContext @as)
+			{
+				((System.Exception)e).GetObjectData((SerializationInfo)o, @as);
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static void AddSerializedValue(object e, object o, int @as)
+			{
+				((SerializationInfo)e).AddValue((string)o, @as);
+			}
+		}
+
+		/// <summary>
+		/// Holds one parsed setting: its token kind, name, value and optional comment.
+		/// </summary>
+		internal class ConfigSetting
+		{
+			private TokenKind kind;
+
+			private string name;
+
+			private string value;
+
+			private string comment;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public TokenKind GetKind()
+			{
+				return kind;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public void SetKind(TokenKind e)
+			{
+				kind = e;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public string GetValue()
+			{
+				return value;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public void SetValue(string e)
+			{
+				value = e;
+			}
+
+			public string Name
+			{
+				[MethodImpl(MethodImplOptions.NoInlining)]
+				get
+				{
+					return name;
+				}
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public string GetComment()
+			{
+				return comment;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public void SetComment(string e)
+			{
+				comment = e;
+			}
+		}
+
+		internal partial class ConfigReader2 : System.IDisposable
+		{
+			private int line;
+
+			private int column;
+
+			private TokenKind state;
+
+			private TextReader reader;
+
+			private bool atEnd;
+
+			private StringBuilder nameBuffer;
+
+			private StringBuilder valueBuffer;
+
+			private StringBuilder commentBuffer;
+
+			private ReaderState tokenKind;
+
+			private bool hasComment;
+
+			private bool disposed;
+
+			private bool hasValue;
+
+			private bool ignoreSpace;
+
+			private char[] nameSeparators;
+
+			private char[] valueSeparators;
+
+			public string Name
+			{
+				[MethodImpl(MethodImplOptions.NoInlining)]
+				get
+				{
+					return nameBuffer.ToString();
+				}
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public string GetValueText()
+			{
+				return valueBuffer.ToString();
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public TokenKind GetState()
+			{
+				return state;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public string GetComment()
+			{
+				// Returns null rather than an empty string when the entry had no comment, so
+				// callers can tell a missing comment from an empty one.
+				if (!hasComment)
+				{
+					return null;
+				}
+				return commentBuffer.ToString();
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public int GetLine()
+			{
+				return line;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public int GetColumn()
+			{
+				return column;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public bool GetAtEnd()
+			{
+				return atEnd;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public void SetAtEnd(bool e)
+			{
+				atEnd = e;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public ReaderState GetTokenKind()
+			{
+				return tokenKind;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public bool GetHasValue()
+			{
+				return hasValue;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public void SetHasValue(bool e)
+			{
+				hasValue = e;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public bool GetIgnoreSpace()
+			{
+				return ignoreSpace;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[SpecialName]
+			public void SetIgnoreSpace(bool e)
+			{
+				ignoreSpace = e;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public ConfigReader2(TextReader e)
+			{
+				// Line and column count from 1, not 0.
+				line = 1;
+				column = 1;
+				state = TokenKind.Empty;
+				nameBuffer = new StringBuilder();
+				valueBuffer = new StringBuilder();
+				commentBuffer = new StringBuilder();
+				tokenKind = ReaderState.Initial;
+				// Space skipping is on by default. The defaults are ';' as the name separator and
+				// '=' as the value separator.
+				ignoreSpace = true;
+				nameSeparators = new char[] { ';' };
+				valueSeparators = new char[] { '=' };
+				reader = e;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public bool ReadEntry()
+			{
+				bool result = false;
+				tokenKind = ReaderState.Interactive;
+				result = ReadLine();
+				return result;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public bool ReadKeyValue()
+			{
+				// Returns true when it stops on a section header. It returns false once the text
+				// is used up.
+				bool result = false;
+				do
+				{
+					result = ReadEntry();
+					if (state == TokenKind.Section)
+					{
+						break;
+					}
+				}
+				while (result);
+				return result;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public bool ReadSection()
+			{
+				// Returns true only when a key entry is reached. Reaching a section header, or the
+				// end of the text, returns false, so a scan stays inside the current section.
+				bool result = false;
+				do
+				{
+					result = ReadEntry();
+					if (state == TokenKind.Section)
+					{
+						result = false;
+						break;
+					}
+					if (state == TokenKind.Key)
+					{
+						break;
+					}
+				}
+				while (result);
+				return result;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void CloseReader()
+			{
+				// Buffers are cleared before the state becomes Closed, so the last entry's text is
+				// no longer readable after closing.
+				FlushBuffers();
+				tokenKind = ReaderState.Closed;
+				// A reader built with a null TextReader can still be closed without error.
+				if (reader != null)
+				{
+					reader.Close();
+				}
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void Dispose()
+			{
+				GqYKwx1p1VsQ1bWkE9A(this, true);
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public char[] GetNameSeparators()
+			{
+				return new char[0];
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void SetNameSeparators(char[] e)
+			{
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public char[] GetValueSeparators()
+			{
+				// Returns a copy, so changes a caller makes to the array do not alter the
+				// separators this reader uses.
+				char[] e = new char[valueSeparators.Length];
+				PmQCWa1Pc1Ry295WGQW(valueSeparators, 0, e, 0, valueSeparators.Length);
+				return e;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void SetValueSeparators(char[] e)
+			{
+				// An empty separator array is rejected, because at least one separator is
+				// required.
+				if (e.Length < 1)
+				{
+					throw new ArgumentException((string)CqdTIF1riMo0SKuusOV(2900));
+				}
+				valueSeparators = e;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			protected virtual void Dispose(bool e)
+			{
+				// The disposed flag makes repeated calls, from Dispose and from the finalizer, do
+				// the work only once.
+				if (!disposed)
+				{
+					YUhpAi1zJHda8XrOi7j(reader);
+					disposed = true;
+					if (e)
+					{
+						s9liewY7COFoRWbu3Gw(this);
+					}
+				}
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			~ConfigReader2()
+			{
+				// Passes false, marking that this call comes from the finalizer and not from
+				// Dispose.
+				GqYKwx1p1VsQ1bWkE9A(this, false);
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private void FlushBuffers()
+			{
+				ByATBpYkgvLFQDLc90V(nameBuffer, 0, CajwvaY9TFjtMcH03NN(nameBuffer));
+				ByATBpYkgvLFQDLc90V(valueBuffer, 0, CajwvaY9TFjtMcH03NN(valueBuffer));
+				ByATBpYkgvLFQDLc90V(commentBuffer, 0, CajwvaY9TFjtMcH03NN(commentBuffer));
+				state = TokenKind.Empty;
+				hasComment = false;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private bool ReadLine()
+			{
+				bool result = true;
+				int ch = TqDupVICVS();
+				FlushBuffers();
+				// Buffers are cleared before the character is dispatched, so every entry starts
+				// from empty name, value and comment text and no comment from the previous entry
+				// remains.
+				if (pkhuTNTGXR(ch))
+				{
+					state = TokenKind.Empty;
+					o7su7lwUPE();
+					ReadCommentText();
+					return result;
+				}
+				switch (ch)
+				{
+				// A value of -1 from the reader means the text is used up. The reader state
+				// becomes EndOfFile and false tells callers to stop.
+				case -1:
+					tokenKind = ReaderState.EndOfFile;
+					result = false;
+					break;
+				// Leading spaces, tabs and carriage returns are stepped over, and the line is read
+				// again from the next character.
+				case ' ':
+				case '\t':
+				case '\r':
+					tvUul0lE6G();
+					ReadLine();
+					break;
+				case '\n':
+					o7su7lwUPE();
+					break;
+				// An opening bracket at the start of an entry begins a section header.
+				case '[':
+					hTYu5paIpb();
+					break;
+				default:
+					PEGuu3GSHl();
+					break;
+				}
+				return result;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private void ReadCommentText()
+			{
+				int ch = -1;
+				tvUul0lE6G();
+				// The comment flag is set before any text is read, so an empty comment still
+				// counts as present.
+				hasComment = true;
+				do
+				{
+					ch = o7su7lwUPE();
+					oGiP3OYRVNXm1aiUuSL(commentBuffer, (char)ch);
+				}
+				while (!eCruiOPAUS(ch));
+				Uy2uqyewov(commentBuffer);
+			}
+		}
+	}
+}

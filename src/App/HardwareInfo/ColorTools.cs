@@ -1,0 +1,334 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace App.HardwareInfo
+{
+	internal sealed partial class ColorTools
+	{
+		private string defaultKey;
+
+		private string alternateKey;
+
+		private string defaultIv;
+
+		private string alternateIv;
+
+		private static string cachedText1;
+		private static bool cachedFlag1;
+		private static string cachedText2;
+		private static bool cachedFlag2;
+		private static string cachedSerialNumber;
+		private static bool cachedFlag3;
+		private static string cachedSystemUuid;
+		private static bool cachedFlag4;
+		private static string cachedBaseboardSerial;
+		private static bool baseboardSerialLoaded;
+		private static string cachedBiosVersion;
+		private static bool biosVersionLoaded;
+		private static string cachedDiskSerial;
+		private static bool cachedFlag7;
+		private static string cachedText8;
+		private static bool cachedFlag8;
+		private static string cachedText9;
+		private static bool cachedFlag9;
+		private static string cachedText10;
+		private static bool cachedFlag10;
+		private static string cachedText11;
+		private static bool cachedFlag11;
+		private static string cachedText12;
+		private static bool cachedFlag12;
+		private static string cachedText13;
+		private static bool cachedFlag13;
+		private static string cachedText14;
+		private static bool cachedFlag14;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal void LoadConfiguration()
+		{
+			string text = (string)DecodeString(436);
+			if (text.Length == 12)
+			{
+				text = string.Concat(text, Resources2.Strings.GetString(488));
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ColorTools()
+		{
+			defaultKey = (string)DecodeString(494);
+			defaultIv = Resources2.Strings.GetString(562);
+			alternateKey = Resources2.Strings.GetString(598);
+			alternateIv = (string)DecodeString(666);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public byte[] EncryptFileToBytes(string path, bool useAlternate)
+		{
+			FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
+			byte[] array = new byte[stream.Length];
+			stream.Read(array, 0, array.Length);
+			MemoryStream memoryStream = new MemoryStream();
+			memoryStream.Write(array, 0, array.Length);
+			stream.Close();
+			return EncryptStream(memoryStream, useAlternate);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void EncryptTextToFile(string text, string path)
+		{
+			byte[] bytes = Encoding.Unicode.GetBytes(text);
+			MemoryStream memoryStream = new MemoryStream();
+			memoryStream.Write(bytes, 0, bytes.Length);
+			byte[] encrypted = EncryptStream(memoryStream, true);
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
+			FileStream stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite);
+			stream.Write(encrypted, 0, encrypted.Length);
+			stream.Close();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public string DecryptFileToText(string path)
+		{
+			FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read);
+			byte[] array = new byte[stream.Length];
+			stream.Read(array, 0, array.Length);
+			stream.Close();
+			MemoryStream memoryStream = new MemoryStream();
+			memoryStream.Write(array, 0, array.Length);
+			byte[] decrypted = DecryptStream(memoryStream, true);
+			return Encoding.Unicode.GetString(decrypted, 0, decrypted.Length);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public byte[] ReadFileWithKey(string path, byte[] key)
+		{
+			FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
+			byte[] array = new byte[stream.Length];
+			stream.Read(array, 0, array.Length);
+			stream.Close();
+			return EncryptBytes(array, key);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public byte[] EncryptStream(MemoryStream data, bool useAlternate)
+		{
+			try
+			{
+				string key = defaultKey;
+				string iv = defaultIv;
+				if (useAlternate)
+				{
+					key = alternateKey;
+					iv = alternateIv;
+				}
+				byte[] keyBytes = new byte[key.Length];
+				for (int i = 0; i < key.Length; i++)
+				{
+					keyBytes[i] = Convert.ToByte(key[i]);
+				}
+				byte[] ivBytes = new byte[iv.Length];
+				for (int j = 0; j < iv.Length; j++)
+				{
+					ivBytes[j] = Convert.ToByte(iv[j]);
+				}
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)CreateAlgorithm();
+				algorithm.Mode = CipherMode.CBC;
+				ICryptoTransform transform = algorithm.CreateEncryptor(keyBytes, ivBytes);
+				MemoryStream memoryStream = new MemoryStream();
+				CryptoStream cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Write);
+				byte[] input = data.ToArray();
+				cryptoStream.Write(input, 0, input.Length);
+				cryptoStream.FlushFinalBlock();
+				byte[] result = memoryStream.ToArray();
+				memoryStream.Close();
+				cryptoStream.Close();
+				return result;
+			}
+			catch (Exception ex)
+			{
+				try
+				{
+					WriteLog(string.Concat(Resources2.Strings.GetString(702), "0", (string)DecodeString(320), ex.ToString()));
+				}
+				catch
+				{
+				}
+			}
+			return new byte[1];
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public byte[] EncryptBytesWithKey(byte[] data, byte[] iv, byte[] key)
+		{
+			try
+			{
+				SymmetricAlgorithm algorithm = Resources2.Strings.CreateCipher();
+				algorithm.Mode = CipherMode.CBC;
+				ICryptoTransform transform = algorithm.CreateEncryptor(key, iv);
+				MemoryStream memoryStream = new MemoryStream();
+				CryptoStream cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Write);
+				cryptoStream.Write(data, 0, data.Length);
+				cryptoStream.FlushFinalBlock();
+				byte[] result = memoryStream.ToArray();
+				memoryStream.Close();
+				cryptoStream.Close();
+				return result;
+			}
+			catch (Exception ex)
+			{
+				try
+				{
+					WriteLog(string.Concat(Resources2.Strings.GetString(702), "0", Resources2.Strings.GetString(320), ex.ToString()));
+				}
+				catch
+				{
+				}
+			}
+			return new byte[1];
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public byte[] EncryptBytes(byte[] data, bool useAlternate)
+		{
+			try
+			{
+				string key = defaultKey;
+				string iv = defaultIv;
+				if (useAlternate)
+				{
+					key = alternateKey;
+					iv = alternateIv;
+				}
+				byte[] keyBytes = new byte[key.Length];
+				for (int i = 0; i < key.Length; i++)
+				{
+					keyBytes[i] = Convert.ToByte(key[i]);
+				}
+				byte[] ivBytes = new byte[iv.Length];
+				for (int j = 0; j < iv.Length; j++)
+				{
+					ivBytes[j] = Convert.ToByte(iv[j]);
+				}
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)CreateAlgorithm();
+				algorithm.Mode = CipherMode.CBC;
+				ICryptoTransform transform = algorithm.CreateEncryptor(keyBytes, ivBytes);
+				MemoryStream memoryStream = new MemoryStream();
+				CryptoStream cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Write);
+				cryptoStream.Write(data, 0, data.Length);
+				cryptoStream.FlushFinalBlock();
+				byte[] result = memoryStream.ToArray();
+				memoryStream.Close();
+				cryptoStream.Close();
+				return result;
+			}
+			catch (Exception ex)
+			{
+				try
+				{
+					WriteLog(string.Concat((string)DecodeString(702), "0", Resources2.Strings.GetString(320), ex.ToString()));
+				}
+				catch
+				{
+				}
+			}
+			return new byte[1];
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public byte[] EncryptStreamWithKey(MemoryStream data, byte[] key, bool useAlternateIv)
+		{
+			try
+			{
+				string iv = defaultIv;
+				if (useAlternateIv)
+				{
+					iv = alternateIv;
+				}
+				byte[] ivBytes = new byte[iv.Length];
+				for (int i = 0; i < iv.Length; i++)
+				{
+					ivBytes[i] = Convert.ToByte(iv[i]);
+				}
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)CreateAlgorithm();
+				algorithm.Mode = CipherMode.CBC;
+				ICryptoTransform transform = algorithm.CreateEncryptor(key, ivBytes);
+				MemoryStream memoryStream = new MemoryStream();
+				CryptoStream cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Write);
+				byte[] input = data.ToArray();
+				cryptoStream.Write(input, 0, input.Length);
+				cryptoStream.FlushFinalBlock();
+				byte[] result = memoryStream.ToArray();
+				memoryStream.Close();
+				cryptoStream.Close();
+				return result;
+			}
+			catch (Exception ex)
+			{
+				try
+				{
+					WriteLog(string.Concat((string)DecodeString(702), "0", (string)DecodeString(320), ex.ToString()));
+				}
+				catch
+				{
+				}
+			}
+			return new byte[1];
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public byte[] DecryptFileToBytes(string path, bool useAlternate)
+		{
+			FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
+			byte[] array = new byte[stream.Length];
+			stream.Read(array, 0, array.Length);
+			MemoryStream memoryStream = new MemoryStream();
+			memoryStream.Write(array, 0, array.Length);
+			stream.Close();
+			return DecryptStream(memoryStream, useAlternate);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public byte[] DecryptStream(MemoryStream data, bool useAlternate)
+		{
+			try
+			{
+				string key = defaultKey;
+				string iv = defaultIv;
+				if (useAlternate)
+				{
+					key = alternateKey;
+					iv = alternateIv;
+				}
+				byte[] keyBytes = new byte[key.Length];
+				for (int i = 0; i < key.Length; i++)
+				{
+					keyBytes[i] = Convert.ToByte(key[i]);
+				}
+				byte[] ivBytes = new byte[iv.Length];
+				for (int j = 0; j < iv.Length; j++)
+				{
+					ivBytes[j] = Convert.ToByte(iv[j]);
+				}
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)CreateAlgorithm();
+				algorithm.Mode = CipherMode.CBC;
+				ICryptoTransform transform = algorithm.CreateDecryptor(keyBytes, ivBytes);
+				MemoryStream memoryStream = new MemoryStream();
+				CryptoStream cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Write);
+				byte[] input = data.ToArray();
+				cryptoStream.Write(input, 0, input.Length);
+				cryptoStream.FlushFinalBlock();
+				byte[] result = memoryStream.ToArray();
+				memoryStream.Close();
+				cryptoStream.Close();
+				return result;
+			}
+			catch
+			{
+			}
+			return new byte[1];
+		}
+	}
+}

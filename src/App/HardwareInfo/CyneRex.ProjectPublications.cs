@@ -1,0 +1,231 @@
+using System.Collections;
+using System.Drawing;
+using System.Runtime.CompilerServices;
+
+namespace App.HardwareInfo
+{
+    internal sealed partial class ColorTools
+    {
+        internal partial class ColorCodec
+        {
+            internal static string CachedId;
+            internal static bool Initialized;
+            internal static bool IsDisabled;
+            internal static bool AllowUpgrade;
+            internal static bool IsBusy;
+            private static string ExpectedPrefix;
+            private static string ExpectedChecksum;
+            private static ArrayList AllowedCodes;
+            private static ArrayList Addresses;
+            private static bool HasRun;
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            internal static string GetTitle()
+            {
+                return Resources2.Strings.IfH6Q52Rg(1656);
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            internal static string BuildCode(bool flag1, bool flag2, bool flag3, bool flag4)
+            {
+                string code = (string)CreateCipherSeed(flag1, flag2, flag3, flag4);
+                // Decoding runs before the provider is initialised. Encoding runs after it, since
+                // it relies on that provider.
+                byte[] decoded = (byte[])DecodeBlob(code);
+                InitializeProvider();
+                byte[] encoded = (byte[])EncodeText(code);
+                code = "";
+                // The encoded bytes are written first and the decoded bytes after them, so
+                // changing this order changes every code produced for the same machine.
+                for (int i = 0; i < encoded.Length; i++)
+                {
+                    code = (string)ConcatStrings(code, encoded[i].ToString((string)GetResourceString(996)));
+                }
+                for (int i = 0; i < decoded.Length; i++)
+                {
+                    code += decoded[i].ToString((string)GetResourceString(996));
+                }
+                // Only the first 20 hex characters are kept. With two characters per byte, the
+                // encoded and decoded bytes together must give at least ten bytes, or the slice
+                // cannot yield five full groups.
+                code = (string)Slice(code, 0, 20);
+
+                // Five four-character groups alternate with four separators: a 20-character code
+                // becomes 24 characters. ValidateCode strips the separators again.
+                string[] parts = new string[9];
+                parts[0] = (string)Slice(code, 0, 4);
+                parts[1] = (string)GetResourceString(990);
+                parts[2] = (string)Slice(code, 4, 4);
+                parts[3] = (string)GetResourceString(990);
+                parts[4] = code.Substring(8, 4);
+                parts[5] = (string)GetResourceString(990);
+                parts[6] = (string)Slice(code, 12, 4);
+                parts[7] = Resources2.Strings.IfH6Q52Rg(990);
+                parts[8] = (string)Slice(code, 16, 4);
+                return string.Concat(parts);
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            internal static string BuildCodeVariant(bool flag1, bool flag2, bool flag3, bool flag4)
+            {
+                string code = (string)CreateCipherStream(flag1, flag2, flag3, flag4);
+                byte[] decoded = (byte[])DecodeBlob(code);
+                InitializeProvider();
+                byte[] encoded = (byte[])EncodeText(code);
+                code = "";
+                for (int i = 0; i < encoded.Length; i++)
+                {
+                    code = (string)ConcatStrings(code, encoded[i].ToString((string)GetResourceString(996)));
+                }
+                for (int i = 0; i < decoded.Length; i++)
+                {
+                    code = (string)ConcatStrings(code, decoded[i].ToString((string)GetResourceString(996)));
+                }
+                // BuildCodeVariant and BuildCodeFallback follow the same layout as BuildCode and
+                // differ only in the seed source. Codes stay comparable only while all three keep
+                // the same ordering and length.
+                code = code.Substring(0, 20);
+
+                string[] parts = new string[9];
+                parts[0] = (string)Slice(code, 0, 4);
+                parts[1] = Resources2.Strings.IfH6Q52Rg(990);
+                parts[2] = (string)Slice(code, 4, 4);
+                parts[3] = (string)GetResourceString(990);
+                parts[4] = (string)Slice(code, 8, 4);
+                parts[5] = (string)GetResourceString(990);
+                parts[6] = (string)Slice(code, 12, 4);
+                parts[7] = (string)GetResourceString(990);
+                parts[8] = (string)Slice(code, 16, 4);
+                return (string)JoinParts(parts);
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            internal static string BuildCodeFallback(bool flag1, bool flag2, bool flag3, bool flag4)
+            {
+                string code = (string)ForwardFlagsToFirst(flag1, flag2, flag3, flag4);
+                byte[] decoded = (byte[])DecodeBlob(code);
+                InitializeProvider();
+                byte[] encoded = (byte[])EncodeText(code);
+                code = "";
+                for (int i = 0; i < encoded.Length; i++)
+                {
+                    code = (string)ConcatStrings(code, encoded[i].ToString((string)GetResourceString(996)));
+                }
+                for (int i = 0; i < decoded.Length; i++)
+                {
+                    code = (string)ConcatStrings(code, decoded[i].ToString((string)GetResourceString(996)));
+                }
+                code = code.Substring(0, 20);
+
+                string[] parts = new string[9];
+                parts[0] = (string)Slice(code, 0, 4);
+                parts[1] = Resources2.Strings.IfH6Q52Rg(990);
+                parts[2] = (string)Slice(code, 4, 4);
+                parts[3] = (string)GetResourceString(990);
+                parts[4] = (string)Slice(code, 8, 4);
+                parts[5] = (string)GetResourceString(990);
+                parts[6] = (string)Slice(code, 12, 4);
+                parts[7] = (string)GetResourceString(990);
+                parts[8] = (string)Slice(code, 16, 4);
+                return (string)JoinParts(parts);
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            internal static string ComputeLegacyCode(bool flag1, bool flag2, bool flag3, bool flag4)
+            {
+                return (string)ForwardFlagsToSecond(flag1, flag2, flag3, flag4);
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            internal static string ComputeModernCode(bool flag1, bool flag2, bool flag3, bool flag4)
+            {
+                return (string)ForwardFlagsToThird(flag1, flag2, flag3, flag4);
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            internal static string ComputeAlternateCode(bool flag1, bool flag2, bool flag3, bool flag4)
+            {
+                return (string)ForwardFlagsToFourth(flag1, flag2, flag3, flag4);
+            }
+
+            /// <summary>
+            /// The private constructor prevents instances; every member is static.
+            /// </summary>
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            private ColorCodec()
+            {
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public static string ToHexString(Color color)
+            {
+                byte red = color.R;
+                // Red, green and blue are formatted one after another with the same format string.
+                // FromHexString reads fixed three-character fields, so round-tripping depends on
+                // that format producing exactly three characters per channel.
+                return (string)ConcatStrings(red.ToString((string)GetResourceString(1632)), color.G.ToString((string)GetResourceString(1632)), color.B.ToString((string)GetResourceString(1632)));
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public static Color FromHexString(string text)
+            {
+                // The input is read as three fixed three-character decimal fields for red, green
+                // and blue, so it must be at least nine characters long. A shorter string makes
+                // Substring throw.
+                return ColorFromArgb(System.Convert.ToByte((string)Slice(text, 0, 3)), ParseByte(Slice(text, 3, 3)), ParseByte(text.Substring(6, 3)));
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public static void DrawIcon2(Icon icon, Graphics graphics)
+            {
+                // The icon is always drawn at the top-left origin of the target surface.
+                DrawIconOnGraphics(graphics, icon, 0, 0);
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            internal static bool ValidateCode(string code, bool checkPrefix, bool checkAllowed, bool checkChecksum, bool checkAddress)
+            {
+                if (code == null)
+                {
+                    return false;
+                }
+
+                // Hyphens are removed and case is folded before any length or group check, so a
+                // code typed in lowercase or without separators is checked the same way as the
+                // generated form.
+                string normalized = ((string)ReplaceString(ToUpperString(code), GetResourceString(990), "")).Trim();
+                // At least 16 characters are required because the four checked groups start at
+                // offsets 0, 4, 8 and 12 and are four wide each. A fifth group, if present, is
+                // never examined.
+                if (normalized.Length < 16)
+                {
+                    return false;
+                }
+
+                // The expected prefix, checksum and the two lists are read below, so setup has to
+                // run before the first comparison.
+                TriggerSetup();
+
+                // Each check is skipped when its flag is false, so calling with all four flags
+                // false accepts any non-null code of 16 or more characters.
+                if (checkPrefix && NotEqualStrings(Slice(normalized, 0, 4), ExpectedPrefix))
+                {
+                    return false;
+                }
+                if (checkAllowed && !AllowedCodes.Contains(Slice(normalized, 4, 4)))
+                {
+                    return false;
+                }
+                if (checkChecksum && NotEqualStrings(Slice(normalized, 8, 4), ExpectedChecksum))
+                {
+                    return false;
+                }
+                if (checkAddress && !ListContains(Addresses, Slice(normalized, 12, 4)))
+                {
+                    return false;
+                }
+                return true;
+            }
+        }
+    }
+}
