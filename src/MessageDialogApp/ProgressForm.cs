@@ -14,6 +14,11 @@ namespace MessageDialogApp {
         /// </summary>
         public System.Windows.Forms.ProgressBar progressBar1;
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ProgressForm() {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Releases the designer container only on explicit disposal; the finalizer path (disposing
         /// false) leaves managed objects alone.

@@ -7,6 +7,15 @@ namespace App.HardwareInfo
 {
     internal sealed partial class ColorTools
     {
+        internal enum WriterState { Start, Comment, Section, Closed }
+
+        // The reader marks comment and blank lines Empty; the document reads them as Comment.
+        internal enum TokenKind { Section, Key, Empty, Comment = Empty }
+
+        internal enum ReaderState { Initial, Interactive, EndOfFile, Closed }
+
+        internal enum ParseState { Standard, ColonSeparated, Strict }
+
         internal partial class OutputWriter : IDisposable
         {
             private Boolean autoFlush;
@@ -112,7 +121,7 @@ namespace App.HardwareInfo
                 // Defaults are '=' between key and value and ';' between items. Both can be
                 // changed later through their properties.
                 this.keyValueSeparator = '=';
-                this.lineEnding = "Recognized Attributes";
+                this.lineEnding = "\r\n";
                 this.buffer = new StringBuilder();
                 this.itemSeparator = ';';
                 this.writer = e;
@@ -191,7 +200,7 @@ namespace App.HardwareInfo
             }
             public IEnumerator GetEnumerator()
             {
-                return sections.CreateEnumerator();
+                return sections.GetEnumerator();
             }
 
             public ConfigReader()
@@ -202,6 +211,51 @@ namespace App.HardwareInfo
 
         internal sealed partial class ConfigNode
         {
+            private OrderedMap itemTable;
+            /// <summary>
+            /// The section's own comment, written after its header.
+            /// </summary>
+            private string defaultValue;
+            private Int32 zeauSSN0Vw;
+            private string name;
+
+            public string Name { get { return name; } }
+
+            public ConfigNode(string e) : this(e, null)
+            {
+            }
+
+            public ConfigNode(string e, string o)
+            {
+                name = e;
+                defaultValue = o;
+                itemTable = new OrderedMap();
+            }
+
+            /// <summary>
+            /// The value stored under the key, or null when the section has no such entry.
+            /// </summary>
+            public string GetValue(string e)
+            {
+                ConfigSetting o = (ConfigSetting)itemTable[e];
+                return (o == null) ? null : o.GetValue();
+            }
+
+            public Int32 GetEntryCount()
+            {
+                return itemTable.Count;
+            }
+
+            public ConfigSetting GetEntryAt(Int32 e)
+            {
+                return (ConfigSetting)itemTable.GetValueAt(e);
+            }
+
+            public string GetComment()
+            {
+                return defaultValue;
+            }
+
             /// <summary>
             /// Only entries of kind Key are returned, in itemTable order, so generated blank or
             /// comment lines are skipped. If there are none, the result is an empty array.

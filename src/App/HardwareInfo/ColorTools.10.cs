@@ -437,6 +437,119 @@ namespace App.HardwareInfo
 				RemoveFromHash(keyIndex, key);
 				RemoveFromList(entryList, IndexOfKey(key));
 			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public OrderedMap()
+			{
+				keyIndex = new Hashtable();
+				entryList = new ArrayList();
+			}
+			/// <summary>
+			/// Enumerates the entries in insertion order, from entryList.
+			/// </summary>
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public IDictionaryEnumerator GetEnumerator()
+			{
+				return new EntryEnumerator(entryList.GetEnumerator());
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			IEnumerator IEnumerable.GetEnumerator()
+			{
+				return GetEnumerator();
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private int IndexOfKey(object key)
+			{
+				for (int i = 0; i < GetListCount(entryList); i++)
+				{
+					if (((DictionaryEntry)GetEntryAt(entryList, i)).Key.Equals(key))
+					{
+						return i;
+					}
+				}
+				return -1;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private static object GetEntryAt(object list, int index)
+			{
+				return ((ArrayList)list)[index];
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private static void SetListItem(object list, int index, object value)
+			{
+				((ArrayList)list)[index] = value;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private static object GetHashValue(object table, object key)
+			{
+				return ((Hashtable)table)[key];
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private static bool HashContains(object table, object key)
+			{
+				return ((Hashtable)table).Contains(key);
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private static void SetHashValue(object table, object key, object value)
+			{
+				((Hashtable)table)[key] = value;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private static int GetListCount(object list)
+			{
+				return ((ArrayList)list).Count;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private static int AddToList(object list, object value)
+			{
+				return ((ArrayList)list).Add(value);
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private static void ClearHash(object table)
+			{
+				((Hashtable)table).Clear();
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private static void CopyHashTo(object table, object array, int index)
+			{
+				((Hashtable)table).CopyTo((Array)array, index);
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private static void InsertIntoList(object list, int index, object value)
+			{
+				((ArrayList)list).Insert(index, value);
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private static void RemoveFromHash(object table, object key)
+			{
+				((Hashtable)table).Remove(key);
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private static void RemoveFromList(object list, int index)
+			{
+				((ArrayList)list).RemoveAt(index);
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private static object GetResourceString(int id)
+			{
+				return Resources2.Strings.IfH6Q52Rg(id);
+			}
+
+			private sealed class EntryEnumerator : IDictionaryEnumerator
+			{
+				private IEnumerator entries;
+
+				public EntryEnumerator(IEnumerator entries)
+				{
+					this.entries = entries;
+				}
+
+				public DictionaryEntry Entry { get { return (DictionaryEntry)entries.Current; } }
+				public object Key { get { return Entry.Key; } }
+				public object Value { get { return Entry.Value; } }
+				public object Current { get { return Entry; } }
+				public bool MoveNext() { return entries.MoveNext(); }
+				public void Reset() { entries.Reset(); }
+			}
 		}
 	}
 }

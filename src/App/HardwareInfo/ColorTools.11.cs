@@ -24,7 +24,7 @@ namespace App.HardwareInfo
 
                 // The first section holds the display, editing and text options. The same reader
                 // is opened again later for the second and third sections.
-                o = ((ColorTools.ConfigReader)GetReader(e)).GetSection(Strings.Get(5814));
+                o = ((ColorTools.ConfigReader)GetReader(e))[Strings.Get(5814)];
                 // There is no guard here. A missing or non-boolean value throws out of the whole
                 // load, and every option after this line stays at its previous value.
                 ShowToolbar = bool.Parse(o.GetValue(Strings.Get(5850)));
@@ -480,9 +480,9 @@ namespace App.HardwareInfo
                     EnableFocusRing = bool.Parse(o.GetValue(Strings.Get(8802)));
                 }
 
-                // The stored value is passed to ApplyConnection together with the current
+                // The stored value is passed to AssignKeyName together with the current
                 // Connection. Nothing here checks it for null first.
-                ApplyConnection(Connection, o.GetValue(Strings.Get(8842)));
+                AssignKeyName(Connection, o.GetValue(Strings.Get(8842)));
                 ConnectionName = o.GetValue(Strings.Get(8864));
                 // The option list is stored as one string of alternating key and value pieces
                 // separated by '|'. A missing key leaves optionList null, and the Split below then
@@ -503,7 +503,7 @@ namespace App.HardwareInfo
                 EnableCrashReports = bool.Parse(o.GetValue(Strings.Get(9114)));
 
                 // The second section holds the behaviour and output options.
-                o = ((ColorTools.ConfigReader)GetReader(e)).GetSection(Strings.Get(9178));
+                o = ((ColorTools.ConfigReader)GetReader(e))[Strings.Get(9178)];
                 try {
                     if (o.GetValue(Strings.Get(10696)) != null) {
                         EnableSyncScroll = bool.Parse(o.GetValue(Strings.Get(10696)));
@@ -798,7 +798,7 @@ namespace App.HardwareInfo
                 }
 
                 // The third section holds the server connection, file names and colours.
-                o = ((ColorTools.ConfigReader)GetReader(e)).GetSection(Strings.Get(11388));
+                o = ((ColorTools.ConfigReader)GetReader(e))[Strings.Get(11388)];
                 // ServerName, ServerHost and ServerPort are taken as stored and may be null.
                 ServerName = o.GetValue(Strings.Get(11406));
                 try {

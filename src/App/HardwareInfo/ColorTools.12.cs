@@ -11,6 +11,40 @@ namespace App.HardwareInfo
 	{
 		internal sealed partial class AppSettings
 		{
+			public bool ShowToolbar, ShowLineNumbers, WrapText, ShowStatusBar, EnableAutoSave, EnableAutoIndent,
+				EnableDoubleClick, AllowDrag, ShowHeader, UseDarkMode, ConfirmDelete, ShowTooltips, AllowResize,
+				EnableSpellCheck, ShowSidebar, EnableSound, ShowIcons, EnableNotifications, ShowBorders,
+				AllowUndo, EnableLogging, ShowWelcomePage, ShowHistory, EnableUpdates, ShowCheckboxes,
+				ShowPreview, AllowExport, ShowRuler, EnableShortcuts, ShowScrollbars, EnableAnimations,
+				ShowStatistics, ShowFooter, ShowDividers, EnableCompactMode, ShowGrid, ShowTitleBar,
+				ShowBreadcrumbs, EnableHover, EnableFocusRing, EnableCrashReports, EnableSyncScroll,
+				EnableReadOnly, EnableCache, ShowServerInfo, EnableServerSync, ShowProfileMenu, ShowAdvanced,
+				IsDirty, EnableWordWrap, ShowTimestamps, ShowSeconds, EnableCompression, ShowLogo, EnableRetry,
+				EnableRemoteSave, EnableAutoUpdate, EnableEncryption, ShowConfirmations, EnableBackups,
+				ShowGridLines, EnableHistory, ShowMinimap, ShowColorPicker, UseAccentColor, EnableIcon;
+			public string FirstName, Footer2, Body, Caption, Footer, Separator, Notes, Comment, Tag, Suffix, Placeholder,
+				Hint, Heading, Title, Description, ConnectionName, LastFolder, ServerName, Subject, ServerPath,
+				ServerHost, ServerPort, ServerUser, DefaultExportFileName, ExportFileName, ImportFileName;
+			public int MaxRecentItems, TimeoutSeconds, Revision, RetryCount, FontSize, SelectedIndex, PageSize,
+				IndentSize;
+			public DateTime LastSavedAt, StartedAt;
+			public Color HeaderColor, AccentColor;
+			public LicenseTypes.ExportFormat DefaultFormat, PreferredFormat;
+			/// <summary>
+			/// Pairs from the option list; LoadSettings adds to it and never clears it.
+			/// </summary>
+			public Hashtable OptionMap = new Hashtable();
+			/// <summary>
+			/// Holds the key whose text LoadSettings reads.
+			/// </summary>
+			public AsymmetricKeyHolder Connection = new AsymmetricKeyHolder();
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static object GetReader(object source)
+			{
+				return ((ByteSource)source).Sections();
+			}
+
 			/// <summary>
 			/// Every wrapper casts its object arguments. A wrong type throws InvalidCastException,
 			/// while null passes the cast and fails only inside the wrapped call. NoInlining keeps
@@ -172,7 +206,7 @@ namespace App.HardwareInfo
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static object FindByKey(object reader, object key)
 			{
-				return ((ConfigReader)reader).Find((string)key);
+				return ((ConfigReader)reader)[(string)key];
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -247,6 +281,18 @@ namespace App.HardwareInfo
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static object EncryptWithKey(object tools, object stream, object key, bool flag)
+			{
+				return ((ColorTools)tools).EncryptStreamWithKey((MemoryStream)stream, (byte[])key, flag);
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static object DecryptWithKey(object tools, object stream, object key, bool flag)
+			{
+				return ((ColorTools)tools).DecryptStreamWithKey((MemoryStream)stream, (byte[])key, flag);
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static long GetStreamLength(object stream)
 			{
 				// Throws NotSupportedException for non-seekable streams.
@@ -267,6 +313,17 @@ namespace App.HardwareInfo
 				return AsymmetricKeyHolder.TryVerify((CustomRsa)rsa, (byte[])data, (byte[])signature);
 			}
 		}
+
+		internal static class LicenseTypes
+		{
+			internal enum ExportFormat { Trial_Days, Runtime_Minutes }
+		}
+
+		internal enum CodeInfo { Unknown, Scsi, Atapi, Ata }
+
+		internal enum StorageQueryType { Standard, Exists }
+
+		internal enum StorageProperty { Device, Adapter }
 
 		internal struct NameBuffer
 		{

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using Resources2;
 
 
 using System.IO;
@@ -103,7 +104,7 @@ internal sealed partial class ColorTools
         string text = "";
         if (includeFirst)
         {
-            text = ReadIdentifierA();
+            text = ReadBiosVersion();
         }
         if (includeSecond)
         {
@@ -113,7 +114,7 @@ internal sealed partial class ColorTools
             {
                 text += Strings.Get(990);
             }
-            text += ReadIdentifierB();
+            text += ReadBaseboardSerial();
         }
         if (includeThird)
         {
@@ -121,7 +122,7 @@ internal sealed partial class ColorTools
             {
                 text += Strings.Get(990);
             }
-            text += ReadIdentifierC();
+            text += ReadProcessorId();
         }
         if (includeFourth)
         {
@@ -139,7 +140,7 @@ internal sealed partial class ColorTools
         string text = "";
         if (includeFirst)
         {
-            text = ReadIdentifierD();
+            text = ReadWmiSerialNumber();
         }
         if (includeSecond)
         {
@@ -147,7 +148,7 @@ internal sealed partial class ColorTools
             {
                 text += Strings.Get(990);
             }
-            text += ReadIdentifierB();
+            text += ReadBaseboardSerial();
         }
         if (includeThird)
         {
@@ -155,7 +156,7 @@ internal sealed partial class ColorTools
             {
                 text += Strings.Get(990);
             }
-            text += ReadIdentifierG();
+            text += ReadProcessorId();
         }
         if (includeFourth)
         {
@@ -173,7 +174,7 @@ internal sealed partial class ColorTools
         string text = "";
         if (includeFirst)
         {
-            text = ReadIdentifierA();
+            text = ReadBiosVersion();
         }
         if (includeSecond)
         {
@@ -181,7 +182,7 @@ internal sealed partial class ColorTools
             {
                 text += Strings.Get(990);
             }
-            text += ReadIdentifierE();
+            text += ReadBaseboardSerial();
         }
         if (includeThird)
         {
@@ -189,7 +190,7 @@ internal sealed partial class ColorTools
             {
                 text += Strings.Get(990);
             }
-            text += ReadIdentifierH();
+            text += ReadWmiSerialNumber();
         }
         if (includeFourth)
         {
@@ -207,7 +208,7 @@ internal sealed partial class ColorTools
         string text = "";
         if (includeFirst)
         {
-            text = ReadIdentifierA();
+            text = ReadBiosVersion();
         }
         if (includeSecond)
         {
@@ -215,7 +216,7 @@ internal sealed partial class ColorTools
             {
                 text += Strings.Get(990);
             }
-            text += ReadIdentifierE();
+            text += ReadBaseboardSerial();
         }
         if (includeThird)
         {
@@ -223,7 +224,7 @@ internal sealed partial class ColorTools
             {
                 text += Strings.Get(990);
             }
-            text += ReadIdentifierF();
+            text += ReadProcessorId();
         }
         if (includeFourth)
         {
@@ -246,7 +247,7 @@ internal sealed partial class ColorTools
         {
             // Only this identifier is encoded as UTF-16; the others use ASCII. Changing either
             // encoding changes the resulting bytes and breaks existing fingerprints.
-            byte[] firstHash = hashString(Encoding.Unicode.GetBytes(ReadIdentifierA()));
+            byte[] firstHash = (byte[])ColorCodec.ProcessBytes(Encoding.Unicode.GetBytes(ReadBiosVersion()));
             // Each included part adds two bytes of its hash, at indexes 3 and 11, formatted with
             // the same format string, followed by a separator.
             text += firstHash[3].ToString(Strings.Get(996));
@@ -260,7 +261,7 @@ internal sealed partial class ColorTools
         }
         if (includeSecond)
         {
-            byte[] secondHash = hashString(Encoding.ASCII.GetBytes(ReadIdentifierE()));
+            byte[] secondHash = (byte[])ColorCodec.ProcessBytes(Encoding.ASCII.GetBytes(ReadBaseboardSerial()));
             text += secondHash[3].ToString(Strings.Get(996));
             text = string.Concat(text, secondHash[11].ToString(Strings.Get(996)), Strings.Get(990));
         }
@@ -269,37 +270,37 @@ internal sealed partial class ColorTools
             // When an identifier is left out, the text built so far is hashed instead. Each later
             // part therefore depends on every earlier part. Reordering the steps or changing the
             // byte indexes changes every fingerprint already issued.
-            byte[] secondHash = hashString(Encoding.ASCII.GetBytes(text));
+            byte[] secondHash = (byte[])ColorCodec.ProcessBytes(Encoding.ASCII.GetBytes(text));
             text += secondHash[15].ToString(Strings.Get(996));
             text = string.Concat(text, secondHash[7].ToString(Strings.Get(996)), Strings.Get(990));
         }
         if (includeThird)
         {
-            byte[] thirdHash = hashString(Encoding.ASCII.GetBytes(ReadIdentifierF()));
+            byte[] thirdHash = (byte[])ColorCodec.ProcessBytes(Encoding.ASCII.GetBytes(ReadProcessorId()));
             text += thirdHash[3].ToString(Strings.Get(996));
             text = string.Concat(text, thirdHash[11].ToString(Strings.Get(996)), Strings.Get(990));
         }
         else
         {
-            byte[] thirdHash = hashString(Encoding.ASCII.GetBytes(text));
+            byte[] thirdHash = (byte[])ColorCodec.ProcessBytes(Encoding.ASCII.GetBytes(text));
             text += thirdHash[2].ToString(Strings.Get(996));
             text = string.Concat(text, thirdHash[14].ToString(Strings.Get(996)), Strings.Get(990));
         }
         if (includeFourth)
         {
-            byte[] fourthHash = hashString(Encoding.ASCII.GetBytes(ReadProcessorId2()));
+            byte[] fourthHash = (byte[])ColorCodec.ProcessBytes(Encoding.ASCII.GetBytes(ReadProcessorId2()));
             text += fourthHash[3].ToString(Strings.Get(996));
             text = string.Concat(text, fourthHash[11].ToString(Strings.Get(996)), Strings.Get(990));
         }
         else
         {
-            byte[] fourthHash = hashString(Encoding.ASCII.GetBytes(text));
+            byte[] fourthHash = (byte[])ColorCodec.ProcessBytes(Encoding.ASCII.GetBytes(text));
             text += fourthHash[1].ToString(Strings.Get(996));
             text = string.Concat(text, fourthHash[9].ToString(Strings.Get(996)), Strings.Get(990));
         }
         // The last two bytes hash the whole text, so they change whenever any earlier part
         // changes. No separator follows them.
-        byte[] finalHash = hashString(Encoding.ASCII.GetBytes(text));
+        byte[] finalHash = (byte[])ColorCodec.ProcessBytes(Encoding.ASCII.GetBytes(text));
         text += finalHash[1].ToString(Strings.Get(996));
         text += finalHash[9].ToString(Strings.Get(996));
         return text;

@@ -26,70 +26,70 @@ namespace App.HardwareInfo
 			RSACryptoServiceProvider.UseMachineKeyStore = true;
 			if (option1)
 			{
-				bytes = (byte[])fFN8S6HmZnEaiawFpil(MiesEAHDcv95lyP8GiB(va2KSrHMetCXkOSoV2G(), NAvELVH4bZOxJdpmxK4()));
-				key = (string)jFiKYUHkFVFXuyotuX9(key, bytes[3].ToString((string)prnjM5H7pP1jo2L7vMs(996)));
-				key = (string)eSgr6cHCBVrFGwhdohZ(key, bytes[11].ToString((string)prnjM5H7pP1jo2L7vMs(996)), prnjM5H7pP1jo2L7vMs(990));
+				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetDefaultEncoding()));
+				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString((string)ColorCodec.GetResourceString(996)));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), ColorCodec.GetResourceString(990));
 			}
 			else
 			{
 				// When option1 is false, the key is seeded with a fixed resource string instead of
 				// a hardware-derived value. The later steps still run on this seed.
-				key = (string)prnjM5H7pP1jo2L7vMs(1004);
+				key = (string)ColorCodec.GetResourceString(1004);
 			}
 
 			if (option2)
 			{
-				bytes = (byte[])fFN8S6HmZnEaiawFpil(((Encoding)va2KSrHMetCXkOSoV2G()).GetBytes(nIbOKGuChe()));
-				key += bytes[3].ToString((string)prnjM5H7pP1jo2L7vMs(996));
-				key = (string)eSgr6cHCBVrFGwhdohZ(key, bytes[11].ToString((string)prnjM5H7pP1jo2L7vMs(996)), prnjM5H7pP1jo2L7vMs(990));
+				bytes = (byte[])ColorCodec.ProcessBytes(((Encoding)Checksum.GetAsciiEncoding()).GetBytes(ReadWmiSerialNumber()));
+				key += bytes[3].ToString((string)ColorCodec.GetResourceString(996));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), ColorCodec.GetResourceString(990));
 			}
 			else
 			{
 				// This branch uses the current key as input rather than a machine value. With
 				// option1 false, its result depends only on the fixed seed.
-				bytes = (byte[])fFN8S6HmZnEaiawFpil(MiesEAHDcv95lyP8GiB(va2KSrHMetCXkOSoV2G(), key));
+				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), key));
 				// Takes indices 15 and 7 where the option2 branch uses 3 and 11. Both arrays must
 				// be at least 16 bytes long, or this throws IndexOutOfRangeException.
-				key += bytes[15].ToString((string)prnjM5H7pP1jo2L7vMs(996));
-				key = string.Concat(key, bytes[7].ToString((string)prnjM5H7pP1jo2L7vMs(996)), Strings.IfH6Q52Rg(990));
+				key += bytes[15].ToString((string)ColorCodec.GetResourceString(996));
+				key = string.Concat(key, bytes[7].ToString((string)ColorCodec.GetResourceString(996)), Strings.IfH6Q52Rg(990));
 			}
 
 			if (option3)
 			{
-				bytes = (byte[])fFN8S6HmZnEaiawFpil(MiesEAHDcv95lyP8GiB(Encoding.Unicode, Q0lHLqHoSLi4i3yLRMM()));
-				key = (string)jFiKYUHkFVFXuyotuX9(key, bytes[3].ToString(Strings.IfH6Q52Rg(996)));
-				key = (string)eSgr6cHCBVrFGwhdohZ(key, bytes[11].ToString((string)prnjM5H7pP1jo2L7vMs(996)), prnjM5H7pP1jo2L7vMs(990));
+				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Encoding.Unicode, ColorCodec.GetHelperValue()));
+				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.IfH6Q52Rg(996)));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), ColorCodec.GetResourceString(990));
 			}
 			else
 			{
 				// Uses Encoding.Unicode directly rather than the shared encoding, so the same key
 				// text gives different bytes here than in the other branches.
-				bytes = (byte[])fFN8S6HmZnEaiawFpil(Encoding.Unicode.GetBytes(key));
-				key = (string)jFiKYUHkFVFXuyotuX9(key, bytes[2].ToString((string)prnjM5H7pP1jo2L7vMs(996)));
-				key = (string)eSgr6cHCBVrFGwhdohZ(key, bytes[14].ToString((string)prnjM5H7pP1jo2L7vMs(996)), Strings.IfH6Q52Rg(990));
+				bytes = (byte[])ColorCodec.ProcessBytes(Encoding.Unicode.GetBytes(key));
+				key = (string)Checksum.ConcatStrings(key, bytes[2].ToString((string)ColorCodec.GetResourceString(996)));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[14].ToString((string)ColorCodec.GetResourceString(996)), Strings.IfH6Q52Rg(990));
 			}
 
 			if (option4)
 			{
-				bytes = (byte[])fFN8S6HmZnEaiawFpil(MiesEAHDcv95lyP8GiB(va2KSrHMetCXkOSoV2G(), LCCrvuHntPWCjUU9xLD()));
-				key = (string)jFiKYUHkFVFXuyotuX9(key, bytes[3].ToString((string)prnjM5H7pP1jo2L7vMs(996)));
-				key = (string)eSgr6cHCBVrFGwhdohZ(key, bytes[11].ToString(Strings.IfH6Q52Rg(996)), Strings.IfH6Q52Rg(990));
+				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ReadProcessorId()));
+				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString((string)ColorCodec.GetResourceString(996)));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString(Strings.IfH6Q52Rg(996)), Strings.IfH6Q52Rg(990));
 			}
 			else
 			{
 				// This branch passes its bytes through Strings.gdmRlLYLq, while the matching
 				// branch in BuildMachineKey uses the other helper. The two methods therefore
 				// produce different keys for the same options.
-				bytes = Strings.gdmRlLYLq((byte[])MiesEAHDcv95lyP8GiB(va2KSrHMetCXkOSoV2G(), key));
-				key = (string)jFiKYUHkFVFXuyotuX9(key, bytes[1].ToString(Strings.IfH6Q52Rg(996)));
-				key = (string)eSgr6cHCBVrFGwhdohZ(key, bytes[9].ToString((string)prnjM5H7pP1jo2L7vMs(996)), prnjM5H7pP1jo2L7vMs(990));
+				bytes = Strings.gdmRlLYLq((byte[])ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), key));
+				key = (string)Checksum.ConcatStrings(key, bytes[1].ToString(Strings.IfH6Q52Rg(996)));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[9].ToString((string)ColorCodec.GetResourceString(996)), ColorCodec.GetResourceString(990));
 			}
 
 			// The final step always runs, whatever the options are. It appends two more formatted
 			// bytes taken from the full key.
-			bytes = Strings.gdmRlLYLq((byte[])MiesEAHDcv95lyP8GiB(Encoding.Unicode, key));
-			key = (string)jFiKYUHkFVFXuyotuX9(key, bytes[1].ToString((string)prnjM5H7pP1jo2L7vMs(996)));
-			key = (string)jFiKYUHkFVFXuyotuX9(key, bytes[9].ToString(Strings.IfH6Q52Rg(996)));
+			bytes = Strings.gdmRlLYLq((byte[])ColorCodec.EncodingGetBytes(Encoding.Unicode, key));
+			key = (string)Checksum.ConcatStrings(key, bytes[1].ToString((string)ColorCodec.GetResourceString(996)));
+			key = (string)Checksum.ConcatStrings(key, bytes[9].ToString(Strings.IfH6Q52Rg(996)));
 			return key;
 		}
 
@@ -105,60 +105,60 @@ namespace App.HardwareInfo
 			byte[] bytes;
 
 			// Runs before any branch, so every path through the method sees its effect.
-			XWSDs4HLefemXUvJfBx(true);
+			RSACryptoServiceProvider.UseMachineKeyStore = true;
 			if (option1)
 			{
-				bytes = (byte[])fFN8S6HmZnEaiawFpil(((Encoding)va2KSrHMetCXkOSoV2G()).GetBytes((string)NAvELVH4bZOxJdpmxK4()));
-				key += bytes[3].ToString((string)prnjM5H7pP1jo2L7vMs(996));
-				key = (string)eSgr6cHCBVrFGwhdohZ(key, bytes[11].ToString((string)prnjM5H7pP1jo2L7vMs(996)), Strings.IfH6Q52Rg(990));
+				bytes = (byte[])ColorCodec.ProcessBytes(((Encoding)Checksum.GetAsciiEncoding()).GetBytes((string)ColorCodec.GetDefaultEncoding()));
+				key += bytes[3].ToString((string)ColorCodec.GetResourceString(996));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), Strings.IfH6Q52Rg(990));
 			}
 			else
 			{
-				key = (string)prnjM5H7pP1jo2L7vMs(1004);
+				key = (string)ColorCodec.GetResourceString(1004);
 			}
 
 			if (option2)
 			{
-				bytes = (byte[])fFN8S6HmZnEaiawFpil(MiesEAHDcv95lyP8GiB(va2KSrHMetCXkOSoV2G(), T9mGeTHbE51BdU2pUtg()));
-				key = (string)jFiKYUHkFVFXuyotuX9(key, bytes[3].ToString(Strings.IfH6Q52Rg(996)));
-				key = (string)eSgr6cHCBVrFGwhdohZ(key, bytes[11].ToString((string)prnjM5H7pP1jo2L7vMs(996)), Strings.IfH6Q52Rg(990));
+				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetDefaultHelper()));
+				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.IfH6Q52Rg(996)));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), Strings.IfH6Q52Rg(990));
 			}
 			else
 			{
-				bytes = (byte[])fFN8S6HmZnEaiawFpil(MiesEAHDcv95lyP8GiB(va2KSrHMetCXkOSoV2G(), key));
-				key = (string)jFiKYUHkFVFXuyotuX9(key, bytes[15].ToString((string)prnjM5H7pP1jo2L7vMs(996)));
-				key = string.Concat(key, bytes[7].ToString((string)prnjM5H7pP1jo2L7vMs(996)), (string)prnjM5H7pP1jo2L7vMs(990));
+				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), key));
+				key = (string)Checksum.ConcatStrings(key, bytes[15].ToString((string)ColorCodec.GetResourceString(996)));
+				key = string.Concat(key, bytes[7].ToString((string)ColorCodec.GetResourceString(996)), (string)ColorCodec.GetResourceString(990));
 			}
 
 			if (option3)
 			{
-				bytes = (byte[])fFN8S6HmZnEaiawFpil(MiesEAHDcv95lyP8GiB(va2KSrHMetCXkOSoV2G(), Q0lHLqHoSLi4i3yLRMM()));
-				key = (string)jFiKYUHkFVFXuyotuX9(key, bytes[3].ToString(Strings.IfH6Q52Rg(996)));
-				key = string.Concat(key, bytes[11].ToString(Strings.IfH6Q52Rg(996)), (string)prnjM5H7pP1jo2L7vMs(990));
+				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetHelperValue()));
+				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.IfH6Q52Rg(996)));
+				key = string.Concat(key, bytes[11].ToString(Strings.IfH6Q52Rg(996)), (string)ColorCodec.GetResourceString(990));
 			}
 			else
 			{
-				bytes = (byte[])fFN8S6HmZnEaiawFpil(Encoding.Unicode.GetBytes(key));
-				key = (string)jFiKYUHkFVFXuyotuX9(key, bytes[2].ToString((string)prnjM5H7pP1jo2L7vMs(996)));
-				key = (string)eSgr6cHCBVrFGwhdohZ(key, bytes[14].ToString(Strings.IfH6Q52Rg(996)), prnjM5H7pP1jo2L7vMs(990));
+				bytes = (byte[])ColorCodec.ProcessBytes(Encoding.Unicode.GetBytes(key));
+				key = (string)Checksum.ConcatStrings(key, bytes[2].ToString((string)ColorCodec.GetResourceString(996)));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[14].ToString(Strings.IfH6Q52Rg(996)), ColorCodec.GetResourceString(990));
 			}
 
 			if (option4)
 			{
-				bytes = Strings.gdmRlLYLq((byte[])MiesEAHDcv95lyP8GiB(va2KSrHMetCXkOSoV2G(), SUywp6Hx7igf1dVaewa()));
-				key = (string)jFiKYUHkFVFXuyotuX9(key, bytes[3].ToString(Strings.IfH6Q52Rg(996)));
-				key = (string)eSgr6cHCBVrFGwhdohZ(key, bytes[11].ToString((string)prnjM5H7pP1jo2L7vMs(996)), Strings.IfH6Q52Rg(990));
+				bytes = Strings.gdmRlLYLq((byte[])ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ReadDiskDriveId()));
+				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.IfH6Q52Rg(996)));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), Strings.IfH6Q52Rg(990));
 			}
 			else
 			{
-				bytes = (byte[])fFN8S6HmZnEaiawFpil(MiesEAHDcv95lyP8GiB(va2KSrHMetCXkOSoV2G(), key));
-				key = (string)jFiKYUHkFVFXuyotuX9(key, bytes[1].ToString(Strings.IfH6Q52Rg(996)));
-				key = string.Concat(key, bytes[9].ToString((string)prnjM5H7pP1jo2L7vMs(996)), (string)prnjM5H7pP1jo2L7vMs(990));
+				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), key));
+				key = (string)Checksum.ConcatStrings(key, bytes[1].ToString(Strings.IfH6Q52Rg(996)));
+				key = string.Concat(key, bytes[9].ToString((string)ColorCodec.GetResourceString(996)), (string)ColorCodec.GetResourceString(990));
 			}
 
-			bytes = (byte[])fFN8S6HmZnEaiawFpil(MiesEAHDcv95lyP8GiB(Encoding.Unicode, key));
-			key = (string)jFiKYUHkFVFXuyotuX9(key, bytes[1].ToString((string)prnjM5H7pP1jo2L7vMs(996)));
-			key = (string)jFiKYUHkFVFXuyotuX9(key, bytes[9].ToString((string)prnjM5H7pP1jo2L7vMs(996)));
+			bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Encoding.Unicode, key));
+			key = (string)Checksum.ConcatStrings(key, bytes[1].ToString((string)ColorCodec.GetResourceString(996)));
+			key = (string)Checksum.ConcatStrings(key, bytes[9].ToString((string)ColorCodec.GetResourceString(996)));
 			return key;
 		}
 
@@ -181,52 +181,52 @@ namespace App.HardwareInfo
 			{
 				string id = string.Empty;
 				ManagementClass managementClass = new ManagementClass(Strings.IfH6Q52Rg(1018));
-				ManagementObjectCollection instances = (ManagementObjectCollection)LPb8LSHJvrsubFxkDPR(managementClass);
-				ManagementObjectCollection.ManagementObjectEnumerator enumerator = (ManagementObjectCollection.ManagementObjectEnumerator)pBa2e0HKoLGlpFV5YdG(instances);
+				ManagementObjectCollection instances = (ManagementObjectCollection)ColorCodec.GetInstancesOf(managementClass);
+				ManagementObjectCollection.ManagementObjectEnumerator enumerator = (ManagementObjectCollection.ManagementObjectEnumerator)ColorCodec.GetManagementEnumerator(instances);
 				try
 				{
-					while (ByC5TxHdUN4s7axTBow(enumerator))
+					while (ColorCodec.MoveNextManagement(enumerator))
 					{
-						ManagementObject item = (ManagementObject)zmdCQnHq40Zvy31cW8D(enumerator);
+						ManagementObject item = (ManagementObject)ColorCodec.GetCurrentManagementObject(enumerator);
 						try
 						{
 							// Once an item has produced an accepted id, later items are skipped.
-							if (JHI9llHwPY1Jrqyf6Z0(id, string.Empty))
+							if (ColorCodec.EqualStrings(id, string.Empty))
 							{
 								// Items whose property is missing or null are passed over rather
 								// than treated as empty ids.
-								if (fqMiDQHSOhwEBnLunTa(N2NNQQH8MTQ6D6JMqnP(item), Strings.IfH6Q52Rg(1052)) == null || ((PropertyDataCollection)N2NNQQH8MTQ6D6JMqnP(item))[(string)prnjM5H7pP1jo2L7vMs(1052)].Value == null)
+								if (ColorCodec.GetPropertyByName(ColorCodec.GetProperties(item), Strings.IfH6Q52Rg(1052)) == null || ((PropertyDataCollection)ColorCodec.GetProperties(item))[(string)ColorCodec.GetResourceString(1052)].Value == null)
 								{
 									continue;
 								}
-								id = FBTUoYHyVh0ivCqdVsr(fqMiDQHSOhwEBnLunTa(item.Properties, prnjM5H7pP1jo2L7vMs(1052))).ToString();
+								id = ColorCodec.GetPropertyValue(ColorCodec.GetPropertyByName(item.Properties, ColorCodec.GetResourceString(1052))).ToString();
 								// Each of the following checks can reject the current item by
 								// clearing id. All of them run, and any single match rejects the
 								// item.
-								if (id.Length > 0 && Htvhs2HGOl6nbtm4SLh(id, prnjM5H7pP1jo2L7vMs(1078)) >= 0)
+								if (id.Length > 0 && AppSettings.IndexOfString(id, ColorCodec.GetResourceString(1078)) >= 0)
 								{
 									id = "";
 								}
-								if (fqMiDQHSOhwEBnLunTa(item.Properties, prnjM5H7pP1jo2L7vMs(1096)) != null
+								if (ColorCodec.GetPropertyByName(item.Properties, ColorCodec.GetResourceString(1096)) != null
 									&& item.Properties[Strings.IfH6Q52Rg(1096)].Value != null
-									&& Htvhs2HGOl6nbtm4SLh(item.Properties[Strings.IfH6Q52Rg(1096)].Value.ToString().ToUpper(), prnjM5H7pP1jo2L7vMs(1118)) >= 0)
+									&& AppSettings.IndexOfString(item.Properties[Strings.IfH6Q52Rg(1096)].Value.ToString().ToUpper(), ColorCodec.GetResourceString(1118)) >= 0)
 								{
 									id = "";
 								}
-								if (fqMiDQHSOhwEBnLunTa(N2NNQQH8MTQ6D6JMqnP(item), Strings.IfH6Q52Rg(1140)) != null && FBTUoYHyVh0ivCqdVsr(fqMiDQHSOhwEBnLunTa(item.Properties, prnjM5H7pP1jo2L7vMs(1140))) != null)
+								if (ColorCodec.GetPropertyByName(ColorCodec.GetProperties(item), Strings.IfH6Q52Rg(1140)) != null && ColorCodec.GetPropertyValue(ColorCodec.GetPropertyByName(item.Properties, ColorCodec.GetResourceString(1140))) != null)
 								{
-									if (JHI9llHwPY1Jrqyf6Z0(FBTUoYHyVh0ivCqdVsr(fqMiDQHSOhwEBnLunTa(N2NNQQH8MTQ6D6JMqnP(item), prnjM5H7pP1jo2L7vMs(1140))).ToString(), prnjM5H7pP1jo2L7vMs(1170)))
+									if (ColorCodec.EqualStrings(ColorCodec.GetPropertyValue(ColorCodec.GetPropertyByName(ColorCodec.GetProperties(item), ColorCodec.GetResourceString(1140))).ToString(), ColorCodec.GetResourceString(1170)))
 									{
 										id = "";
 									}
-									if (JHI9llHwPY1Jrqyf6Z0(((PropertyDataCollection)N2NNQQH8MTQ6D6JMqnP(item))[(string)prnjM5H7pP1jo2L7vMs(1140)].Value.ToString(), prnjM5H7pP1jo2L7vMs(1180)))
+									if (ColorCodec.EqualStrings(((PropertyDataCollection)ColorCodec.GetProperties(item))[(string)ColorCodec.GetResourceString(1140)].Value.ToString(), ColorCodec.GetResourceString(1180)))
 									{
 										id = "";
 									}
 								}
 								// A non-empty id ends the search. A rejected item resets id so
 								// that the next instance gets a chance.
-								if (NhcD7OH9IKMrpVZFLiZ(id) != 0)
+								if (ColorCodec.GetStringLength(id) != 0)
 								{
 									break;
 								}
@@ -244,10 +244,10 @@ namespace App.HardwareInfo
 					{
 						// The enumerator is released even when enumeration throws, so the WMI
 						// resources are not held open.
-						pubAZ0HQussNCCJR30E(enumerator);
+						ColorCodec.DisposeObject(enumerator);
 					}
 				}
-				if (JHI9llHwPY1Jrqyf6Z0(id, string.Empty))
+				if (ColorCodec.EqualStrings(id, string.Empty))
 				{
 					id = "";
 				}
@@ -279,9 +279,9 @@ namespace App.HardwareInfo
 			try
 			{
 				string id = string.Empty;
-				ManagementClass managementClass = new ManagementClass((string)prnjM5H7pP1jo2L7vMs(1018));
-				ManagementObjectCollection instances = (ManagementObjectCollection)LPb8LSHJvrsubFxkDPR(managementClass);
-				ManagementObjectCollection.ManagementObjectEnumerator enumerator = (ManagementObjectCollection.ManagementObjectEnumerator)pBa2e0HKoLGlpFV5YdG(instances);
+				ManagementClass managementClass = new ManagementClass((string)ColorCodec.GetResourceString(1018));
+				ManagementObjectCollection instances = (ManagementObjectCollection)ColorCodec.GetInstancesOf(managementClass);
+				ManagementObjectCollection.ManagementObjectEnumerator enumerator = (ManagementObjectCollection.ManagementObjectEnumerator)ColorCodec.GetManagementEnumerator(instances);
 				try
 				{
 					while (enumerator.MoveNext())
@@ -291,27 +291,27 @@ namespace App.HardwareInfo
 						{
 							if (id == string.Empty)
 							{
-								if (fqMiDQHSOhwEBnLunTa(N2NNQQH8MTQ6D6JMqnP(item), prnjM5H7pP1jo2L7vMs(1052)) == null || FBTUoYHyVh0ivCqdVsr(fqMiDQHSOhwEBnLunTa(N2NNQQH8MTQ6D6JMqnP(item), prnjM5H7pP1jo2L7vMs(1052))) == null)
+								if (ColorCodec.GetPropertyByName(ColorCodec.GetProperties(item), ColorCodec.GetResourceString(1052)) == null || ColorCodec.GetPropertyValue(ColorCodec.GetPropertyByName(ColorCodec.GetProperties(item), ColorCodec.GetResourceString(1052))) == null)
 								{
 									continue;
 								}
-								id = FBTUoYHyVh0ivCqdVsr(((PropertyDataCollection)N2NNQQH8MTQ6D6JMqnP(item))[(string)prnjM5H7pP1jo2L7vMs(1052)]).ToString();
-								if (id.Length > 0 && Htvhs2HGOl6nbtm4SLh(id, Strings.IfH6Q52Rg(1078)) >= 0)
+								id = ColorCodec.GetPropertyValue(((PropertyDataCollection)ColorCodec.GetProperties(item))[(string)ColorCodec.GetResourceString(1052)]).ToString();
+								if (id.Length > 0 && AppSettings.IndexOfString(id, Strings.IfH6Q52Rg(1078)) >= 0)
 								{
 									id = "";
 								}
-								if (fqMiDQHSOhwEBnLunTa(N2NNQQH8MTQ6D6JMqnP(item), prnjM5H7pP1jo2L7vMs(1140)) != null && FBTUoYHyVh0ivCqdVsr(item.Properties[(string)prnjM5H7pP1jo2L7vMs(1140)]) != null)
+								if (ColorCodec.GetPropertyByName(ColorCodec.GetProperties(item), ColorCodec.GetResourceString(1140)) != null && ColorCodec.GetPropertyValue(item.Properties[(string)ColorCodec.GetResourceString(1140)]) != null)
 								{
-									if (JHI9llHwPY1Jrqyf6Z0(FBTUoYHyVh0ivCqdVsr(fqMiDQHSOhwEBnLunTa(N2NNQQH8MTQ6D6JMqnP(item), prnjM5H7pP1jo2L7vMs(1140))).ToString(), Strings.IfH6Q52Rg(1170)))
+									if (ColorCodec.EqualStrings(ColorCodec.GetPropertyValue(ColorCodec.GetPropertyByName(ColorCodec.GetProperties(item), ColorCodec.GetResourceString(1140))).ToString(), Strings.IfH6Q52Rg(1170)))
 									{
 										id = "";
 									}
-									if (JHI9llHwPY1Jrqyf6Z0(FBTUoYHyVh0ivCqdVsr(item.Properties[(string)prnjM5H7pP1jo2L7vMs(1140)]).ToString(), Strings.IfH6Q52Rg(1180)))
+									if (ColorCodec.EqualStrings(ColorCodec.GetPropertyValue(item.Properties[(string)ColorCodec.GetResourceString(1140)]).ToString(), Strings.IfH6Q52Rg(1180)))
 									{
 										id = "";
 									}
 								}
-								if (NhcD7OH9IKMrpVZFLiZ(id) != 0)
+								if (ColorCodec.GetStringLength(id) != 0)
 								{
 									break;
 								}
@@ -327,18 +327,18 @@ namespace App.HardwareInfo
 				{
 					if (enumerator != null)
 					{
-						pubAZ0HQussNCCJR30E(enumerator);
+						ColorCodec.DisposeObject(enumerator);
 					}
 				}
-				if (JHI9llHwPY1Jrqyf6Z0(id, string.Empty))
+				if (ColorCodec.EqualStrings(id, string.Empty))
 				{
 					id = "";
 				}
 				cachedText2 = id;
-				if (NhcD7OH9IKMrpVZFLiZ(cachedText2) > 0)
+				if (ColorCodec.GetStringLength(cachedText2) > 0)
 				{
 					char[] separators = { '\\' };
-					string[] parts = (string[])rBnlHyHew4vb5cO4YPA(cachedText2, separators);
+					string[] parts = (string[])AppSettings.SplitChars(cachedText2, separators);
 					cachedText2 = parts[parts.Length - 1];
 				}
 			}

@@ -22,77 +22,77 @@ namespace App.HardwareInfo
 				// Keys of drives that pass the filters but have no usable serial of their own.
 				// They are looked up again in a second query below.
 				ArrayList arrayList = new ArrayList();
-				ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher((string)prnjM5H7pP1jo2L7vMs(1192));
-				using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator)pBa2e0HKoLGlpFV5YdG(cH1eTPHhCCS2LoT0HnC(managementObjectSearcher)))
+				ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher((string)ColorCodec.GetResourceString(1192));
+				using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator)ColorCodec.GetManagementEnumerator(ColorCodec.GetManagementObjects(managementObjectSearcher)))
 				{
 					while (managementObjectEnumerator.MoveNext())
 					{
-						ManagementObject managementObject = (ManagementObject)zmdCQnHq40Zvy31cW8D(managementObjectEnumerator);
-						if (E4eSqsHc2j0JbYWXkJV(managementObject, Resources2.Strings.IfH6Q52Rg(1254)) == null)
+						ManagementObject managementObject = (ManagementObject)ColorCodec.GetCurrentManagementObject(managementObjectEnumerator);
+						if (ColorCodec.GetManagementProperty(managementObject, Resources2.Strings.IfH6Q52Rg(1254)) == null)
 						{
 							continue;
 						}
 						// A drive must match both values tested here and below to be considered.
 						// Failing either one skips it.
-						if (E4eSqsHc2j0JbYWXkJV(managementObject, Resources2.Strings.IfH6Q52Rg(1140)) == null || !wFTDavHpslwQQ9RAxuc(managementObject[(string)prnjM5H7pP1jo2L7vMs(1140)].ToString(), prnjM5H7pP1jo2L7vMs(1170)))
+						if (ColorCodec.GetManagementProperty(managementObject, Resources2.Strings.IfH6Q52Rg(1140)) == null || !ColorCodec.NotEqualStrings(managementObject[(string)ColorCodec.GetResourceString(1140)].ToString(), ColorCodec.GetResourceString(1170)))
 						{
 							continue;
 						}
-						if (!wFTDavHpslwQQ9RAxuc(managementObject[(string)prnjM5H7pP1jo2L7vMs(1140)].ToString(), prnjM5H7pP1jo2L7vMs(1180)))
+						if (!ColorCodec.NotEqualStrings(managementObject[(string)ColorCodec.GetResourceString(1140)].ToString(), ColorCodec.GetResourceString(1180)))
 						{
 							continue;
 						}
 						// Drives whose property equals this value are skipped before any serial is
 						// read.
-						if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1096)) != null && managementObject[(string)prnjM5H7pP1jo2L7vMs(1096)].ToString() == Resources2.Strings.IfH6Q52Rg(1274))
+						if (ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1096)) != null && managementObject[(string)ColorCodec.GetResourceString(1096)].ToString() == Resources2.Strings.IfH6Q52Rg(1274))
 						{
 							continue;
 						}
-						object serial = E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1308));
+						object serial = ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1308));
 						// A serial counts only if it is non-null, not empty after the transform,
 						// and its first character is not the one built from 31. An all-empty
 						// serial falls through to the second pass.
-						if (serial != null && !JHI9llHwPY1Jrqyf6Z0(j5HYrCHPNGVP6wDjapI(serial.ToString()), string.Empty) && xxVM0vHvBgyD17qGx0v(serial.ToString(), 0) != GFP46CHrNYsZcZfNqQb(31))
+						if (serial != null && !ColorCodec.EqualStrings(ColorCodec.TrimString(serial.ToString()), string.Empty) && ColorCodec.GetCharAt(serial.ToString(), 0) != ColorCodec.IntToChar(31))
 						{
-							cachedSerialNumber = (string)j5HYrCHPNGVP6wDjapI(serial.ToString());
+							cachedSerialNumber = (string)ColorCodec.TrimString(serial.ToString());
 							return cachedSerialNumber;
 						}
 						// This is reached only when the drive passed every filter but its serial
 						// was unusable, so its key is queued for the fallback lookup.
-						hE5NWTHzAGcwNinLJoR(arrayList, E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1254)).ToString());
+						ColorCodec.ListAdd(arrayList, ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1254)).ToString());
 					}
 				}
 				// The collection is fetched once and then enumerated again for each queued key.
 				managementObjectSearcher = new ManagementObjectSearcher(Resources2.Strings.IfH6Q52Rg(1336));
-				ManagementObjectCollection managementObjectCollection2 = (ManagementObjectCollection)cH1eTPHhCCS2LoT0HnC(managementObjectSearcher);
-				IEnumerator enumerator = (IEnumerator)AiJDL067UEO71OhWE7B(arrayList);
+				ManagementObjectCollection managementObjectCollection2 = (ManagementObjectCollection)ColorCodec.GetManagementObjects(managementObjectSearcher);
+				IEnumerator enumerator = (IEnumerator)ColorCodec.GetListEnumerator(arrayList);
 				try
 				{
-					while (sUOPqU69HPTNhsro2aD(enumerator))
+					while (ByteSource.MoveNextOf(enumerator))
 					{
 						string value = (string)enumerator.Current;
 						// A fresh enumerator per key restarts the scan from the first object for
 						// every candidate.
-						using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator2 = (ManagementObjectCollection.ManagementObjectEnumerator)pBa2e0HKoLGlpFV5YdG(managementObjectCollection2))
+						using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator2 = (ManagementObjectCollection.ManagementObjectEnumerator)ColorCodec.GetManagementEnumerator(managementObjectCollection2))
 						{
-							while (ByC5TxHdUN4s7axTBow(managementObjectEnumerator2))
+							while (ColorCodec.MoveNextManagement(managementObjectEnumerator2))
 							{
-								ManagementObject managementObject = (ManagementObject)zmdCQnHq40Zvy31cW8D(managementObjectEnumerator2);
-								if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1406)) == null)
+								ManagementObject managementObject = (ManagementObject)ColorCodec.GetCurrentManagementObject(managementObjectEnumerator2);
+								if (ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1406)) == null)
 								{
 									continue;
 								}
-								string deviceId = E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1406)).ToString();
+								string deviceId = ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1406)).ToString();
 								if (!(deviceId == value))
 								{
 									continue;
 								}
-								if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1308)) == null)
+								if (ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1308)) == null)
 								{
 									continue;
 								}
-								object serial = E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1308));
-								if (serial == null || JHI9llHwPY1Jrqyf6Z0(serial.ToString(), string.Empty) || xxVM0vHvBgyD17qGx0v(serial.ToString(), 0) == GFP46CHrNYsZcZfNqQb(31))
+								object serial = ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1308));
+								if (serial == null || ColorCodec.EqualStrings(serial.ToString(), string.Empty) || ColorCodec.GetCharAt(serial.ToString(), 0) == ColorCodec.IntToChar(31))
 								{
 									// A matching object with an unusable serial ends the search
 									// for this key only, and the next queued key is tried.
@@ -100,7 +100,7 @@ namespace App.HardwareInfo
 								}
 								// Surrounding whitespace is trimmed and every occurrence of this
 								// substring is removed before caching.
-								cachedSerialNumber = serial.ToString().Trim().Replace((string)prnjM5H7pP1jo2L7vMs(320), "");
+								cachedSerialNumber = serial.ToString().Trim().Replace((string)ColorCodec.GetResourceString(320), "");
 								return cachedSerialNumber;
 							}
 						}
@@ -113,7 +113,7 @@ namespace App.HardwareInfo
 					IDisposable disposable = enumerator as IDisposable;
 					if (disposable != null)
 					{
-						pubAZ0HQussNCCJR30E(disposable);
+						ColorCodec.DisposeObject(disposable);
 					}
 				}
 			}
@@ -137,7 +137,7 @@ namespace App.HardwareInfo
 			cachedFlag4 = true;
 			try
 			{
-				cachedSystemUuid = (string)WYsLFX6kuAJ3OqqeUs2();
+				cachedSystemUuid = (string)ReadProcessorId2();
 			}
 			catch
 			{
@@ -162,62 +162,62 @@ namespace App.HardwareInfo
 				// resolve their keys in a second collection. Unlike that method, every drive
 				// passing the filters is queued, and none is checked for its own serial.
 				ArrayList arrayList = new ArrayList();
-				using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator)pBa2e0HKoLGlpFV5YdG(XtL3rH6RWwSxs3QjP0t(new ManagementObjectSearcher((string)prnjM5H7pP1jo2L7vMs(1192)))))
+				using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator)ColorCodec.GetManagementEnumerator(ColorCodec.GetManagementObjects(new ManagementObjectSearcher((string)ColorCodec.GetResourceString(1192)))))
 				{
-					while (ByC5TxHdUN4s7axTBow(managementObjectEnumerator))
+					while (ColorCodec.MoveNextManagement(managementObjectEnumerator))
 					{
-						ManagementObject managementObject = (ManagementObject)zmdCQnHq40Zvy31cW8D(managementObjectEnumerator);
-						if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1254)) == null)
+						ManagementObject managementObject = (ManagementObject)ColorCodec.GetCurrentManagementObject(managementObjectEnumerator);
+						if (ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1254)) == null)
 						{
 							continue;
 						}
-						if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1140)) == null)
+						if (ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1140)) == null)
 						{
 							continue;
 						}
-						if (!wFTDavHpslwQQ9RAxuc(E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1140)).ToString(), prnjM5H7pP1jo2L7vMs(1170)))
+						if (!ColorCodec.NotEqualStrings(ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1140)).ToString(), ColorCodec.GetResourceString(1170)))
 						{
 							continue;
 						}
-						if (!wFTDavHpslwQQ9RAxuc(E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1140)).ToString(), Resources2.Strings.IfH6Q52Rg(1180)))
+						if (!ColorCodec.NotEqualStrings(ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1140)).ToString(), Resources2.Strings.IfH6Q52Rg(1180)))
 						{
 							continue;
 						}
-						arrayList.Add(E4eSqsHc2j0JbYWXkJV(managementObject, Resources2.Strings.IfH6Q52Rg(1254)).ToString());
+						arrayList.Add(ColorCodec.GetManagementProperty(managementObject, Resources2.Strings.IfH6Q52Rg(1254)).ToString());
 					}
 				}
-				ManagementObjectCollection managementObjectCollection = new ManagementObjectSearcher((string)prnjM5H7pP1jo2L7vMs(1336)).Get();
-				IEnumerator enumerator = (IEnumerator)AiJDL067UEO71OhWE7B(arrayList);
+				ManagementObjectCollection managementObjectCollection = new ManagementObjectSearcher((string)ColorCodec.GetResourceString(1336)).Get();
+				IEnumerator enumerator = (IEnumerator)ColorCodec.GetListEnumerator(arrayList);
 				try
 				{
 					while (enumerator.MoveNext())
 					{
 						string value = (string)enumerator.Current;
-						using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator2 = (ManagementObjectCollection.ManagementObjectEnumerator)pBa2e0HKoLGlpFV5YdG(managementObjectCollection))
+						using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator2 = (ManagementObjectCollection.ManagementObjectEnumerator)ColorCodec.GetManagementEnumerator(managementObjectCollection))
 						{
 							while (managementObjectEnumerator2.MoveNext())
 							{
-								ManagementObject managementObject = (ManagementObject)zmdCQnHq40Zvy31cW8D(managementObjectEnumerator2);
-								if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1406)) == null)
+								ManagementObject managementObject = (ManagementObject)ColorCodec.GetCurrentManagementObject(managementObjectEnumerator2);
+								if (ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1406)) == null)
 								{
 									continue;
 								}
-								if (!JHI9llHwPY1Jrqyf6Z0(E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1406)).ToString(), value))
+								if (!ColorCodec.EqualStrings(ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1406)).ToString(), value))
 								{
 									continue;
 								}
-								if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1308)) == null)
+								if (ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1308)) == null)
 								{
 									continue;
 								}
-								object serial = E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1308));
-								if (serial == null || JHI9llHwPY1Jrqyf6Z0(serial.ToString(), string.Empty) || xxVM0vHvBgyD17qGx0v(serial.ToString(), 0) == GFP46CHrNYsZcZfNqQb(31))
+								object serial = ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1308));
+								if (serial == null || ColorCodec.EqualStrings(serial.ToString(), string.Empty) || ColorCodec.GetCharAt(serial.ToString(), 0) == ColorCodec.IntToChar(31))
 								{
 									// An unusable serial on the matching object moves on to the
 									// next queued key.
 									break;
 								}
-								cachedBaseboardSerial = (string)j5HYrCHPNGVP6wDjapI(serial.ToString());
+								cachedBaseboardSerial = (string)ColorCodec.TrimString(serial.ToString());
 								return cachedBaseboardSerial;
 							}
 						}
@@ -228,7 +228,7 @@ namespace App.HardwareInfo
 					IDisposable disposable = enumerator as IDisposable;
 					if (disposable != null)
 					{
-						pubAZ0HQussNCCJR30E(disposable);
+						ColorCodec.DisposeObject(disposable);
 					}
 				}
 			}
@@ -249,11 +249,11 @@ namespace App.HardwareInfo
 				try
 				{
 					string value = string.Empty;
-					ManagementClass managementClass = new ManagementClass((string)prnjM5H7pP1jo2L7vMs(908));
-					ManagementObjectCollection managementObjectCollection = (ManagementObjectCollection)LPb8LSHJvrsubFxkDPR(managementClass);
-					using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator)pBa2e0HKoLGlpFV5YdG(managementObjectCollection))
+					ManagementClass managementClass = new ManagementClass((string)ColorCodec.GetResourceString(908));
+					ManagementObjectCollection managementObjectCollection = (ManagementObjectCollection)ColorCodec.GetInstancesOf(managementClass);
+					using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator)ColorCodec.GetManagementEnumerator(managementObjectCollection))
 					{
-						while (ByC5TxHdUN4s7axTBow(managementObjectEnumerator))
+						while (ColorCodec.MoveNextManagement(managementObjectEnumerator))
 						{
 							ManagementObject managementObject = (ManagementObject)(object)managementObjectEnumerator.Current;
 							if (value == string.Empty)
@@ -262,10 +262,10 @@ namespace App.HardwareInfo
 								// remaining objects are still tried.
 								try
 								{
-									value = ((PropertyData)fqMiDQHSOhwEBnLunTa(N2NNQQH8MTQ6D6JMqnP(managementObject), prnjM5H7pP1jo2L7vMs(964))).Value.ToString();
+									value = ((PropertyData)ColorCodec.GetPropertyByName(ColorCodec.GetProperties(managementObject), ColorCodec.GetResourceString(964))).Value.ToString();
 									// The first object with a non-empty value wins. An empty value
 									// is reset so the next object is tried.
-									if (NhcD7OH9IKMrpVZFLiZ(value) != 0)
+									if (ColorCodec.GetStringLength(value) != 0)
 									{
 										break;
 									}
@@ -285,7 +285,7 @@ namespace App.HardwareInfo
 				biosVersionLoaded = true;
 			}
 			// An empty result is normalised to "" and still counts as loaded.
-			if (!JHI9llHwPY1Jrqyf6Z0(cachedBiosVersion, string.Empty))
+			if (!ColorCodec.EqualStrings(cachedBiosVersion, string.Empty))
 			{
 				return cachedBiosVersion;
 			}
@@ -304,18 +304,18 @@ namespace App.HardwareInfo
 					// This test is always true here, since text was just set to empty.
 					if (text == string.Empty)
 					{
-						ManagementClass managementClass = new ManagementClass((string)prnjM5H7pP1jo2L7vMs(1450));
-						ManagementObjectCollection managementObjectCollection = (ManagementObjectCollection)LPb8LSHJvrsubFxkDPR(managementClass);
-						using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator)pBa2e0HKoLGlpFV5YdG(managementObjectCollection))
+						ManagementClass managementClass = new ManagementClass((string)ColorCodec.GetResourceString(1450));
+						ManagementObjectCollection managementObjectCollection = (ManagementObjectCollection)ColorCodec.GetInstancesOf(managementClass);
+						using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator)ColorCodec.GetManagementEnumerator(managementObjectCollection))
 						{
-							while (ByC5TxHdUN4s7axTBow(managementObjectEnumerator))
+							while (ColorCodec.MoveNextManagement(managementObjectEnumerator))
 							{
-								ManagementObject managementObject = (ManagementObject)zmdCQnHq40Zvy31cW8D(managementObjectEnumerator);
-								if (JHI9llHwPY1Jrqyf6Z0(text, string.Empty))
+								ManagementObject managementObject = (ManagementObject)ColorCodec.GetCurrentManagementObject(managementObjectEnumerator);
+								if (ColorCodec.EqualStrings(text, string.Empty))
 								{
 									try
 									{
-										string value2 = FBTUoYHyVh0ivCqdVsr(((PropertyDataCollection)N2NNQQH8MTQ6D6JMqnP(managementObject))[(string)prnjM5H7pP1jo2L7vMs(1308)]).ToString();
+										string value2 = ColorCodec.GetPropertyValue(((PropertyDataCollection)ColorCodec.GetProperties(managementObject))[(string)ColorCodec.GetResourceString(1308)]).ToString();
 										text = value2;
 										// The loop stops at the first object with a non-empty
 										// serial. Empty ones are skipped.
@@ -341,7 +341,7 @@ namespace App.HardwareInfo
 				// failure yields "" on every later call.
 				cachedFlag7 = true;
 			}
-			if (JHI9llHwPY1Jrqyf6Z0(cachedDiskSerial, string.Empty))
+			if (ColorCodec.EqualStrings(cachedDiskSerial, string.Empty))
 			{
 				cachedDiskSerial = "";
 			}
@@ -356,13 +356,13 @@ namespace App.HardwareInfo
 				try
 				{
 					string value = string.Empty;
-					ManagementClass managementClass = new ManagementClass((string)prnjM5H7pP1jo2L7vMs(1492));
-					ManagementObjectCollection managementObjectCollection = (ManagementObjectCollection)LPb8LSHJvrsubFxkDPR(managementClass);
+					ManagementClass managementClass = new ManagementClass((string)ColorCodec.GetResourceString(1492));
+					ManagementObjectCollection managementObjectCollection = (ManagementObjectCollection)ColorCodec.GetInstancesOf(managementClass);
 					using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator = managementObjectCollection.GetEnumerator())
 					{
-						while (ByC5TxHdUN4s7axTBow(managementObjectEnumerator))
+						while (ColorCodec.MoveNextManagement(managementObjectEnumerator))
 						{
-							ManagementObject managementObject = (ManagementObject)zmdCQnHq40Zvy31cW8D(managementObjectEnumerator);
+							ManagementObject managementObject = (ManagementObject)ColorCodec.GetCurrentManagementObject(managementObjectEnumerator);
 							// Once a value has been found, the next iteration ends the loop, so
 							// only the first qualifying object is used.
 							if (!(value == string.Empty))
@@ -371,12 +371,12 @@ namespace App.HardwareInfo
 							}
 							try
 							{
-								if (E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1562)) != null)
+								if (ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1562)) != null)
 								{
 									// Objects whose flag property is false are skipped. An object
 									// missing that property entirely is skipped without reading
 									// the identifier.
-									if (!(bool)E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1562)))
+									if (!(bool)ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1562)))
 									{
 										continue;
 									}
@@ -384,10 +384,10 @@ namespace App.HardwareInfo
 									{
 										continue;
 									}
-									value = E4eSqsHc2j0JbYWXkJV(managementObject, prnjM5H7pP1jo2L7vMs(1584)).ToString();
+									value = ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1584)).ToString();
 									// Every occurrence of this substring is removed from the
 									// identifier before caching.
-									value = value.Replace((string)prnjM5H7pP1jo2L7vMs(1608), "");
+									value = value.Replace((string)ColorCodec.GetResourceString(1608), "");
 								}
 							}
 							catch
@@ -397,19 +397,19 @@ namespace App.HardwareInfo
 					}
 					// An exception on a single object leaves value empty and moves on. An
 					// exception outside the loop leaves the cached field unchanged.
-					D5ih2Kdexi = value;
+					cachedText8 = value;
 				}
 				catch
 				{
 				}
 				cachedFlag8 = true;
 			}
-			if (!JHI9llHwPY1Jrqyf6Z0(D5ih2Kdexi, string.Empty))
+			if (!ColorCodec.EqualStrings(cachedText8, string.Empty))
 			{
-				return D5ih2Kdexi;
+				return cachedText8;
 			}
-			D5ih2Kdexi = "";
-			return D5ih2Kdexi;
+			cachedText8 = "";
+			return cachedText8;
 		}
 	}
 }

@@ -27,7 +27,7 @@ namespace App.HardwareInfo
                     CopyProperty(node, item, Resources2.Strings.IfH6Q52Rg(776));
                     CopyProperty(node, item, Resources2.Strings.IfH6Q52Rg(804));
                     CopyProperty(node, item, Resources2.Strings.IfH6Q52Rg(822));
-                    inventory.Sections().S6Zu09YpnC(node);
+                    inventory.Sections().Add2(node);
                     // Only the first instance of each class is recorded, so the resulting
                     // inventory stays the same from one run to the next on the same hardware.
                     break;
@@ -45,7 +45,7 @@ namespace App.HardwareInfo
                 {
                     ConfigNode node = new ConfigNode(Resources2.Strings.IfH6Q52Rg(894));
                     CopyProperty(node, item, Resources2.Strings.IfH6Q52Rg(776));
-                    inventory.Sections().S6Zu09YpnC(node);
+                    inventory.Sections().Add2(node);
                     break;
                 }
             }
@@ -63,7 +63,7 @@ namespace App.HardwareInfo
                     CopyProperty(node, item, Resources2.Strings.IfH6Q52Rg(776));
                     CopyProperty(node, item, Resources2.Strings.IfH6Q52Rg(28));
                     CopyProperty(node, item, Resources2.Strings.IfH6Q52Rg(964));
-                    inventory.Sections().S6Zu09YpnC(node);
+                    inventory.Sections().Add2(node);
                     break;
                 }
             }
@@ -74,12 +74,17 @@ namespace App.HardwareInfo
             return inventory;
         }
 
+        internal static byte[] CollectSystemInventory()
+        {
+            return CollectInventory().GetBytes();
+        }
+
         private static void CopyProperty(ConfigNode node, ManagementObject source, string name)
         {
             object value = source.Properties[name].Value;
             // A missing property value is stored as an empty string, so every node always holds
             // the same set of entries.
-            node.TbHu6UVGT4(name, value == null ? "" : value.ToString(), "");
+            node.Put(name, value == null ? "" : value.ToString(), "");
         }
 
         public string GetHexFingerprint()
@@ -104,7 +109,7 @@ namespace App.HardwareInfo
             parts[1] = Convert.ToByte(date.Year.ToString(Resources2.Strings.IfH6Q52Rg(1640)).Substring(2, 2));
             parts[2] = Convert.ToByte(date.Month);
             parts[3] = Convert.ToByte(date.Day);
-            return (string)NqD4NtHapWL68fpnSXY(parts);
+            return CompressBytes(parts);
         }
 
         public static DateTime DecodeDateToken(string token)
@@ -125,7 +130,7 @@ namespace App.HardwareInfo
             stream.Position = 0L;
 
             ColorTools tools = new ColorTools();
-            parts = (byte[])RyMr7N6BnQrNTZJjfPA(tools, stream, true);
+            parts = (byte[])AppSettings.DeserializeStream(tools, stream, true);
 
             string yearFormat = Resources2.Strings.IfH6Q52Rg(1648);
             // The two year bytes are formatted and joined back into a number, so 20 and 24 rebuild
@@ -151,7 +156,7 @@ namespace App.HardwareInfo
             ColorTools tools = new ColorTools();
             // The stream is encrypted first, and the result of that is then passed on to produce
             // the returned string.
-            return (string)eevQe06j0SXkYpWjZMl(tools.EncryptStream(stream, true));
+            return ToHexString(tools.EncryptStream(stream, true));
         }
 
         public static string DecryptString(string text, byte[] key)
@@ -169,8 +174,8 @@ namespace App.HardwareInfo
             stream.Position = 0L;
 
             ColorTools tools = new ColorTools();
-            byte[] result = (byte[])a51P2360gdAXWS3HRyT(tools, stream, key, true);
-            return (string)KiopZ463wIMTpXXjrnE(ehno5bHErb05VhVAWu9(result));
+            byte[] result = (byte[])AppSettings.EncryptWithKey(tools, stream, key, true);
+            return (string)ColorCodec.TrimString(AppSettings.ToBase64String(result));
         }
 
         public static string EncryptToBase64(string text, byte[] key)
@@ -186,7 +191,7 @@ namespace App.HardwareInfo
             stream.Position = 0L;
 
             ColorTools tools = new ColorTools();
-            byte[] result = (byte[])a51P2360gdAXWS3HRyT(tools, stream, key, true);
+            byte[] result = (byte[])AppSettings.EncryptWithKey(tools, stream, key, true);
             return Convert.ToBase64String(result);
         }
 
@@ -199,7 +204,7 @@ namespace App.HardwareInfo
             stream.Position = 0L;
 
             ColorTools tools = new ColorTools();
-            byte[] decrypted = (byte[])XWbOGj6uUh4gWoWH1d4(tools, stream, key, true);
+            byte[] decrypted = (byte[])AppSettings.DecryptWithKey(tools, stream, key, true);
 
             string result = "";
             for (int i = 0; i < decrypted.Length; i++)

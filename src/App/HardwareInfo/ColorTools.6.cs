@@ -30,7 +30,7 @@ namespace App.HardwareInfo
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object ForwardFlagsToThird(bool first, bool second, bool third, bool fourth)
 			{
-				return ColorTools.BuildFlagSegment(first, second, third, fourth);
+				return ColorTools.BuildMachineKey(first, second, third, fourth);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object ForwardFlagsToFourth(bool first, bool second, bool third, bool fourth)
@@ -105,7 +105,7 @@ namespace App.HardwareInfo
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object GetHelperValue()
 			{
-				return ColorTools.ComputeHelperValue();
+				return ColorTools.ReadSystemUuid();
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static int ListAdd(object list, object item)
@@ -181,6 +181,61 @@ namespace App.HardwareInfo
 			internal static void InvokeRemoteStop()
 			{
 				Startup.InitializerHost.Warmup();
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static object GetResourceString(int id)
+			{
+				return Resources2.Strings.IfH6Q52Rg(id);
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static object DecodeBlob(object text)
+			{
+				return Resources2.Strings.Process(System.Text.Encoding.ASCII.GetBytes((string)text));
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static object GetProperties(object managementObject)
+			{
+				return ((System.Management.ManagementBaseObject)managementObject).Properties;
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static object GetPropertyByName(object properties, object name)
+			{
+				return ((System.Management.PropertyDataCollection)properties)[(string)name];
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static object GetPropertyValue(object property)
+			{
+				return ((System.Management.PropertyData)property).Value;
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static object GetInstancesOf(object managementClass)
+			{
+				return ((System.Management.ManagementClass)managementClass).GetInstances();
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static object GetListEnumerator(object list)
+			{
+				return ((System.Collections.ArrayList)list).GetEnumerator();
+			}
+			/// <summary>
+			/// Runs once: the expected groups are taken from this machine's own legacy code,
+			/// normalised as ValidateCode normalises the code it checks.
+			/// </summary>
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static void CollectHardwareIds()
+			{
+				if (HasRun)
+				{
+					return;
+				}
+				HasRun = true;
+				string code = ((string)ReplaceString(ToUpperString(ComputeLegacyCode(true, true, true, true)), GetResourceString(990), "")).Trim();
+				ExpectedPrefix = (string)AppSettings.SubstringRange(code, 0, 4);
+				AllowedCodes = new System.Collections.ArrayList();
+				ListAdd(AllowedCodes, AppSettings.SubstringRange(code, 4, 4));
+				ExpectedChecksum = (string)AppSettings.SubstringRange(code, 8, 4);
+				Addresses = new System.Collections.ArrayList();
+				ListAdd(Addresses, AppSettings.SubstringRange(code, 12, 4));
 			}
 		}
 
@@ -421,6 +476,156 @@ namespace App.HardwareInfo
 				{
 					throw new System.ArgumentException();
 				}
+			}
+
+			/// <summary>
+			/// The DER DigestInfo prefix of an MD5 digest (PKCS #1), with byte 13 set to 0 because
+			/// VerifyHashSignature zeroes that byte of the block before comparing.
+			/// </summary>
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			static CustomRsa()
+			{
+				CustomRsa.expectedHeader = new byte[] { 0x30, 0x20, 0x30, 0x0C, 0x06, 0x08, 0x2A, 0x86, 0x48, 0x86, 0xF7, 0x0D, 0x02, 0x00, 0x05, 0x00, 0x04, 0x10 };
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static System.Xml.XmlNodeType MoveToContent(object reader)
+			{
+				return ((System.Xml.XmlReader)reader).MoveToContent();
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static object GetLocalName(object reader)
+			{
+				return ((System.Xml.XmlReader)reader).LocalName;
+			}
+			/// <summary>
+			/// When the element's name is the one looked for, its Base64 text becomes the field.
+			/// </summary>
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static bool TryReadValue(object reader, object localName, object name, ref ColorTools.BigNumber field)
+			{
+				if ((string)localName != (string)name)
+				{
+					return false;
+				}
+				field = new ColorTools.BigNumber(System.Convert.FromBase64String(((System.Xml.XmlReader)reader).ReadElementString()));
+				return true;
+			}
+			/// <summary>
+			/// Moves past a start tag that matched no key part, into its children, so the parts
+			/// inside the root element are still read.
+			/// </summary>
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static void SkipElement(object reader)
+			{
+				((System.Xml.XmlReader)reader).Read();
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static object GetString(int id)
+			{
+				return Resources2.Strings.GetString(id);
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static bool IsSameReference(object first, object second)
+			{
+				return object.ReferenceEquals(first, second);
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static object BigNumberToBytes(object number)
+			{
+				return ((ColorTools.BigNumber)number).GetBytes();
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static bool IsGreaterOrEqual(object first, object second)
+			{
+				return (ColorTools.BigNumber)first >= (ColorTools.BigNumber)second;
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static object ModPow(object value, object exponent, object modulus)
+			{
+				return ((ColorTools.BigNumber)value).ModPow((ColorTools.BigNumber)exponent, (ColorTools.BigNumber)modulus);
+			}
+			/// <summary>
+			/// Left-pads the bytes with zeros to the given length.
+			/// </summary>
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static byte[] ToFixedLength(byte[] data, int length)
+			{
+				byte[] result = new byte[length];
+				System.Array.Copy(data, 0, result, length - data.Length, data.Length);
+				return result;
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static bool BytesEqual(byte[] first, int firstIndex, byte[] second, int secondIndex, int count)
+			{
+				for (int i = 0; i < count; i++)
+				{
+					if (first[firstIndex + i] != second[secondIndex + i])
+					{
+						return false;
+					}
+				}
+				return true;
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal static object ComputeDigest(object data)
+			{
+				return System.Security.Cryptography.MD5.Create().ComputeHash((byte[])data);
+			}
+		}
+
+		/// <summary>
+		/// An unsigned integer read from and written as big-endian bytes, as RSA parameters are.
+		/// </summary>
+		internal sealed class BigNumber
+		{
+			private System.Numerics.BigInteger value;
+
+			private BigNumber(System.Numerics.BigInteger value)
+			{
+				this.value = value;
+			}
+
+			public BigNumber(byte[] data)
+			{
+				// BigInteger reads little-endian two's complement, so the bytes are reversed and a
+				// zero byte keeps the value positive.
+				byte[] little = new byte[data.Length + 1];
+				for (int i = 0; i < data.Length; i++)
+				{
+					little[i] = data[data.Length - 1 - i];
+				}
+				this.value = new System.Numerics.BigInteger(little);
+			}
+
+			public byte[] GetBytes()
+			{
+				byte[] little = this.value.ToByteArray();
+				int length = little.Length;
+				if (length > 1 && little[length - 1] == 0)
+				{
+					length--;
+				}
+				byte[] result = new byte[length];
+				for (int i = 0; i < length; i++)
+				{
+					result[i] = little[length - 1 - i];
+				}
+				return result;
+			}
+
+			public BigNumber ModPow(BigNumber exponent, BigNumber modulus)
+			{
+				return new BigNumber(System.Numerics.BigInteger.ModPow(this.value, exponent.value, modulus.value));
+			}
+
+			public static bool operator >=(BigNumber left, BigNumber right)
+			{
+				return left.value >= right.value;
+			}
+
+			public static bool operator <=(BigNumber left, BigNumber right)
+			{
+				return left.value <= right.value;
 			}
 		}
 	}

@@ -13,6 +13,34 @@ namespace App.HardwareInfo
     {
         internal sealed partial class AsymmetricKeyHolder
         {
+            /// <summary>
+            /// The key loaded by InitializeFromText.
+            /// </summary>
+            internal CustomRsa Key;
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            internal void InitializeFromText(string xml)
+            {
+                Key = new CustomRsa();
+                LoadXmlKey(Key, xml);
+            }
+
+            /// <summary>
+            /// Answers false where verifying throws, as for a malformed signature or key.
+            /// </summary>
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            internal static bool TryVerify(CustomRsa rsa, byte[] data, byte[] signature)
+            {
+                try
+                {
+                    return rsa.VerifyDataSignature(data, signature);
+                }
+                catch
+                {
+                    return false;
+                }
+            }
+
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static bool IsDisabled()
             {
@@ -541,6 +569,27 @@ namespace App.HardwareInfo
                 : this(reader, default(ParseState))
             {
                 Refresh();
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public ByteSource(TextReader reader, ParseState style)
+            {
+                Startup.InitializerHost.Warmup();
+                configReader = new ConfigReader();
+                keyNames = new ArrayList();
+                InitializeBase(this);
+                ReadEntry(CreateReader(reader, style));
+            }
+
+            /// <summary>
+            /// The document as WriteTo writes it, in UTF-8.
+            /// </summary>
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public byte[] GetBytes()
+            {
+                StringWriter writer = new StringWriter();
+                WriteTo(writer);
+                return Encoding.UTF8.GetBytes(writer.ToString());
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]

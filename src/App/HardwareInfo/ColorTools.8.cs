@@ -14,12 +14,12 @@ namespace App.HardwareInfo {
             	[MethodImpl(MethodImplOptions.NoInlining)] public ByteSource()
             	{
             		Startup.InitializerHost.Warmup();
-            		AC7qacheBs = new ConfigReader();
+            		configReader = new ConfigReader();
             		keyNames = new ArrayList();
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] public ConfigReader Sections()
             	{
-            		return AC7qacheBs;
+            		return configReader;
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] public void WriteTo(TextWriter textWriter)
             	{
@@ -55,11 +55,11 @@ namespace App.HardwareInfo {
             		}
             		// Sections follow any leading comment lines, so a comment read before the
             		// first section header is written back above it.
-            		for (sectionIndex = 0; sectionIndex < CountSections(AC7qacheBs); sectionIndex++)
+            		for (sectionIndex = 0; sectionIndex < CountSections(configReader); sectionIndex++)
             		{
-            			section = (ConfigNode)GetSectionAt(AC7qacheBs, sectionIndex);
+            			section = (ConfigNode)GetSectionAt(configReader, sectionIndex);
             			WriteEntry(writer, section.Name, GetValueOf(section));
-            			for (settingIndex = 0; settingIndex < section.Fip3lZe4g2(); settingIndex++)
+            			for (settingIndex = 0; settingIndex < section.GetEntryCount(); settingIndex++)
             			{
             				setting = (ConfigSetting)GetEntryAt(section, settingIndex);
             				// Only key and comment entries are written; an entry of any other kind
@@ -111,14 +111,14 @@ namespace App.HardwareInfo {
             				case TokenKind.Section:
             					inSection = true;
             					// When a section name repeats, the earlier section is handed to
-            					// aZduFaO9CU before the new one is added, so a later header with
+            					// Remove2 before the new one is added, so a later header with
             					// the same name does not sit beside the first.
-            					if (FindSection(AC7qacheBs, reader.Name) != null)
+            					if (FindSection(configReader, reader.Name) != null)
             					{
-            						AC7qacheBs.aZduFaO9CU((string)GetName(reader));
+            						configReader.Remove2((string)GetName(reader));
             					}
             					section = new ConfigNode((string)GetName(reader), (string)GetText(reader));
-            					AddSection(AC7qacheBs, section);
+            					AddSection(configReader, section);
             					break;
             				case TokenKind.Key:
             					// A key before any section header reaches AddEntry with a null
@@ -132,7 +132,7 @@ namespace App.HardwareInfo {
             					// go into keyNames and are written first by WriteTo.
             					if (inSection)
             					{
-            						section.FrpuQxEhtb((string)GetText(reader));
+            						section.AddGenerated((string)GetText(reader));
             					}
             					else
             					{
@@ -197,19 +197,19 @@ namespace App.HardwareInfo {
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetSectionAt(object sections, int index)
             	{
-            		return ((ConfigReader)sections).gx33I0bUfd(index);
+            		return ((ConfigReader)sections)[index];
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetValueOf(object section)
             	{
-            		return ((ConfigNode)section).gVy3m8KZtG();
+            		return ((ConfigNode)section).GetComment();
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static void WriteEntry(object writer, object name, object comment)
             	{
-            		((OutputWriter)writer).ioJunK13bM((string)name, (string)comment);
+            		((OutputWriter)writer).WriteNamedValue((string)name, (string)comment);
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetEntryAt(object section, int index)
             	{
-            		return ((ConfigNode)section).vuAusOttvk(index);
+            		return ((ConfigNode)section).GetEntryAt(index);
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetKeyName(object setting)
             	{
@@ -225,11 +225,11 @@ namespace App.HardwareInfo {
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static void WriteKeyValue(object writer, object key, object value, object comment)
             	{
-            		((OutputWriter)writer).j0DuAnxJa7((string)key, (string)value, (string)comment);
+            		((OutputWriter)writer).WriteQualifiedValue((string)key, (string)value, (string)comment);
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static void WriteLine(object writer, object text)
             	{
-            		((OutputWriter)writer).LBNuM5lv6P((string)text);
+            		((OutputWriter)writer).WriteOptionalLine((string)text);
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static int CountSections(object sections)
             	{
@@ -237,7 +237,7 @@ namespace App.HardwareInfo {
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static void Flush(object writer)
             	{
-            		((OutputWriter)writer).mVDumZe4nF();
+            		((OutputWriter)writer).Dispose2();
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static void SetFlag(object reader, bool value)
             	{
@@ -257,7 +257,7 @@ namespace App.HardwareInfo {
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static object FindSection(object sections, object name)
             	{
-            		return ((ConfigReader)sections).wt93J26867((string)name);
+            		return ((ConfigReader)sections)[(string)name];
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetName(object reader)
             	{
@@ -265,11 +265,11 @@ namespace App.HardwareInfo {
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static void AddSection(object sections, object section)
             	{
-            		((ConfigReader)sections).S6Zu09YpnC((ConfigNode)section);
+            		((ConfigReader)sections).Add2((ConfigNode)section);
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static void AddEntry(object section, object key, object value, object comment)
             	{
-            		((ConfigNode)section).TbHu6UVGT4((string)key, (string)value, (string)comment);
+            		((ConfigNode)section).Put((string)key, (string)value, (string)comment);
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static bool IsAtEnd(object reader)
             	{
@@ -304,9 +304,9 @@ namespace App.HardwareInfo {
             }
             [MethodImpl(MethodImplOptions.NoInlining)] public int ColumnNumber()
             {
-            	// The column is read from the reader's GetLine; it is 0 when no reader is
+            	// The column is read from the reader's GetColumn; it is 0 when no reader is
             	// attached.
-            	if (lineParser != null) return lineParser.GetLine(); return 0;
+            	if (lineParser != null) return lineParser.GetColumn(); return 0;
             }
             public override string Message
             {
@@ -315,24 +315,28 @@ namespace App.HardwareInfo {
             		// With no reader attached, the base message is returned unchanged. Otherwise
             		// it is formatted with the invariant culture so the numbers do not vary with
             		// the user's locale, and the column is passed before the line.
-            		if (lineParser == null) return (string)GetMessage(this);
-            		else return (string)FormatMessage(GetInvariantCulture(), BoxInt(2736), new object[] { GetMessage(this), ColumnNumber(), LineNumber() });
+            		if (lineParser == null) return base.Message;
+            		else return (string)FormatMessage(GetInvariantCulture(), BoxInt(2736), new object[] { base.Message, ColumnNumber(), LineNumber() });
             	}
             }
             [MethodImpl(MethodImplOptions.NoInlining)] public ConfigException() : base()
             {
-                TouchDiagnostics();
+                Startup.InitializerHost.Warmup();
                 // The parameterless constructor fills detail from the resource string, so detail
                 // is never left empty.
                 detail = (string)BoxInt(2802);
             }
             [MethodImpl(MethodImplOptions.NoInlining)] public ConfigException(string message, Exception innerException) : base(message, innerException)
             {
-                TouchDiagnostics();
+                Startup.InitializerHost.Warmup();
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)] public ConfigException(ConfigReader2 reader, string message) : this(message)
+            {
+                lineParser = reader;
             }
             [MethodImpl(MethodImplOptions.NoInlining)] public ConfigException(string message) : base(message)
             {
-                TouchDiagnostics();
+                Startup.InitializerHost.Warmup();
                 detail = message;
             }
             [MethodImpl(MethodImplOptions.NoInlining)] public override void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -343,7 +347,7 @@ namespace App.HardwareInfo {
             	if (lineParser == null) return;
             	// The column and the line go under two separate names so both can be read back
             	// independently.
-            	AddSerializedValue(info, BoxInt(2848), lineParser.GetLine());
+            	AddSerializedValue(info, BoxInt(2848), lineParser.GetColumn());
             	info.AddValue((string)BoxInt(2872), GetReaderLine(lineParser));
             }
             [MethodImpl(MethodImplOptions.NoInlining)] static ConfigException()

@@ -18,7 +18,7 @@ namespace App.HardwareInfo {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static int GetReaderLine(object e)
 			{
-				return ((ConfigReader2)e).GetColumn();
+				return ((ConfigReader2)e).GetLine();
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -72,6 +72,15 @@ namespace App.HardwareInfo {
 			private string value;
 
 			private string comment;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public ConfigSetting(string name, string value, TokenKind kind, string comment)
+			{
+				this.name = name;
+				this.value = value;
+				this.kind = kind;
+				this.comment = comment;
+			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
@@ -342,7 +351,7 @@ namespace App.HardwareInfo {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void Dispose()
 			{
-				GqYKwx1p1VsQ1bWkE9A(this, true);
+				Dispose(true);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -362,7 +371,7 @@ namespace App.HardwareInfo {
 				// Returns a copy, so changes a caller makes to the array do not alter the
 				// separators this reader uses.
 				char[] e = new char[valueSeparators.Length];
-				PmQCWa1Pc1Ry295WGQW(valueSeparators, 0, e, 0, valueSeparators.Length);
+				CopyArray(valueSeparators, 0, e, 0, valueSeparators.Length);
 				return e;
 			}
 
@@ -373,7 +382,7 @@ namespace App.HardwareInfo {
 				// required.
 				if (e.Length < 1)
 				{
-					throw new ArgumentException((string)CqdTIF1riMo0SKuusOV(2900));
+					throw new ArgumentException((string)OutputWriter.GetResourceString(2900));
 				}
 				valueSeparators = e;
 			}
@@ -385,11 +394,11 @@ namespace App.HardwareInfo {
 				// the work only once.
 				if (!disposed)
 				{
-					YUhpAi1zJHda8XrOi7j(reader);
+					CloseTextReader(reader);
 					disposed = true;
 					if (e)
 					{
-						s9liewY7COFoRWbu3Gw(this);
+						OutputWriter.SuppressFinalizer(this);
 					}
 				}
 			}
@@ -399,15 +408,15 @@ namespace App.HardwareInfo {
 			{
 				// Passes false, marking that this call comes from the finalizer and not from
 				// Dispose.
-				GqYKwx1p1VsQ1bWkE9A(this, false);
+				Dispose(false);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private void FlushBuffers()
 			{
-				ByATBpYkgvLFQDLc90V(nameBuffer, 0, CajwvaY9TFjtMcH03NN(nameBuffer));
-				ByATBpYkgvLFQDLc90V(valueBuffer, 0, CajwvaY9TFjtMcH03NN(valueBuffer));
-				ByATBpYkgvLFQDLc90V(commentBuffer, 0, CajwvaY9TFjtMcH03NN(commentBuffer));
+				OutputWriter.RemoveFromBuilder(nameBuffer, 0, OutputWriter.GetBuilderLength(nameBuffer));
+				OutputWriter.RemoveFromBuilder(valueBuffer, 0, OutputWriter.GetBuilderLength(valueBuffer));
+				OutputWriter.RemoveFromBuilder(commentBuffer, 0, OutputWriter.GetBuilderLength(commentBuffer));
 				state = TokenKind.Empty;
 				hasComment = false;
 			}
@@ -416,15 +425,15 @@ namespace App.HardwareInfo {
 			private bool ReadLine()
 			{
 				bool result = true;
-				int ch = TqDupVICVS();
+				int ch = PeekChar();
 				FlushBuffers();
 				// Buffers are cleared before the character is dispatched, so every entry starts
 				// from empty name, value and comment text and no comment from the previous entry
 				// remains.
-				if (pkhuTNTGXR(ch))
+				if (IsCommentDelimiter(ch))
 				{
 					state = TokenKind.Empty;
-					o7su7lwUPE();
+					ReadChar();
 					ReadCommentText();
 					return result;
 				}
@@ -441,18 +450,18 @@ namespace App.HardwareInfo {
 				case ' ':
 				case '\t':
 				case '\r':
-					tvUul0lE6G();
+					SkipWhiteSpace();
 					ReadLine();
 					break;
 				case '\n':
-					o7su7lwUPE();
+					ReadChar();
 					break;
 				// An opening bracket at the start of an entry begins a section header.
 				case '[':
-					hTYu5paIpb();
+					ReadSectionHeader();
 					break;
 				default:
-					PEGuu3GSHl();
+					ReadKeyLine();
 					break;
 				}
 				return result;
@@ -462,17 +471,170 @@ namespace App.HardwareInfo {
 			private void ReadCommentText()
 			{
 				int ch = -1;
-				tvUul0lE6G();
+				SkipWhiteSpace();
 				// The comment flag is set before any text is read, so an empty comment still
 				// counts as present.
 				hasComment = true;
 				do
 				{
-					ch = o7su7lwUPE();
-					oGiP3OYRVNXm1aiUuSL(commentBuffer, (char)ch);
+					ch = ReadChar();
+					OutputWriter.AppendToBuilder(commentBuffer, (char)ch);
 				}
-				while (!eCruiOPAUS(ch));
-				Uy2uqyewov(commentBuffer);
+				while (!IsEndOfLine(ch));
+				TrimTrailingWhiteSpace(commentBuffer);
+			}
+
+			/// <summary>
+			/// The next character without reading it; -1 at the end of the text.
+			/// </summary>
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private int PeekChar()
+			{
+				return reader.Peek();
+			}
+
+			/// <summary>
+			/// Reads one character. After a line break the line grows by one and the column starts
+			/// again at 1, so both always point at the next character to be read.
+			/// </summary>
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private int ReadChar()
+			{
+				int ch = reader.Read();
+				if (ch == '\n')
+				{
+					line++;
+					column = 1;
+				}
+				else
+				{
+					column++;
+				}
+				return ch;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private bool IsCommentDelimiter(int ch)
+			{
+				return Array.IndexOf(nameSeparators, (char)ch) >= 0;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private void SkipWhiteSpace()
+			{
+				while (PeekChar() == ' ' || PeekChar() == '\t' || PeekChar() == '\r')
+				{
+					ReadChar();
+				}
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private static bool IsEndOfLine(int ch)
+			{
+				return ch == '\n' || ch == -1;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private static void TrimTrailingWhiteSpace(StringBuilder text)
+			{
+				while (text.Length > 0 && char.IsWhiteSpace(text[text.Length - 1]))
+				{
+					text.Remove(text.Length - 1, 1);
+				}
+			}
+
+			/// <summary>
+			/// Reads "[name]" and an optional comment after it. A line that ends before the closing
+			/// bracket throws, pointing at the end of that line.
+			/// </summary>
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private void ReadSectionHeader()
+			{
+				state = TokenKind.Section;
+				ReadChar();
+				int ch = PeekChar();
+				while (ch != ']')
+				{
+					if (IsEndOfLine(ch))
+					{
+						throw new ConfigException(this, (string)ConfigException.BoxInt(2802));
+					}
+					OutputWriter.AppendToBuilder(nameBuffer, (char)ReadChar());
+					ch = PeekChar();
+				}
+				ReadChar();
+				SkipWhiteSpace();
+				if (IsCommentDelimiter(PeekChar()))
+				{
+					ReadChar();
+					ReadCommentText();
+					return;
+				}
+				while (!IsEndOfLine(ReadChar()))
+				{
+				}
+			}
+
+			/// <summary>
+			/// Reads "name=value" with any of the value separators. With ignoreSpace on, a comment
+			/// delimiter after the value starts a comment; surrounding quotes are taken off the
+			/// value. A line without a separator throws unless hasValue is on, and is then a key
+			/// with an empty value.
+			/// </summary>
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private void ReadKeyLine()
+			{
+				state = TokenKind.Key;
+				int ch = PeekChar();
+				while (Array.IndexOf(valueSeparators, (char)ch) < 0)
+				{
+					if (IsEndOfLine(ch))
+					{
+						if (!hasValue)
+						{
+							throw new ConfigException(this, (string)ConfigException.BoxInt(2802));
+						}
+						break;
+					}
+					OutputWriter.AppendToBuilder(nameBuffer, (char)ReadChar());
+					ch = PeekChar();
+				}
+				TrimTrailingWhiteSpace(nameBuffer);
+				ReadChar();
+				if (IsEndOfLine(ch))
+				{
+					return;
+				}
+				SkipWhiteSpace();
+				ch = ReadChar();
+				while (!IsEndOfLine(ch))
+				{
+					if (ignoreSpace && IsCommentDelimiter(ch))
+					{
+						ReadCommentText();
+						break;
+					}
+					OutputWriter.AppendToBuilder(valueBuffer, (char)ch);
+					ch = ReadChar();
+				}
+				TrimTrailingWhiteSpace(valueBuffer);
+				if (valueBuffer.Length > 1 && valueBuffer[0] == '"' && valueBuffer[valueBuffer.Length - 1] == '"')
+				{
+					OutputWriter.RemoveFromBuilder(valueBuffer, valueBuffer.Length - 1, 1);
+					OutputWriter.RemoveFromBuilder(valueBuffer, 0, 1);
+				}
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static void CloseTextReader(object textReader)
+			{
+				((TextReader)textReader).Close();
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static void CopyArray(object source, int sourceIndex, object destination, int destinationIndex, int length)
+			{
+				Array.Copy((Array)source, sourceIndex, (Array)destination, destinationIndex, length);
 			}
 		}
 	}

@@ -109,7 +109,7 @@ namespace App.HardwareInfo
 			byte[] array = new byte[stream.Length];
 			stream.Read(array, 0, array.Length);
 			stream.Close();
-			return EncryptBytes(array, key);
+			return EncryptStreamWithKey(new MemoryStream(array), key, false);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -134,7 +134,7 @@ namespace App.HardwareInfo
 				{
 					ivBytes[j] = Convert.ToByte(iv[j]);
 				}
-				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)CreateAlgorithm();
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)Resources2.Strings.CreateCipher();
 				algorithm.Mode = CipherMode.CBC;
 				ICryptoTransform transform = algorithm.CreateEncryptor(keyBytes, ivBytes);
 				MemoryStream memoryStream = new MemoryStream();
@@ -212,7 +212,7 @@ namespace App.HardwareInfo
 				{
 					ivBytes[j] = Convert.ToByte(iv[j]);
 				}
-				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)CreateAlgorithm();
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)Resources2.Strings.CreateCipher();
 				algorithm.Mode = CipherMode.CBC;
 				ICryptoTransform transform = algorithm.CreateEncryptor(keyBytes, ivBytes);
 				MemoryStream memoryStream = new MemoryStream();
@@ -252,7 +252,7 @@ namespace App.HardwareInfo
 				{
 					ivBytes[i] = Convert.ToByte(iv[i]);
 				}
-				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)CreateAlgorithm();
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)Resources2.Strings.CreateCipher();
 				algorithm.Mode = CipherMode.CBC;
 				ICryptoTransform transform = algorithm.CreateEncryptor(key, ivBytes);
 				MemoryStream memoryStream = new MemoryStream();
@@ -312,7 +312,7 @@ namespace App.HardwareInfo
 				{
 					ivBytes[j] = Convert.ToByte(iv[j]);
 				}
-				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)CreateAlgorithm();
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)Resources2.Strings.CreateCipher();
 				algorithm.Mode = CipherMode.CBC;
 				ICryptoTransform transform = algorithm.CreateDecryptor(keyBytes, ivBytes);
 				MemoryStream memoryStream = new MemoryStream();
@@ -329,6 +329,50 @@ namespace App.HardwareInfo
 			{
 			}
 			return new byte[1];
+		}
+
+		/// <summary>
+		/// The decrypting twin of EncryptStreamWithKey: the caller's key with the default or the
+		/// alternate IV.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public byte[] DecryptStreamWithKey(MemoryStream data, byte[] key, bool useAlternateIv)
+		{
+			try
+			{
+				string iv = useAlternateIv ? alternateIv : defaultIv;
+				byte[] ivBytes = new byte[iv.Length];
+				for (int i = 0; i < iv.Length; i++)
+				{
+					ivBytes[i] = Convert.ToByte(iv[i]);
+				}
+				SymmetricAlgorithm algorithm = Resources2.Strings.CreateCipher();
+				algorithm.Mode = CipherMode.CBC;
+				byte[] input = data.ToArray();
+				return algorithm.CreateDecryptor(key, ivBytes).TransformFinalBlock(input, 0, input.Length);
+			}
+			catch
+			{
+			}
+			return new byte[1];
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object DecodeString(int id)
+		{
+			return Resources2.Strings.GetString(id);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void WriteLog(string text)
+		{
+			System.Diagnostics.Trace.WriteLine(text);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void InitializeBase(object instance)
+		{
+			// The original called the base constructor here; object's needs no call.
 		}
 	}
 }

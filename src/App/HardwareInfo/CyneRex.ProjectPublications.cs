@@ -28,18 +28,18 @@ namespace App.HardwareInfo
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static string BuildCode(bool flag1, bool flag2, bool flag3, bool flag4)
             {
-                string code = (string)CreateCipherSeed(flag1, flag2, flag3, flag4);
+                string code = (string)BuildFirstSegment(flag1, flag2, flag3, flag4);
                 // Decoding runs before the provider is initialised. Encoding runs after it, since
                 // it relies on that provider.
                 byte[] decoded = (byte[])DecodeBlob(code);
-                InitializeProvider();
-                byte[] encoded = (byte[])EncodeText(code);
+                Checksum.ResetCrc();
+                byte[] encoded = (byte[])Checksum.ToAsciiBytes(code);
                 code = "";
                 // The encoded bytes are written first and the decoded bytes after them, so
                 // changing this order changes every code produced for the same machine.
                 for (int i = 0; i < encoded.Length; i++)
                 {
-                    code = (string)ConcatStrings(code, encoded[i].ToString((string)GetResourceString(996)));
+                    code = (string)Checksum.ConcatStrings(code, encoded[i].ToString((string)GetResourceString(996)));
                 }
                 for (int i = 0; i < decoded.Length; i++)
                 {
@@ -48,38 +48,38 @@ namespace App.HardwareInfo
                 // Only the first 20 hex characters are kept. With two characters per byte, the
                 // encoded and decoded bytes together must give at least ten bytes, or the slice
                 // cannot yield five full groups.
-                code = (string)Slice(code, 0, 20);
+                code = (string)AppSettings.SubstringRange(code, 0, 20);
 
                 // Five four-character groups alternate with four separators: a 20-character code
                 // becomes 24 characters. ValidateCode strips the separators again.
                 string[] parts = new string[9];
-                parts[0] = (string)Slice(code, 0, 4);
+                parts[0] = (string)AppSettings.SubstringRange(code, 0, 4);
                 parts[1] = (string)GetResourceString(990);
-                parts[2] = (string)Slice(code, 4, 4);
+                parts[2] = (string)AppSettings.SubstringRange(code, 4, 4);
                 parts[3] = (string)GetResourceString(990);
                 parts[4] = code.Substring(8, 4);
                 parts[5] = (string)GetResourceString(990);
-                parts[6] = (string)Slice(code, 12, 4);
+                parts[6] = (string)AppSettings.SubstringRange(code, 12, 4);
                 parts[7] = Resources2.Strings.IfH6Q52Rg(990);
-                parts[8] = (string)Slice(code, 16, 4);
+                parts[8] = (string)AppSettings.SubstringRange(code, 16, 4);
                 return string.Concat(parts);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static string BuildCodeVariant(bool flag1, bool flag2, bool flag3, bool flag4)
             {
-                string code = (string)CreateCipherStream(flag1, flag2, flag3, flag4);
+                string code = (string)BuildSecondSegment(flag1, flag2, flag3, flag4);
                 byte[] decoded = (byte[])DecodeBlob(code);
-                InitializeProvider();
-                byte[] encoded = (byte[])EncodeText(code);
+                Checksum.ResetCrc();
+                byte[] encoded = (byte[])Checksum.ToAsciiBytes(code);
                 code = "";
                 for (int i = 0; i < encoded.Length; i++)
                 {
-                    code = (string)ConcatStrings(code, encoded[i].ToString((string)GetResourceString(996)));
+                    code = (string)Checksum.ConcatStrings(code, encoded[i].ToString((string)GetResourceString(996)));
                 }
                 for (int i = 0; i < decoded.Length; i++)
                 {
-                    code = (string)ConcatStrings(code, decoded[i].ToString((string)GetResourceString(996)));
+                    code = (string)Checksum.ConcatStrings(code, decoded[i].ToString((string)GetResourceString(996)));
                 }
                 // BuildCodeVariant and BuildCodeFallback follow the same layout as BuildCode and
                 // differ only in the seed source. Codes stay comparable only while all three keep
@@ -87,16 +87,16 @@ namespace App.HardwareInfo
                 code = code.Substring(0, 20);
 
                 string[] parts = new string[9];
-                parts[0] = (string)Slice(code, 0, 4);
+                parts[0] = (string)AppSettings.SubstringRange(code, 0, 4);
                 parts[1] = Resources2.Strings.IfH6Q52Rg(990);
-                parts[2] = (string)Slice(code, 4, 4);
+                parts[2] = (string)AppSettings.SubstringRange(code, 4, 4);
                 parts[3] = (string)GetResourceString(990);
-                parts[4] = (string)Slice(code, 8, 4);
+                parts[4] = (string)AppSettings.SubstringRange(code, 8, 4);
                 parts[5] = (string)GetResourceString(990);
-                parts[6] = (string)Slice(code, 12, 4);
+                parts[6] = (string)AppSettings.SubstringRange(code, 12, 4);
                 parts[7] = (string)GetResourceString(990);
-                parts[8] = (string)Slice(code, 16, 4);
-                return (string)JoinParts(parts);
+                parts[8] = (string)AppSettings.SubstringRange(code, 16, 4);
+                return (string)OutputWriter.ConcatArray(parts);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -104,30 +104,30 @@ namespace App.HardwareInfo
             {
                 string code = (string)ForwardFlagsToFirst(flag1, flag2, flag3, flag4);
                 byte[] decoded = (byte[])DecodeBlob(code);
-                InitializeProvider();
-                byte[] encoded = (byte[])EncodeText(code);
+                Checksum.ResetCrc();
+                byte[] encoded = (byte[])Checksum.ToAsciiBytes(code);
                 code = "";
                 for (int i = 0; i < encoded.Length; i++)
                 {
-                    code = (string)ConcatStrings(code, encoded[i].ToString((string)GetResourceString(996)));
+                    code = (string)Checksum.ConcatStrings(code, encoded[i].ToString((string)GetResourceString(996)));
                 }
                 for (int i = 0; i < decoded.Length; i++)
                 {
-                    code = (string)ConcatStrings(code, decoded[i].ToString((string)GetResourceString(996)));
+                    code = (string)Checksum.ConcatStrings(code, decoded[i].ToString((string)GetResourceString(996)));
                 }
                 code = code.Substring(0, 20);
 
                 string[] parts = new string[9];
-                parts[0] = (string)Slice(code, 0, 4);
+                parts[0] = (string)AppSettings.SubstringRange(code, 0, 4);
                 parts[1] = Resources2.Strings.IfH6Q52Rg(990);
-                parts[2] = (string)Slice(code, 4, 4);
+                parts[2] = (string)AppSettings.SubstringRange(code, 4, 4);
                 parts[3] = (string)GetResourceString(990);
-                parts[4] = (string)Slice(code, 8, 4);
+                parts[4] = (string)AppSettings.SubstringRange(code, 8, 4);
                 parts[5] = (string)GetResourceString(990);
-                parts[6] = (string)Slice(code, 12, 4);
+                parts[6] = (string)AppSettings.SubstringRange(code, 12, 4);
                 parts[7] = (string)GetResourceString(990);
-                parts[8] = (string)Slice(code, 16, 4);
-                return (string)JoinParts(parts);
+                parts[8] = (string)AppSettings.SubstringRange(code, 16, 4);
+                return (string)OutputWriter.ConcatArray(parts);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -172,7 +172,7 @@ namespace App.HardwareInfo
                 // The input is read as three fixed three-character decimal fields for red, green
                 // and blue, so it must be at least nine characters long. A shorter string makes
                 // Substring throw.
-                return ColorFromArgb(System.Convert.ToByte((string)Slice(text, 0, 3)), ParseByte(Slice(text, 3, 3)), ParseByte(text.Substring(6, 3)));
+                return ColorFromArgb(System.Convert.ToByte((string)AppSettings.SubstringRange(text, 0, 3)), ParseByte(AppSettings.SubstringRange(text, 3, 3)), ParseByte(text.Substring(6, 3)));
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -208,19 +208,19 @@ namespace App.HardwareInfo
 
                 // Each check is skipped when its flag is false, so calling with all four flags
                 // false accepts any non-null code of 16 or more characters.
-                if (checkPrefix && NotEqualStrings(Slice(normalized, 0, 4), ExpectedPrefix))
+                if (checkPrefix && NotEqualStrings(AppSettings.SubstringRange(normalized, 0, 4), ExpectedPrefix))
                 {
                     return false;
                 }
-                if (checkAllowed && !AllowedCodes.Contains(Slice(normalized, 4, 4)))
+                if (checkAllowed && !AllowedCodes.Contains(AppSettings.SubstringRange(normalized, 4, 4)))
                 {
                     return false;
                 }
-                if (checkChecksum && NotEqualStrings(Slice(normalized, 8, 4), ExpectedChecksum))
+                if (checkChecksum && NotEqualStrings(AppSettings.SubstringRange(normalized, 8, 4), ExpectedChecksum))
                 {
                     return false;
                 }
-                if (checkAddress && !ListContains(Addresses, Slice(normalized, 12, 4)))
+                if (checkAddress && !ListContains(Addresses, AppSettings.SubstringRange(normalized, 12, 4)))
                 {
                     return false;
                 }
