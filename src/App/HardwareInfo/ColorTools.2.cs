@@ -87,7 +87,7 @@ internal sealed partial class ColorTools
 
 	public static void WriteBytesToFile(string pathToFile)
 	{
-        ByteSource source = new ByteSource();
+        ByteSource source = CollectInventory();
         byte[] buffer = source.GetBytes();
         // FileMode.Create overwrites an existing file, truncating it to the new buffer length.
         FileStream fileStream = new FileStream(pathToFile, FileMode.Create, FileAccess.ReadWrite);
