@@ -196,7 +196,7 @@ namespace App.HardwareInfo
 
             public void CopyTo2(ConfigNode[] e, Int32 o)
             {
-                ((ICollection)sections).CopyTo(e, o);
+                sections.Values.CopyTo(e, o);
             }
             public IEnumerator GetEnumerator()
             {
