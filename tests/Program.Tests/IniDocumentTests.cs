@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Runtime.Serialization;
 using App.HardwareInfo;
 using Xunit;
 using Strings = Resources2.Strings;
@@ -72,6 +73,10 @@ namespace Program.Tests
             Assert.Equal(3, key.LineNumber());
             Assert.Equal(4, key.ColumnNumber());
             Assert.NotNull(key.Message);
+            SerializationInfo info = new SerializationInfo(typeof(ColorTools.ConfigException), new FormatterConverter());
+            key.GetObjectData(info, new StreamingContext());
+            Assert.Equal(4, info.GetInt32(Strings.Get(2848)));
+            Assert.Equal(3, info.GetInt32(Strings.Get(2872)));
         }
 
         [Fact]

@@ -341,7 +341,7 @@ namespace App.HardwareInfo {
             }
             [MethodImpl(MethodImplOptions.NoInlining)] public override void GetObjectData(SerializationInfo info, StreamingContext context)
             {
-            	GetObjectDataInto(this, info, context);
+            	base.GetObjectData(info, context);
             	// Position values are stored only when a reader is attached, so a reader must
             	// handle serialized data that lacks both names.
             	if (lineParser == null) return;
