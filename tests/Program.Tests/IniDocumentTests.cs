@@ -38,6 +38,8 @@ namespace Program.Tests
             Assert.Equal(ColorTools.TokenKind.Comment, section.GetEntryAt(2).GetKind());
             Assert.Equal("own line", section.GetEntryAt(2).GetComment());
             Assert.Null(section.GetEntryAt(3).GetComment());
+            Assert.Equal("note", Load("[a] ; head\nk=v ; note").Sections()["a"].GetEntryAt(0).GetComment());
+            Assert.Equal("head", Load("[a] ; head").Sections()["a"].GetComment());
         }
 
         [Fact]

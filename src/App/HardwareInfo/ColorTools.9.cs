@@ -534,10 +534,14 @@ namespace App.HardwareInfo {
 				return ch == '\n' || ch == -1;
 			}
 
+			/// <summary>
+			/// Drops trailing white space and the end-of-text mark, which ReadCommentText appends as
+			/// (char)-1 when the text ends without a line break.
+			/// </summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static void TrimTrailingWhiteSpace(StringBuilder text)
 			{
-				while (text.Length > 0 && char.IsWhiteSpace(text[text.Length - 1]))
+				while (text.Length > 0 && (char.IsWhiteSpace(text[text.Length - 1]) || text[text.Length - 1] == '\uffff'))
 				{
 					text.Remove(text.Length - 1, 1);
 				}
