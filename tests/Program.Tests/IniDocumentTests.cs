@@ -40,6 +40,7 @@ namespace Program.Tests
             Assert.Null(section.GetEntryAt(3).GetComment());
             Assert.Equal("note", Load("[a] ; head\nk=v ; note").Sections()["a"].GetEntryAt(0).GetComment());
             Assert.Equal("head", Load("[a] ; head").Sections()["a"].GetComment());
+            Assert.Equal("tail", Load("[a]\nk=v\n; tail").Sections()["a"].GetEntryAt(1).GetComment());
         }
 
         [Fact]
