@@ -72,6 +72,16 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void DecryptingFailuresReachTheCaller()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllBytes(path, new byte[5]);
+
+            Assert.Throws<CryptographicException>(() => new ColorTools().DecryptFileToText(path));
+            Assert.Throws<CryptographicException>(() => ColorTools.DecryptFromBase64(Convert.ToBase64String(new byte[5]), new byte[32]));
+        }
+
+        [Fact]
         public void ColoursReadThreeDecimalFields()
         {
             Color color = ColorTools.ColorCodec.FromHexString("255128000");

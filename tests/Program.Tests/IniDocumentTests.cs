@@ -76,6 +76,7 @@ namespace Program.Tests
             Assert.Equal(3, key.LineNumber());
             Assert.Equal(4, key.ColumnNumber());
             Assert.NotNull(key.Message);
+            Assert.Throws<ColorTools.ConfigException>(() => Load("k=v\n[s]\n"));
             SerializationInfo info = new SerializationInfo(typeof(ColorTools.ConfigException), new FormatterConverter());
             key.GetObjectData(info, new StreamingContext());
             Assert.Equal(4, info.GetInt32(Strings.Get(2848)));
@@ -180,6 +181,7 @@ namespace Program.Tests
             writer.AutoFlush = true;
             writer.WriteKeyValue("k", "v");
             writer.Close2();
+            writer.Dispose();
 
             Assert.Throws<InvalidOperationException>(() => writer.WriteSectionStart("t"));
             string space = Strings.Get(320);

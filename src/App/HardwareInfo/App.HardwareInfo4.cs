@@ -177,7 +177,7 @@ namespace App.HardwareInfo
 
             public void Add2(ConfigNode e)
             {
-                if (sections.Contains(e))
+                if (sections.Contains(e.Name))
                 {
                     throw new ArgumentException("Параметр PhpAssemblyAction содержит повторяющийся ключ");
                 }

@@ -93,11 +93,11 @@ namespace App.HardwareInfo
 			protected virtual void Dispose(bool disposing)
 			{
 				// The disposed flag makes repeated Dispose calls do nothing. The text writer is
-				// closed before its base stream.
+				// closed before its base stream, where it has one.
 				if (!disposed)
 				{
 					writer.Close();
-					CloseStream(baseStream);
+					if (baseStream != null) CloseStream(baseStream);
 					disposed = true;
 					if (disposing)
 					{

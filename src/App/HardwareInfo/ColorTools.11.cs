@@ -594,9 +594,8 @@ namespace App.HardwareInfo
                 } catch {
                     ShowTimestamps = true;
                 }
-                // ShowSeconds is read from two keys in turn. The second read always overwrites the
-                // first: when the second key is absent, the result is false whatever the first key
-                // held. An invalid value in either key throws.
+                // ShowSeconds is read from two keys in turn: the second, when present, overrides the
+                // first. An invalid value in either key throws.
                 if (o.GetValue(Strings.Get(10016)) != null) {
                     ShowSeconds = bool.Parse(o.GetValue(Strings.Get(10016)));
                 } else {
@@ -604,8 +603,6 @@ namespace App.HardwareInfo
                 }
                 if (o.GetValue(Strings.Get(9758)) != null) {
                     ShowSeconds = bool.Parse(o.GetValue(Strings.Get(9758)));
-                } else {
-                    ShowSeconds = false;
                 }
 
                 // EnableCompression is always false after a load and is not read from the store.

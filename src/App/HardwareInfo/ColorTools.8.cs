@@ -82,16 +82,21 @@ namespace App.HardwareInfo {
             		Flush(writer);
             	}
             	/// <summary>
-            	/// Creating the StreamWriter replaces any existing file at the path. If WriteTo
-            	/// throws, Close is skipped and the file handle stays open until the writer is
-            	/// finalised.
+            	/// Creating the StreamWriter replaces any existing file at the path. The file is
+            	/// closed even when WriteTo throws.
             	/// </summary>
             	[MethodImpl(MethodImplOptions.NoInlining)] public void SaveTo(string path)
             	{
             		StreamWriter writer;
             		writer = new StreamWriter(path);
-            		WriteTo(writer);
-            		writer.Close();
+            		try
+            		{
+            			WriteTo(writer);
+            		}
+            		finally
+            		{
+            			writer.Close();
+            		}
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] private void ReadEntry(ConfigReader2 reader)
             	{
@@ -104,46 +109,51 @@ namespace App.HardwareInfo {
             		section = null;
             		// The loop runs while the reader reports another token; the helper is named
             		// IsAtEnd but returns the reader's ReadEntry result, so true means keep going.
-            		while (IsAtEnd(reader))
+            		try
             		{
-            			switch (GetTokenKind(reader))
+            			while (IsAtEnd(reader))
             			{
-            				case TokenKind.Section:
-            					inSection = true;
-            					// When a section name repeats, the earlier section is handed to
-            					// Remove2 before the new one is added, so a later header with
-            					// the same name does not sit beside the first.
-            					if (FindSection(configReader, reader.Name) != null)
-            					{
-            						configReader.Remove2((string)GetName(reader));
-            					}
-            					section = new ConfigNode((string)GetName(reader), (string)GetText(reader));
-            					AddSection(configReader, section);
-            					break;
-            				case TokenKind.Key:
-            					// A key before any section header reaches AddEntry with a null
-            					// section, so the text is expected to open with a section or with
-            					// comments only.
-            					AddEntry(section, GetName(reader), reader.GetValueText(), GetText(reader));
-            					break;
-            				case TokenKind.Comment:
-            					// Comments after the first header stay with the current section so
-            					// their order among its keys is kept; comments before any header
-            					// go into keyNames and are written first by WriteTo.
-            					if (inSection)
-            					{
-            						section.AddGenerated((string)GetText(reader));
-            					}
-            					else
-            					{
-            						AddKeyName(keyNames, GetText(reader));
-            					}
-            					break;
+            				switch (GetTokenKind(reader))
+            				{
+            					case TokenKind.Section:
+            						inSection = true;
+            						// When a section name repeats, the earlier section is handed to
+            						// Remove2 before the new one is added, so a later header with
+            						// the same name does not sit beside the first.
+            						if (FindSection(configReader, reader.Name) != null)
+            						{
+            							configReader.Remove2((string)GetName(reader));
+            						}
+            						section = new ConfigNode((string)GetName(reader), (string)GetText(reader));
+            						AddSection(configReader, section);
+            						break;
+            					case TokenKind.Key:
+            						// A key before any section header is a parse error, so the text must
+            						// open with a section or with comments only.
+            						if (section == null) throw new ConfigException(reader, (string)ConfigException.BoxInt(2802));
+            						AddEntry(section, GetName(reader), reader.GetValueText(), GetText(reader));
+            						break;
+            					case TokenKind.Comment:
+            						// Comments after the first header stay with the current section so
+            						// their order among its keys is kept; comments before any header
+            						// go into keyNames and are written first by WriteTo.
+            						if (inSection)
+            						{
+            							section.AddGenerated((string)GetText(reader));
+            						}
+            						else
+            						{
+            							AddKeyName(keyNames, GetText(reader));
+            						}
+            						break;
+            				}
             			}
             		}
-            		// The reader is closed only after the loop ends; an exception thrown while
-            		// reading leaves it open.
-            		SkipLine(reader);
+            		finally
+            		{
+            			// The reader is closed when the loop ends or reading throws.
+            			SkipLine(reader);
+            		}
             	}
             	/// <summary>
             	/// Builds a reader for one layout variant. Any style other than ColonSeparated and

@@ -68,11 +68,18 @@ namespace App.HardwareInfo
 		public byte[] EncryptFileToBytes(string path, bool useAlternate)
 		{
 			FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
-			byte[] array = new byte[stream.Length];
-			stream.Read(array, 0, array.Length);
+			byte[] array;
+			try
+			{
+				array = new byte[stream.Length];
+				stream.Read(array, 0, array.Length);
+			}
+			finally
+			{
+				stream.Close();
+			}
 			MemoryStream memoryStream = new MemoryStream();
 			memoryStream.Write(array, 0, array.Length);
-			stream.Close();
 			return EncryptStream(memoryStream, useAlternate);
 		}
 
@@ -93,9 +100,16 @@ namespace App.HardwareInfo
 		public string DecryptFileToText(string path)
 		{
 			FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read);
-			byte[] array = new byte[stream.Length];
-			stream.Read(array, 0, array.Length);
-			stream.Close();
+			byte[] array;
+			try
+			{
+				array = new byte[stream.Length];
+				stream.Read(array, 0, array.Length);
+			}
+			finally
+			{
+				stream.Close();
+			}
 			MemoryStream memoryStream = new MemoryStream();
 			memoryStream.Write(array, 0, array.Length);
 			byte[] decrypted = DecryptStream(memoryStream, true);
@@ -106,9 +120,16 @@ namespace App.HardwareInfo
 		public byte[] ReadFileWithKey(string path, byte[] key)
 		{
 			FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
-			byte[] array = new byte[stream.Length];
-			stream.Read(array, 0, array.Length);
-			stream.Close();
+			byte[] array;
+			try
+			{
+				array = new byte[stream.Length];
+				stream.Read(array, 0, array.Length);
+			}
+			finally
+			{
+				stream.Close();
+			}
 			return EncryptStreamWithKey(new MemoryStream(array), key, false);
 		}
 
@@ -282,53 +303,53 @@ namespace App.HardwareInfo
 		public byte[] DecryptFileToBytes(string path, bool useAlternate)
 		{
 			FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
-			byte[] array = new byte[stream.Length];
-			stream.Read(array, 0, array.Length);
+			byte[] array;
+			try
+			{
+				array = new byte[stream.Length];
+				stream.Read(array, 0, array.Length);
+			}
+			finally
+			{
+				stream.Close();
+			}
 			MemoryStream memoryStream = new MemoryStream();
 			memoryStream.Write(array, 0, array.Length);
-			stream.Close();
 			return DecryptStream(memoryStream, useAlternate);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public byte[] DecryptStream(MemoryStream data, bool useAlternate)
 		{
-			try
+			string key = defaultKey;
+			string iv = defaultIv;
+			if (useAlternate)
 			{
-				string key = defaultKey;
-				string iv = defaultIv;
-				if (useAlternate)
-				{
-					key = alternateKey;
-					iv = alternateIv;
-				}
-				byte[] keyBytes = new byte[key.Length];
-				for (int i = 0; i < key.Length; i++)
-				{
-					keyBytes[i] = Convert.ToByte(key[i]);
-				}
-				byte[] ivBytes = new byte[iv.Length];
-				for (int j = 0; j < iv.Length; j++)
-				{
-					ivBytes[j] = Convert.ToByte(iv[j]);
-				}
-				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)Resources2.Strings.CreateCipher();
-				algorithm.Mode = CipherMode.CBC;
-				ICryptoTransform transform = algorithm.CreateDecryptor(keyBytes, ivBytes);
-				MemoryStream memoryStream = new MemoryStream();
-				CryptoStream cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Write);
-				byte[] input = data.ToArray();
-				cryptoStream.Write(input, 0, input.Length);
-				cryptoStream.FlushFinalBlock();
-				byte[] result = memoryStream.ToArray();
-				memoryStream.Close();
-				cryptoStream.Close();
-				return result;
+				key = alternateKey;
+				iv = alternateIv;
 			}
-			catch
+			byte[] keyBytes = new byte[key.Length];
+			for (int i = 0; i < key.Length; i++)
 			{
+				keyBytes[i] = Convert.ToByte(key[i]);
 			}
-			return new byte[1];
+			byte[] ivBytes = new byte[iv.Length];
+			for (int j = 0; j < iv.Length; j++)
+			{
+				ivBytes[j] = Convert.ToByte(iv[j]);
+			}
+			SymmetricAlgorithm algorithm = (SymmetricAlgorithm)Resources2.Strings.CreateCipher();
+			algorithm.Mode = CipherMode.CBC;
+			ICryptoTransform transform = algorithm.CreateDecryptor(keyBytes, ivBytes);
+			MemoryStream memoryStream = new MemoryStream();
+			CryptoStream cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Write);
+			byte[] input = data.ToArray();
+			cryptoStream.Write(input, 0, input.Length);
+			cryptoStream.FlushFinalBlock();
+			byte[] result = memoryStream.ToArray();
+			memoryStream.Close();
+			cryptoStream.Close();
+			return result;
 		}
 
 		/// <summary>
@@ -338,23 +359,16 @@ namespace App.HardwareInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public byte[] DecryptStreamWithKey(MemoryStream data, byte[] key, bool useAlternateIv)
 		{
-			try
+			string iv = useAlternateIv ? alternateIv : defaultIv;
+			byte[] ivBytes = new byte[iv.Length];
+			for (int i = 0; i < iv.Length; i++)
 			{
-				string iv = useAlternateIv ? alternateIv : defaultIv;
-				byte[] ivBytes = new byte[iv.Length];
-				for (int i = 0; i < iv.Length; i++)
-				{
-					ivBytes[i] = Convert.ToByte(iv[i]);
-				}
-				SymmetricAlgorithm algorithm = Resources2.Strings.CreateCipher();
-				algorithm.Mode = CipherMode.CBC;
-				byte[] input = data.ToArray();
-				return algorithm.CreateDecryptor(key, ivBytes).TransformFinalBlock(input, 0, input.Length);
+				ivBytes[i] = Convert.ToByte(iv[i]);
 			}
-			catch
-			{
-			}
-			return new byte[1];
+			SymmetricAlgorithm algorithm = Resources2.Strings.CreateCipher();
+			algorithm.Mode = CipherMode.CBC;
+			byte[] input = data.ToArray();
+			return algorithm.CreateDecryptor(key, ivBytes).TransformFinalBlock(input, 0, input.Length);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
