@@ -67,17 +67,7 @@ namespace App.HardwareInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public byte[] EncryptFileToBytes(string path, bool useAlternate)
 		{
-			FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
-			byte[] array;
-			try
-			{
-				array = new byte[stream.Length];
-				stream.Read(array, 0, array.Length);
-			}
-			finally
-			{
-				stream.Close();
-			}
+			byte[] array = File.ReadAllBytes(path);
 			MemoryStream memoryStream = new MemoryStream();
 			memoryStream.Write(array, 0, array.Length);
 			return EncryptStream(memoryStream, useAlternate);
@@ -99,17 +89,7 @@ namespace App.HardwareInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string DecryptFileToText(string path)
 		{
-			FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read);
-			byte[] array;
-			try
-			{
-				array = new byte[stream.Length];
-				stream.Read(array, 0, array.Length);
-			}
-			finally
-			{
-				stream.Close();
-			}
+			byte[] array = File.ReadAllBytes(path);
 			MemoryStream memoryStream = new MemoryStream();
 			memoryStream.Write(array, 0, array.Length);
 			byte[] decrypted = DecryptStream(memoryStream, true);
@@ -119,17 +99,7 @@ namespace App.HardwareInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public byte[] ReadFileWithKey(string path, byte[] key)
 		{
-			FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
-			byte[] array;
-			try
-			{
-				array = new byte[stream.Length];
-				stream.Read(array, 0, array.Length);
-			}
-			finally
-			{
-				stream.Close();
-			}
+			byte[] array = File.ReadAllBytes(path);
 			return EncryptStreamWithKey(new MemoryStream(array), key, false);
 		}
 
@@ -302,17 +272,7 @@ namespace App.HardwareInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public byte[] DecryptFileToBytes(string path, bool useAlternate)
 		{
-			FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
-			byte[] array;
-			try
-			{
-				array = new byte[stream.Length];
-				stream.Read(array, 0, array.Length);
-			}
-			finally
-			{
-				stream.Close();
-			}
+			byte[] array = File.ReadAllBytes(path);
 			MemoryStream memoryStream = new MemoryStream();
 			memoryStream.Write(array, 0, array.Length);
 			return DecryptStream(memoryStream, useAlternate);
