@@ -97,7 +97,7 @@ namespace MessageDialogApp {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetResourceById(int e) {
-            return Resources2.Strings.IfH6Q52Rg(e);
+            return Resources2.Strings.GetString(e);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

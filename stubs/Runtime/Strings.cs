@@ -11,11 +11,6 @@ namespace Resources2
 			return "s" + id;
 		}
 
-		internal static string IfH6Q52Rg(int id)
-		{
-			return Get(id);
-		}
-
 		internal static string GetString(int id)
 		{
 			return Get(id);
@@ -26,12 +21,12 @@ namespace Resources2
 			return Rijndael.Create();
 		}
 
-		internal static byte[] Process(byte[] data)
+		internal static byte[] ComputeMd5(byte[] data)
 		{
 			return MD5.Create().ComputeHash(data);
 		}
 
-		internal static byte[] gdmRlLYLq(byte[] data)
+		internal static byte[] ComputeSha1(byte[] data)
 		{
 			return SHA1.Create().ComputeHash(data);
 		}

@@ -98,9 +98,9 @@ namespace App.HardwareInfo
 				return ((System.Text.Encoding)encoding).GetBytes((string)text);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object ProcessBytes(object data)
+			internal static object ComputeMd5(object data)
 			{
-				return Resources2.Strings.Process((byte[])data);
+				return Resources2.Strings.ComputeMd5((byte[])data);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object GetHelperValue()
@@ -185,12 +185,12 @@ namespace App.HardwareInfo
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object GetResourceString(int id)
 			{
-				return Resources2.Strings.IfH6Q52Rg(id);
+				return Resources2.Strings.GetString(id);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object DecodeBlob(object text)
 			{
-				return Resources2.Strings.Process(System.Text.Encoding.ASCII.GetBytes((string)text));
+				return Resources2.Strings.ComputeMd5(System.Text.Encoding.ASCII.GetBytes((string)text));
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object GetProperties(object managementObject)

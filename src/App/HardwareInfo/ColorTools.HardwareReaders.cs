@@ -28,13 +28,13 @@ namespace App.HardwareInfo
 					while (managementObjectEnumerator.MoveNext())
 					{
 						ManagementObject managementObject = (ManagementObject)ColorCodec.GetCurrentManagementObject(managementObjectEnumerator);
-						if (ColorCodec.GetManagementProperty(managementObject, Resources2.Strings.IfH6Q52Rg(1254)) == null)
+						if (ColorCodec.GetManagementProperty(managementObject, Resources2.Strings.GetString(1254)) == null)
 						{
 							continue;
 						}
 						// A drive must match both values tested here and below to be considered.
 						// Failing either one skips it.
-						if (ColorCodec.GetManagementProperty(managementObject, Resources2.Strings.IfH6Q52Rg(1140)) == null || !ColorCodec.NotEqualStrings(managementObject[(string)ColorCodec.GetResourceString(1140)].ToString(), ColorCodec.GetResourceString(1170)))
+						if (ColorCodec.GetManagementProperty(managementObject, Resources2.Strings.GetString(1140)) == null || !ColorCodec.NotEqualStrings(managementObject[(string)ColorCodec.GetResourceString(1140)].ToString(), ColorCodec.GetResourceString(1170)))
 						{
 							continue;
 						}
@@ -44,7 +44,7 @@ namespace App.HardwareInfo
 						}
 						// Drives whose property equals this value are skipped before any serial is
 						// read.
-						if (ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1096)) != null && managementObject[(string)ColorCodec.GetResourceString(1096)].ToString() == Resources2.Strings.IfH6Q52Rg(1274))
+						if (ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1096)) != null && managementObject[(string)ColorCodec.GetResourceString(1096)].ToString() == Resources2.Strings.GetString(1274))
 						{
 							continue;
 						}
@@ -63,7 +63,7 @@ namespace App.HardwareInfo
 					}
 				}
 				// The collection is fetched once and then enumerated again for each queued key.
-				managementObjectSearcher = new ManagementObjectSearcher(Resources2.Strings.IfH6Q52Rg(1336));
+				managementObjectSearcher = new ManagementObjectSearcher(Resources2.Strings.GetString(1336));
 				ManagementObjectCollection managementObjectCollection2 = (ManagementObjectCollection)ColorCodec.GetManagementObjects(managementObjectSearcher);
 				IEnumerator enumerator = (IEnumerator)ColorCodec.GetListEnumerator(arrayList);
 				try
@@ -143,7 +143,7 @@ namespace App.HardwareInfo
 			{
 				// If the lookup throws, a fixed fallback text is cached in place of the
 				// identifier.
-				cachedSystemUuid = Resources2.Strings.IfH6Q52Rg(1416);
+				cachedSystemUuid = Resources2.Strings.GetString(1416);
 			}
 			return cachedSystemUuid;
 		}
@@ -179,11 +179,11 @@ namespace App.HardwareInfo
 						{
 							continue;
 						}
-						if (!ColorCodec.NotEqualStrings(ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1140)).ToString(), Resources2.Strings.IfH6Q52Rg(1180)))
+						if (!ColorCodec.NotEqualStrings(ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1140)).ToString(), Resources2.Strings.GetString(1180)))
 						{
 							continue;
 						}
-						arrayList.Add(ColorCodec.GetManagementProperty(managementObject, Resources2.Strings.IfH6Q52Rg(1254)).ToString());
+						arrayList.Add(ColorCodec.GetManagementProperty(managementObject, Resources2.Strings.GetString(1254)).ToString());
 					}
 				}
 				ManagementObjectCollection managementObjectCollection = new ManagementObjectSearcher((string)ColorCodec.GetResourceString(1336)).Get();
@@ -380,7 +380,7 @@ namespace App.HardwareInfo
 									{
 										continue;
 									}
-									if (managementObject[Resources2.Strings.IfH6Q52Rg(1584)] == null)
+									if (managementObject[Resources2.Strings.GetString(1584)] == null)
 									{
 										continue;
 									}

@@ -36,7 +36,7 @@ namespace App.HardwareInfo {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static object BoxInt(int e)
 			{
-				return Resources2.Strings.IfH6Q52Rg(e);
+				return Resources2.Strings.GetString(e);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]

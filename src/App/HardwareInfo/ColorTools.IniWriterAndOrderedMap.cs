@@ -37,7 +37,7 @@ namespace App.HardwareInfo
 				EnsureWritable();
 				object[] parts = new object[5];
 				parts[0] = key;
-				parts[1] = Resources2.Strings.IfH6Q52Rg(0x140);
+				parts[1] = Resources2.Strings.GetString(0x140);
 				parts[2] = keyValueSeparator;
 				parts[3] = GetResourceString(0x140);
 				parts[4] = QuoteValue(value);
@@ -125,7 +125,7 @@ namespace App.HardwareInfo
 				{
 				case WriterState.Start:
 				case WriterState.Comment:
-					throw new InvalidOperationException(Resources2.Strings.IfH6Q52Rg(0xce8));
+					throw new InvalidOperationException(Resources2.Strings.GetString(0xce8));
 				case WriterState.Closed:
 					throw new InvalidOperationException((string)GetResourceString(0xd26));
 				}
@@ -198,7 +198,7 @@ namespace App.HardwareInfo
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static object GetResourceString(int id)
 			{
-				return Resources2.Strings.IfH6Q52Rg(id);
+				return Resources2.Strings.GetString(id);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static object GetBaseStream(object streamWriter)
@@ -531,7 +531,7 @@ namespace App.HardwareInfo
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private static object GetResourceString(int id)
 			{
-				return Resources2.Strings.IfH6Q52Rg(id);
+				return Resources2.Strings.GetString(id);
 			}
 
 			private sealed class EntryEnumerator : IDictionaryEnumerator

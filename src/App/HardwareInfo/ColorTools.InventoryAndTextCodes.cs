@@ -19,14 +19,14 @@ namespace App.HardwareInfo
             // sections from being collected.
             try
             {
-                ManagementClass managementClass = new ManagementClass(Resources2.Strings.IfH6Q52Rg(740));
+                ManagementClass managementClass = new ManagementClass(Resources2.Strings.GetString(740));
                 ManagementObjectCollection instances = managementClass.GetInstances();
                 foreach (ManagementObject item in instances)
                 {
-                    ConfigNode node = new ConfigNode(Resources2.Strings.IfH6Q52Rg(764));
-                    CopyProperty(node, item, Resources2.Strings.IfH6Q52Rg(776));
-                    CopyProperty(node, item, Resources2.Strings.IfH6Q52Rg(804));
-                    CopyProperty(node, item, Resources2.Strings.IfH6Q52Rg(822));
+                    ConfigNode node = new ConfigNode(Resources2.Strings.GetString(764));
+                    CopyProperty(node, item, Resources2.Strings.GetString(776));
+                    CopyProperty(node, item, Resources2.Strings.GetString(804));
+                    CopyProperty(node, item, Resources2.Strings.GetString(822));
                     inventory.Sections().Add2(node);
                     // Only the first instance of each class is recorded, so the resulting
                     // inventory stays the same from one run to the next on the same hardware.
@@ -39,12 +39,12 @@ namespace App.HardwareInfo
 
             try
             {
-                ManagementClass managementClass = new ManagementClass(Resources2.Strings.IfH6Q52Rg(860));
+                ManagementClass managementClass = new ManagementClass(Resources2.Strings.GetString(860));
                 ManagementObjectCollection instances = managementClass.GetInstances();
                 foreach (ManagementObject item in instances)
                 {
-                    ConfigNode node = new ConfigNode(Resources2.Strings.IfH6Q52Rg(894));
-                    CopyProperty(node, item, Resources2.Strings.IfH6Q52Rg(776));
+                    ConfigNode node = new ConfigNode(Resources2.Strings.GetString(894));
+                    CopyProperty(node, item, Resources2.Strings.GetString(776));
                     inventory.Sections().Add2(node);
                     break;
                 }
@@ -55,14 +55,14 @@ namespace App.HardwareInfo
 
             try
             {
-                ManagementClass managementClass = new ManagementClass(Resources2.Strings.IfH6Q52Rg(908));
+                ManagementClass managementClass = new ManagementClass(Resources2.Strings.GetString(908));
                 ManagementObjectCollection instances = managementClass.GetInstances();
                 foreach (ManagementObject item in instances)
                 {
-                    ConfigNode node = new ConfigNode(Resources2.Strings.IfH6Q52Rg(942));
-                    CopyProperty(node, item, Resources2.Strings.IfH6Q52Rg(776));
-                    CopyProperty(node, item, Resources2.Strings.IfH6Q52Rg(28));
-                    CopyProperty(node, item, Resources2.Strings.IfH6Q52Rg(964));
+                    ConfigNode node = new ConfigNode(Resources2.Strings.GetString(942));
+                    CopyProperty(node, item, Resources2.Strings.GetString(776));
+                    CopyProperty(node, item, Resources2.Strings.GetString(28));
+                    CopyProperty(node, item, Resources2.Strings.GetString(964));
                     inventory.Sections().Add2(node);
                     break;
                 }
@@ -95,7 +95,7 @@ namespace App.HardwareInfo
             string result = "";
             for (int i = 0; i < data.Length; i++)
             {
-                result = string.Concat(result, data[i].ToString(Resources2.Strings.IfH6Q52Rg(1632)));
+                result = string.Concat(result, data[i].ToString(Resources2.Strings.GetString(1632)));
             }
             return result;
         }
@@ -105,8 +105,8 @@ namespace App.HardwareInfo
             byte[] parts = new byte[4];
             // Each year half must fit a byte, so the year is split into two-digit halves: 2024
             // becomes bytes 20 and 24, and month and day follow as bytes 3 and 4.
-            parts[0] = Convert.ToByte(date.Year.ToString(Resources2.Strings.IfH6Q52Rg(1640)).Substring(0, 2));
-            parts[1] = Convert.ToByte(date.Year.ToString(Resources2.Strings.IfH6Q52Rg(1640)).Substring(2, 2));
+            parts[0] = Convert.ToByte(date.Year.ToString(Resources2.Strings.GetString(1640)).Substring(0, 2));
+            parts[1] = Convert.ToByte(date.Year.ToString(Resources2.Strings.GetString(1640)).Substring(2, 2));
             parts[2] = Convert.ToByte(date.Month);
             parts[3] = Convert.ToByte(date.Day);
             return CompressBytes(parts);
@@ -132,7 +132,7 @@ namespace App.HardwareInfo
             ColorTools tools = new ColorTools();
             parts = (byte[])AppSettings.DeserializeStream(tools, stream, true);
 
-            string yearFormat = Resources2.Strings.IfH6Q52Rg(1648);
+            string yearFormat = Resources2.Strings.GetString(1648);
             // The two year bytes are formatted and joined back into a number, so 20 and 24 rebuild
             // the year 2024; month and day come straight from the third and fourth bytes.
             return new DateTime(Convert.ToInt32(string.Concat(parts[0].ToString(yearFormat), parts[1].ToString(yearFormat))), parts[2], parts[3]);
@@ -143,7 +143,7 @@ namespace App.HardwareInfo
             string result = "";
             for (int i = 0; i < data.Length; i++)
             {
-                result += data[i].ToString(Resources2.Strings.IfH6Q52Rg(1632));
+                result += data[i].ToString(Resources2.Strings.GetString(1632));
             }
             return result;
         }

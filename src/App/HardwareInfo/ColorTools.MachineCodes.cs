@@ -22,7 +22,7 @@ namespace App.HardwareInfo
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static string GetTitle()
             {
-                return Resources2.Strings.IfH6Q52Rg(1656);
+                return Resources2.Strings.GetString(1656);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -60,7 +60,7 @@ namespace App.HardwareInfo
                 parts[4] = code.Substring(8, 4);
                 parts[5] = (string)GetResourceString(990);
                 parts[6] = (string)AppSettings.SubstringRange(code, 12, 4);
-                parts[7] = Resources2.Strings.IfH6Q52Rg(990);
+                parts[7] = Resources2.Strings.GetString(990);
                 parts[8] = (string)AppSettings.SubstringRange(code, 16, 4);
                 return string.Concat(parts);
             }
@@ -88,7 +88,7 @@ namespace App.HardwareInfo
 
                 string[] parts = new string[9];
                 parts[0] = (string)AppSettings.SubstringRange(code, 0, 4);
-                parts[1] = Resources2.Strings.IfH6Q52Rg(990);
+                parts[1] = Resources2.Strings.GetString(990);
                 parts[2] = (string)AppSettings.SubstringRange(code, 4, 4);
                 parts[3] = (string)GetResourceString(990);
                 parts[4] = (string)AppSettings.SubstringRange(code, 8, 4);
@@ -119,7 +119,7 @@ namespace App.HardwareInfo
 
                 string[] parts = new string[9];
                 parts[0] = (string)AppSettings.SubstringRange(code, 0, 4);
-                parts[1] = Resources2.Strings.IfH6Q52Rg(990);
+                parts[1] = Resources2.Strings.GetString(990);
                 parts[2] = (string)AppSettings.SubstringRange(code, 4, 4);
                 parts[3] = (string)GetResourceString(990);
                 parts[4] = (string)AppSettings.SubstringRange(code, 8, 4);

@@ -26,7 +26,7 @@ namespace App.HardwareInfo
 			RSACryptoServiceProvider.UseMachineKeyStore = true;
 			if (option1)
 			{
-				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetDefaultEncoding()));
+				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetDefaultEncoding()));
 				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString((string)ColorCodec.GetResourceString(996)));
 				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), ColorCodec.GetResourceString(990));
 			}
@@ -39,7 +39,7 @@ namespace App.HardwareInfo
 
 			if (option2)
 			{
-				bytes = (byte[])ColorCodec.ProcessBytes(((Encoding)Checksum.GetAsciiEncoding()).GetBytes(ReadWmiSerialNumber()));
+				bytes = (byte[])ColorCodec.ComputeMd5(((Encoding)Checksum.GetAsciiEncoding()).GetBytes(ReadWmiSerialNumber()));
 				key += bytes[3].ToString((string)ColorCodec.GetResourceString(996));
 				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), ColorCodec.GetResourceString(990));
 			}
@@ -47,49 +47,49 @@ namespace App.HardwareInfo
 			{
 				// This branch uses the current key as input rather than a machine value. With
 				// option1 false, its result depends only on the fixed seed.
-				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), key));
+				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), key));
 				// Takes indices 15 and 7 where the option2 branch uses 3 and 11. Both arrays must
 				// be at least 16 bytes long, or this throws IndexOutOfRangeException.
 				key += bytes[15].ToString((string)ColorCodec.GetResourceString(996));
-				key = string.Concat(key, bytes[7].ToString((string)ColorCodec.GetResourceString(996)), Strings.IfH6Q52Rg(990));
+				key = string.Concat(key, bytes[7].ToString((string)ColorCodec.GetResourceString(996)), Strings.GetString(990));
 			}
 
 			if (option3)
 			{
-				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Encoding.Unicode, ColorCodec.GetHelperValue()));
-				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.IfH6Q52Rg(996)));
+				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Encoding.Unicode, ColorCodec.GetHelperValue()));
+				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.GetString(996)));
 				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), ColorCodec.GetResourceString(990));
 			}
 			else
 			{
 				// Uses Encoding.Unicode directly rather than the shared encoding, so the same key
 				// text gives different bytes here than in the other branches.
-				bytes = (byte[])ColorCodec.ProcessBytes(Encoding.Unicode.GetBytes(key));
+				bytes = (byte[])ColorCodec.ComputeMd5(Encoding.Unicode.GetBytes(key));
 				key = (string)Checksum.ConcatStrings(key, bytes[2].ToString((string)ColorCodec.GetResourceString(996)));
-				key = (string)ColorCodec.ConcatStrings(key, bytes[14].ToString((string)ColorCodec.GetResourceString(996)), Strings.IfH6Q52Rg(990));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[14].ToString((string)ColorCodec.GetResourceString(996)), Strings.GetString(990));
 			}
 
 			if (option4)
 			{
-				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ReadProcessorId()));
+				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ReadProcessorId()));
 				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString((string)ColorCodec.GetResourceString(996)));
-				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString(Strings.IfH6Q52Rg(996)), Strings.IfH6Q52Rg(990));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString(Strings.GetString(996)), Strings.GetString(990));
 			}
 			else
 			{
-				// This branch passes its bytes through Strings.gdmRlLYLq, while the matching
-				// branch in BuildMachineKey uses the other helper. The two methods therefore
+				// This branch passes its bytes through Strings.ComputeSha1, while the matching
+				// branch in BuildMachineKey uses ColorCodec.ComputeMd5. The two methods therefore
 				// produce different keys for the same options.
-				bytes = Strings.gdmRlLYLq((byte[])ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), key));
-				key = (string)Checksum.ConcatStrings(key, bytes[1].ToString(Strings.IfH6Q52Rg(996)));
+				bytes = Strings.ComputeSha1((byte[])ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), key));
+				key = (string)Checksum.ConcatStrings(key, bytes[1].ToString(Strings.GetString(996)));
 				key = (string)ColorCodec.ConcatStrings(key, bytes[9].ToString((string)ColorCodec.GetResourceString(996)), ColorCodec.GetResourceString(990));
 			}
 
 			// The final step always runs, whatever the options are. It appends two more formatted
 			// bytes taken from the full key.
-			bytes = Strings.gdmRlLYLq((byte[])ColorCodec.EncodingGetBytes(Encoding.Unicode, key));
+			bytes = Strings.ComputeSha1((byte[])ColorCodec.EncodingGetBytes(Encoding.Unicode, key));
 			key = (string)Checksum.ConcatStrings(key, bytes[1].ToString((string)ColorCodec.GetResourceString(996)));
-			key = (string)Checksum.ConcatStrings(key, bytes[9].ToString(Strings.IfH6Q52Rg(996)));
+			key = (string)Checksum.ConcatStrings(key, bytes[9].ToString(Strings.GetString(996)));
 			return key;
 		}
 
@@ -108,9 +108,9 @@ namespace App.HardwareInfo
 			RSACryptoServiceProvider.UseMachineKeyStore = true;
 			if (option1)
 			{
-				bytes = (byte[])ColorCodec.ProcessBytes(((Encoding)Checksum.GetAsciiEncoding()).GetBytes((string)ColorCodec.GetDefaultEncoding()));
+				bytes = (byte[])ColorCodec.ComputeMd5(((Encoding)Checksum.GetAsciiEncoding()).GetBytes((string)ColorCodec.GetDefaultEncoding()));
 				key += bytes[3].ToString((string)ColorCodec.GetResourceString(996));
-				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), Strings.IfH6Q52Rg(990));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), Strings.GetString(990));
 			}
 			else
 			{
@@ -119,44 +119,44 @@ namespace App.HardwareInfo
 
 			if (option2)
 			{
-				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetDefaultHelper()));
-				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.IfH6Q52Rg(996)));
-				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), Strings.IfH6Q52Rg(990));
+				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetDefaultHelper()));
+				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.GetString(996)));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), Strings.GetString(990));
 			}
 			else
 			{
-				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), key));
+				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), key));
 				key = (string)Checksum.ConcatStrings(key, bytes[15].ToString((string)ColorCodec.GetResourceString(996)));
 				key = string.Concat(key, bytes[7].ToString((string)ColorCodec.GetResourceString(996)), (string)ColorCodec.GetResourceString(990));
 			}
 
 			if (option3)
 			{
-				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetHelperValue()));
-				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.IfH6Q52Rg(996)));
-				key = string.Concat(key, bytes[11].ToString(Strings.IfH6Q52Rg(996)), (string)ColorCodec.GetResourceString(990));
+				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetHelperValue()));
+				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.GetString(996)));
+				key = string.Concat(key, bytes[11].ToString(Strings.GetString(996)), (string)ColorCodec.GetResourceString(990));
 			}
 			else
 			{
-				bytes = (byte[])ColorCodec.ProcessBytes(Encoding.Unicode.GetBytes(key));
+				bytes = (byte[])ColorCodec.ComputeMd5(Encoding.Unicode.GetBytes(key));
 				key = (string)Checksum.ConcatStrings(key, bytes[2].ToString((string)ColorCodec.GetResourceString(996)));
-				key = (string)ColorCodec.ConcatStrings(key, bytes[14].ToString(Strings.IfH6Q52Rg(996)), ColorCodec.GetResourceString(990));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[14].ToString(Strings.GetString(996)), ColorCodec.GetResourceString(990));
 			}
 
 			if (option4)
 			{
-				bytes = Strings.gdmRlLYLq((byte[])ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ReadDiskDriveId()));
-				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.IfH6Q52Rg(996)));
-				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), Strings.IfH6Q52Rg(990));
+				bytes = Strings.ComputeSha1((byte[])ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ReadDiskDriveId()));
+				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.GetString(996)));
+				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), Strings.GetString(990));
 			}
 			else
 			{
-				bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), key));
-				key = (string)Checksum.ConcatStrings(key, bytes[1].ToString(Strings.IfH6Q52Rg(996)));
+				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), key));
+				key = (string)Checksum.ConcatStrings(key, bytes[1].ToString(Strings.GetString(996)));
 				key = string.Concat(key, bytes[9].ToString((string)ColorCodec.GetResourceString(996)), (string)ColorCodec.GetResourceString(990));
 			}
 
-			bytes = (byte[])ColorCodec.ProcessBytes(ColorCodec.EncodingGetBytes(Encoding.Unicode, key));
+			bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Encoding.Unicode, key));
 			key = (string)Checksum.ConcatStrings(key, bytes[1].ToString((string)ColorCodec.GetResourceString(996)));
 			key = (string)Checksum.ConcatStrings(key, bytes[9].ToString((string)ColorCodec.GetResourceString(996)));
 			return key;
@@ -180,7 +180,7 @@ namespace App.HardwareInfo
 			try
 			{
 				string id = string.Empty;
-				ManagementClass managementClass = new ManagementClass(Strings.IfH6Q52Rg(1018));
+				ManagementClass managementClass = new ManagementClass(Strings.GetString(1018));
 				ManagementObjectCollection instances = (ManagementObjectCollection)ColorCodec.GetInstancesOf(managementClass);
 				ManagementObjectCollection.ManagementObjectEnumerator enumerator = (ManagementObjectCollection.ManagementObjectEnumerator)ColorCodec.GetManagementEnumerator(instances);
 				try
@@ -195,7 +195,7 @@ namespace App.HardwareInfo
 							{
 								// Items whose property is missing or null are passed over rather
 								// than treated as empty ids.
-								if (ColorCodec.GetPropertyByName(ColorCodec.GetProperties(item), Strings.IfH6Q52Rg(1052)) == null || ((PropertyDataCollection)ColorCodec.GetProperties(item))[(string)ColorCodec.GetResourceString(1052)].Value == null)
+								if (ColorCodec.GetPropertyByName(ColorCodec.GetProperties(item), Strings.GetString(1052)) == null || ((PropertyDataCollection)ColorCodec.GetProperties(item))[(string)ColorCodec.GetResourceString(1052)].Value == null)
 								{
 									continue;
 								}
@@ -208,12 +208,12 @@ namespace App.HardwareInfo
 									id = "";
 								}
 								if (ColorCodec.GetPropertyByName(item.Properties, ColorCodec.GetResourceString(1096)) != null
-									&& item.Properties[Strings.IfH6Q52Rg(1096)].Value != null
-									&& AppSettings.IndexOfString(item.Properties[Strings.IfH6Q52Rg(1096)].Value.ToString().ToUpper(), ColorCodec.GetResourceString(1118)) >= 0)
+									&& item.Properties[Strings.GetString(1096)].Value != null
+									&& AppSettings.IndexOfString(item.Properties[Strings.GetString(1096)].Value.ToString().ToUpper(), ColorCodec.GetResourceString(1118)) >= 0)
 								{
 									id = "";
 								}
-								if (ColorCodec.GetPropertyByName(ColorCodec.GetProperties(item), Strings.IfH6Q52Rg(1140)) != null && ColorCodec.GetPropertyValue(ColorCodec.GetPropertyByName(item.Properties, ColorCodec.GetResourceString(1140))) != null)
+								if (ColorCodec.GetPropertyByName(ColorCodec.GetProperties(item), Strings.GetString(1140)) != null && ColorCodec.GetPropertyValue(ColorCodec.GetPropertyByName(item.Properties, ColorCodec.GetResourceString(1140))) != null)
 								{
 									if (ColorCodec.EqualStrings(ColorCodec.GetPropertyValue(ColorCodec.GetPropertyByName(ColorCodec.GetProperties(item), ColorCodec.GetResourceString(1140))).ToString(), ColorCodec.GetResourceString(1170)))
 									{
@@ -296,17 +296,17 @@ namespace App.HardwareInfo
 									continue;
 								}
 								id = ColorCodec.GetPropertyValue(((PropertyDataCollection)ColorCodec.GetProperties(item))[(string)ColorCodec.GetResourceString(1052)]).ToString();
-								if (id.Length > 0 && AppSettings.IndexOfString(id, Strings.IfH6Q52Rg(1078)) >= 0)
+								if (id.Length > 0 && AppSettings.IndexOfString(id, Strings.GetString(1078)) >= 0)
 								{
 									id = "";
 								}
 								if (ColorCodec.GetPropertyByName(ColorCodec.GetProperties(item), ColorCodec.GetResourceString(1140)) != null && ColorCodec.GetPropertyValue(item.Properties[(string)ColorCodec.GetResourceString(1140)]) != null)
 								{
-									if (ColorCodec.EqualStrings(ColorCodec.GetPropertyValue(ColorCodec.GetPropertyByName(ColorCodec.GetProperties(item), ColorCodec.GetResourceString(1140))).ToString(), Strings.IfH6Q52Rg(1170)))
+									if (ColorCodec.EqualStrings(ColorCodec.GetPropertyValue(ColorCodec.GetPropertyByName(ColorCodec.GetProperties(item), ColorCodec.GetResourceString(1140))).ToString(), Strings.GetString(1170)))
 									{
 										id = "";
 									}
-									if (ColorCodec.EqualStrings(ColorCodec.GetPropertyValue(item.Properties[(string)ColorCodec.GetResourceString(1140)]).ToString(), Strings.IfH6Q52Rg(1180)))
+									if (ColorCodec.EqualStrings(ColorCodec.GetPropertyValue(item.Properties[(string)ColorCodec.GetResourceString(1140)]).ToString(), Strings.GetString(1180)))
 									{
 										id = "";
 									}

@@ -247,7 +247,7 @@ internal sealed partial class ColorTools
         {
             // Only this identifier is encoded as UTF-16; the others use ASCII. Changing either
             // encoding changes the resulting bytes and breaks existing fingerprints.
-            byte[] firstHash = (byte[])ColorCodec.ProcessBytes(Encoding.Unicode.GetBytes(ReadBiosVersion()));
+            byte[] firstHash = (byte[])ColorCodec.ComputeMd5(Encoding.Unicode.GetBytes(ReadBiosVersion()));
             // Each included part adds two bytes of its hash, at indexes 3 and 11, formatted with
             // the same format string, followed by a separator.
             text += firstHash[3].ToString(Strings.Get(996));
@@ -261,7 +261,7 @@ internal sealed partial class ColorTools
         }
         if (includeSecond)
         {
-            byte[] secondHash = (byte[])ColorCodec.ProcessBytes(Encoding.ASCII.GetBytes(ReadBaseboardSerial()));
+            byte[] secondHash = (byte[])ColorCodec.ComputeMd5(Encoding.ASCII.GetBytes(ReadBaseboardSerial()));
             text += secondHash[3].ToString(Strings.Get(996));
             text = string.Concat(text, secondHash[11].ToString(Strings.Get(996)), Strings.Get(990));
         }
@@ -270,37 +270,37 @@ internal sealed partial class ColorTools
             // When an identifier is left out, the text built so far is hashed instead. Each later
             // part therefore depends on every earlier part. Reordering the steps or changing the
             // byte indexes changes every fingerprint already issued.
-            byte[] secondHash = (byte[])ColorCodec.ProcessBytes(Encoding.ASCII.GetBytes(text));
+            byte[] secondHash = (byte[])ColorCodec.ComputeMd5(Encoding.ASCII.GetBytes(text));
             text += secondHash[15].ToString(Strings.Get(996));
             text = string.Concat(text, secondHash[7].ToString(Strings.Get(996)), Strings.Get(990));
         }
         if (includeThird)
         {
-            byte[] thirdHash = (byte[])ColorCodec.ProcessBytes(Encoding.ASCII.GetBytes(ReadProcessorId()));
+            byte[] thirdHash = (byte[])ColorCodec.ComputeMd5(Encoding.ASCII.GetBytes(ReadProcessorId()));
             text += thirdHash[3].ToString(Strings.Get(996));
             text = string.Concat(text, thirdHash[11].ToString(Strings.Get(996)), Strings.Get(990));
         }
         else
         {
-            byte[] thirdHash = (byte[])ColorCodec.ProcessBytes(Encoding.ASCII.GetBytes(text));
+            byte[] thirdHash = (byte[])ColorCodec.ComputeMd5(Encoding.ASCII.GetBytes(text));
             text += thirdHash[2].ToString(Strings.Get(996));
             text = string.Concat(text, thirdHash[14].ToString(Strings.Get(996)), Strings.Get(990));
         }
         if (includeFourth)
         {
-            byte[] fourthHash = (byte[])ColorCodec.ProcessBytes(Encoding.ASCII.GetBytes(ReadProcessorId2()));
+            byte[] fourthHash = (byte[])ColorCodec.ComputeMd5(Encoding.ASCII.GetBytes(ReadProcessorId2()));
             text += fourthHash[3].ToString(Strings.Get(996));
             text = string.Concat(text, fourthHash[11].ToString(Strings.Get(996)), Strings.Get(990));
         }
         else
         {
-            byte[] fourthHash = (byte[])ColorCodec.ProcessBytes(Encoding.ASCII.GetBytes(text));
+            byte[] fourthHash = (byte[])ColorCodec.ComputeMd5(Encoding.ASCII.GetBytes(text));
             text += fourthHash[1].ToString(Strings.Get(996));
             text = string.Concat(text, fourthHash[9].ToString(Strings.Get(996)), Strings.Get(990));
         }
         // The last two bytes hash the whole text, so they change whenever any earlier part
         // changes. No separator follows them.
-        byte[] finalHash = (byte[])ColorCodec.ProcessBytes(Encoding.ASCII.GetBytes(text));
+        byte[] finalHash = (byte[])ColorCodec.ComputeMd5(Encoding.ASCII.GetBytes(text));
         text += finalHash[1].ToString(Strings.Get(996));
         text += finalHash[9].ToString(Strings.Get(996));
         return text;
