@@ -76,87 +76,87 @@ namespace MessageDialogApp {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static Type ToType(RuntimeTypeHandle e) {
-            return System.Type.GetTypeFromHandle(e);
+        internal static Type ToType(RuntimeTypeHandle typeHandle) {
+            return System.Type.GetTypeFromHandle(typeHandle);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SuspendControlLayout(object e) {
-            ((System.Windows.Forms.Control)e).SuspendLayout();
+        internal static void SuspendControlLayout(object control) {
+            ((System.Windows.Forms.Control)control).SuspendLayout();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetDock(object e, DockStyle o) {
-            ((System.Windows.Forms.Control)e).Dock = o;
+        internal static void SetDock(object control, DockStyle dock) {
+            ((System.Windows.Forms.Control)control).Dock = dock;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetLocation(object e, Point o) {
-            ((System.Windows.Forms.Control)e).Location = o;
+        internal static void SetLocation(object control, Point location) {
+            ((System.Windows.Forms.Control)control).Location = location;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetResourceById(int e) {
-            return Resources2.Strings.GetString(e);
+        internal static object GetResourceById(int resourceId) {
+            return Resources2.Strings.GetString(resourceId);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetName(object e, object o) {
-            ((System.Windows.Forms.Control)e).Name = (string)o;
+        internal static void SetName(object control, object controlName) {
+            ((System.Windows.Forms.Control)control).Name = (string)controlName;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetTabIndex(object e, int o) {
-            ((System.Windows.Forms.Control)e).TabIndex = o;
+        internal static void SetTabIndex(object control, int tabIndex) {
+            ((System.Windows.Forms.Control)control).TabIndex = tabIndex;
         }
 
         /// <summary>
-        /// Throws InvalidCastException unless e is a ProgressBar.
+        /// Throws InvalidCastException unless progressBar is a ProgressBar.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetProgressValue(object e, int o) {
-            ((System.Windows.Forms.ProgressBar)e).Value = o;
+        internal static void SetProgressValue(object progressBar, int progressValue) {
+            ((System.Windows.Forms.ProgressBar)progressBar).Value = progressValue;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetAutoScaleBaseSize(object e, System.Drawing.Size o) {
-            ((System.Windows.Forms.Form)e).AutoScaleBaseSize = o;
+        internal static void SetAutoScaleBaseSize(object targetForm, System.Drawing.Size baseSize) {
+            ((System.Windows.Forms.Form)targetForm).AutoScaleBaseSize = baseSize;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetClientSize(object e, System.Drawing.Size o) {
-            ((System.Windows.Forms.Form)e).ClientSize = o;
+        internal static void SetClientSize(object targetForm, System.Drawing.Size clientSize) {
+            ((System.Windows.Forms.Form)targetForm).ClientSize = clientSize;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void AddControl(object e, object o) {
-            ((System.Windows.Forms.Control.ControlCollection)e).Add((System.Windows.Forms.Control)o);
+        internal static void AddControl(object controls, object control) {
+            ((System.Windows.Forms.Control.ControlCollection)controls).Add((System.Windows.Forms.Control)control);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetResourceObject(object e, object o) {
+        internal static object GetResourceObject(object resourceManager, object resourceName) {
             // Returns null if the name is absent, which leaves the form's Icon null.
-            return ((System.Resources.ResourceManager)e).GetObject((string)o);
+            return ((System.Resources.ResourceManager)resourceManager).GetObject((string)resourceName);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetControlName(object e, object o) {
-            ((System.Windows.Forms.Control)e).Name = (string)o;
+        internal static void SetControlName(object control, object controlName) {
+            ((System.Windows.Forms.Control)control).Name = (string)controlName;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetStartPosition(object e, FormStartPosition o) {
-            ((System.Windows.Forms.Form)e).StartPosition = o;
+        internal static void SetStartPosition(object targetForm, FormStartPosition startPosition) {
+            ((System.Windows.Forms.Form)targetForm).StartPosition = startPosition;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetText(object e, object o) {
-            ((System.Windows.Forms.Control)e).Text = (string)o;
+        internal static void SetText(object control, object caption) {
+            ((System.Windows.Forms.Control)control).Text = (string)caption;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void ResumeControlLayout(object e, bool o) {
-            ((System.Windows.Forms.Control)e).ResumeLayout(o);
+        internal static void ResumeControlLayout(object control, bool performLayout) {
+            ((System.Windows.Forms.Control)control).ResumeLayout(performLayout);
         }
     #endregion
     }

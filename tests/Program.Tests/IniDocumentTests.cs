@@ -92,26 +92,26 @@ namespace Program.Tests
             section.Upsert("b", "2");
             section.Put("a", "10", "changed");
             section.Upsert("b", "20");
-            section.Remove3("absent");
+            section.Remove("absent");
 
             Assert.Equal(new[] { "a", "b" }, section.GetNames());
             Assert.Equal("10", section.GetValue("a"));
             Assert.Equal("changed", section.GetEntryAt(0).GetComment());
             Assert.Equal("section comment", section.GetEntryAt(2).GetComment());
-            Assert.True(section.Contains2("Param0"));
-            section.Remove3("a");
-            Assert.False(section.Contains2("a"));
+            Assert.True(section.Contains("Param0"));
+            section.Remove("a");
+            Assert.False(section.Contains("a"));
         }
 
         [Fact]
         public void SectionListAddsRemovesAndEnumeratesInOrder()
         {
             ColorTools.ConfigReader sections = new ColorTools.ConfigReader();
-            sections.Add2(new ColorTools.ConfigNode("z"));
-            sections.Add2(new ColorTools.ConfigNode("a"));
-            sections.Add2(new ColorTools.ConfigNode("m"));
-            Assert.Throws<ArgumentException>(() => sections.Add2(new ColorTools.ConfigNode("a")));
-            sections.Remove2("a");
+            sections.Add(new ColorTools.ConfigNode("z"));
+            sections.Add(new ColorTools.ConfigNode("a"));
+            sections.Add(new ColorTools.ConfigNode("m"));
+            Assert.Throws<ArgumentException>(() => sections.Add(new ColorTools.ConfigNode("a")));
+            sections.Remove("a");
 
             ArrayList names = new ArrayList();
             foreach (DictionaryEntry entry in sections)
@@ -119,7 +119,7 @@ namespace Program.Tests
                 names.Add(entry.Key);
             }
             ColorTools.ConfigNode[] copy = new ColorTools.ConfigNode[3];
-            sections.CopyTo2(copy, 1);
+            sections.CopySectionsTo(copy, 1);
 
             Assert.Equal(new object[] { "z", "m" }, names.ToArray());
             Assert.Same(sections["m"], sections[1]);
@@ -178,9 +178,9 @@ namespace Program.Tests
             writer.IndentLevel = 4;
             writer.IndentLevel = 2;
             writer.WriteSectionStart("s");
-            writer.AutoFlush = true;
+            writer.QuoteValues = true;
             writer.WriteKeyValue("k", "v");
-            writer.Close2();
+            writer.Close();
             writer.Dispose();
 
             Assert.Throws<InvalidOperationException>(() => writer.WriteSectionStart("t"));

@@ -558,7 +558,7 @@ namespace App.HardwareInfo
         {
             private ConfigReader configReader;
 
-            private ArrayList keyNames;
+            private ArrayList leadingComments;
 
             /// <summary>
             /// Chains to the ParseState overload first. Refresh runs only after that constructor
@@ -576,9 +576,9 @@ namespace App.HardwareInfo
             {
                 Startup.InitializerHost.Warmup();
                 configReader = new ConfigReader();
-                keyNames = new ArrayList();
+                leadingComments = new ArrayList();
                 InitializeBase(this);
-                ReadEntry(CreateReader(reader, style));
+                ReadAllEntries(CreateReader(reader, style));
             }
 
             /// <summary>
@@ -597,9 +597,9 @@ namespace App.HardwareInfo
             {
                 Startup.InitializerHost.Warmup();
                 configReader = new ConfigReader();
-                keyNames = new ArrayList();
+                leadingComments = new ArrayList();
                 InitializeBase(this);
-                ReadEntry(reader);
+                ReadAllEntries(reader);
             }
         }
     }

@@ -15,7 +15,7 @@ namespace App.HardwareInfo {
             	{
             		Startup.InitializerHost.Warmup();
             		configReader = new ConfigReader();
-            		keyNames = new ArrayList();
+            		leadingComments = new ArrayList();
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] public ConfigReader Sections()
             	{
@@ -34,13 +34,13 @@ namespace App.HardwareInfo {
             		section = null;
             		// Top-level comment lines are written before any section, in the order they
             		// were read.
-            		enumerator = keyNames.GetEnumerator();
+            		enumerator = leadingComments.GetEnumerator();
             		try
             		{
             			while (MoveNextOf(enumerator))
             			{
             				string line = (string)CurrentOf(enumerator);
-            				WriteLine(writer, line);
+            				WriteCommentLine(writer, line);
             			}
             		}
             		finally
@@ -58,7 +58,7 @@ namespace App.HardwareInfo {
             		for (sectionIndex = 0; sectionIndex < CountSections(configReader); sectionIndex++)
             		{
             			section = (ConfigNode)GetSectionAt(configReader, sectionIndex);
-            			WriteEntry(writer, section.Name, GetValueOf(section));
+            			WriteSectionHeader(writer, section.Name, GetSectionComment(section));
             			for (settingIndex = 0; settingIndex < section.GetEntryCount(); settingIndex++)
             			{
             				setting = (ConfigSetting)GetEntryAt(section, settingIndex);
@@ -69,10 +69,10 @@ namespace App.HardwareInfo {
             					case TokenKind.Key:
             						// A key's comment is passed alongside its value so it is
             						// written on the same entry line.
-            						WriteKeyValue(writer, GetKeyName(setting), GetKeyValue(setting), GetKeyKind(setting));
+            						WriteKeyValue(writer, GetKeyName(setting), GetKeyValue(setting), GetSettingComment(setting));
             						break;
             					case TokenKind.Comment:
-            						WriteLine(writer, GetKeyKind(setting));
+            						WriteCommentLine(writer, GetSettingComment(setting));
             						break;
             				}
             			}
@@ -98,52 +98,51 @@ namespace App.HardwareInfo {
             			writer.Close();
             		}
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] private void ReadEntry(ConfigReader2 reader)
+            	[MethodImpl(MethodImplOptions.NoInlining)] private void ReadAllEntries(ConfigReader2 reader)
             	{
             		bool inSection;
             		ConfigNode section;
             		// SetAtEnd is cleared before reading so the reader starts from a fresh state
             		// for this pass.
-            		SetFlag(reader, false);
+            		SetReaderAtEnd(reader, false);
             		inSection = false;
             		section = null;
-            		// The loop runs while the reader reports another token; the helper is named
-            		// IsAtEnd but returns the reader's ReadEntry result, so true means keep going.
+            		// The loop runs while the reader reads another entry.
             		try
             		{
-            			while (IsAtEnd(reader))
+            			while (ReadNextEntry(reader))
             			{
             				switch (GetTokenKind(reader))
             				{
             					case TokenKind.Section:
             						inSection = true;
             						// When a section name repeats, the earlier section is handed to
-            						// Remove2 before the new one is added, so a later header with
+            						// Remove before the new one is added, so a later header with
             						// the same name does not sit beside the first.
             						if (FindSection(configReader, reader.Name) != null)
             						{
-            							configReader.Remove2((string)GetName(reader));
+            							configReader.Remove((string)GetName(reader));
             						}
-            						section = new ConfigNode((string)GetName(reader), (string)GetText(reader));
+            						section = new ConfigNode((string)GetName(reader), (string)GetReaderComment(reader));
             						AddSection(configReader, section);
             						break;
             					case TokenKind.Key:
             						// A key before any section header is a parse error, so the text must
             						// open with a section or with comments only.
-            						if (section == null) throw new ConfigException(reader, (string)ConfigException.BoxInt(2802));
-            						AddEntry(section, GetName(reader), reader.GetValueText(), GetText(reader));
+            						if (section == null) throw new ConfigException(reader, (string)ConfigException.GetResourceString(2802));
+            						AddEntry(section, GetName(reader), reader.GetValueText(), GetReaderComment(reader));
             						break;
             					case TokenKind.Comment:
             						// Comments after the first header stay with the current section so
             						// their order among its keys is kept; comments before any header
-            						// go into keyNames and are written first by WriteTo.
+            						// go into leadingComments and are written first by WriteTo.
             						if (inSection)
             						{
-            							section.AddGenerated((string)GetText(reader));
+            							section.AddGenerated((string)GetReaderComment(reader));
             						}
             						else
             						{
-            							AddKeyName(keyNames, GetText(reader));
+            							AddLeadingComment(leadingComments, GetReaderComment(reader));
             						}
             						break;
             				}
@@ -152,7 +151,7 @@ namespace App.HardwareInfo {
             		finally
             		{
             			// The reader is closed when the loop ends or reading throws.
-            			SkipLine(reader);
+            			CloseConfigReader(reader);
             		}
             	}
             	/// <summary>
@@ -168,15 +167,15 @@ namespace App.HardwareInfo {
             			// The colon variant turns off SetIgnoreSpace and splits keys from values
             			// on ':' only.
             			case ParseState.ColonSeparated:
-            				SetQuoted(reader, false);
+            				SetReaderIgnoreSpace(reader, false);
             				char[] separators = new char[1];
             				separators[0] = ':';
             				reader.SetValueSeparators(separators);
             				break;
             			// The strict variant turns off SetIgnoreSpace and calls SetHasValue(true).
             			case ParseState.Strict:
-            				SetQuoted(reader, false);
-            				MarkComplete(reader, true);
+            				SetReaderIgnoreSpace(reader, false);
+            				SetReaderHasValue(reader, true);
             				break;
             		}
             		return reader;
@@ -209,13 +208,13 @@ namespace App.HardwareInfo {
             	{
             		return ((ConfigReader)sections)[index];
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetValueOf(object section)
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetSectionComment(object section)
             	{
             		return ((ConfigNode)section).GetComment();
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void WriteEntry(object writer, object name, object comment)
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void WriteSectionHeader(object writer, object name, object comment)
             	{
-            		((OutputWriter)writer).WriteNamedValue((string)name, (string)comment);
+            		((OutputWriter)writer).WriteSectionStart((string)name, (string)comment);
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetEntryAt(object section, int index)
             	{
@@ -229,17 +228,17 @@ namespace App.HardwareInfo {
             	{
             		return ((ConfigSetting)setting).GetValue();
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetKeyKind(object setting)
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetSettingComment(object setting)
             	{
             		return ((ConfigSetting)setting).GetComment();
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static void WriteKeyValue(object writer, object key, object value, object comment)
             	{
-            		((OutputWriter)writer).WriteQualifiedValue((string)key, (string)value, (string)comment);
+            		((OutputWriter)writer).WriteKeyValue((string)key, (string)value, (string)comment);
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void WriteLine(object writer, object text)
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void WriteCommentLine(object writer, object text)
             	{
-            		((OutputWriter)writer).WriteOptionalLine((string)text);
+            		((OutputWriter)writer).WriteComment((string)text);
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static int CountSections(object sections)
             	{
@@ -247,21 +246,21 @@ namespace App.HardwareInfo {
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static void Flush(object writer)
             	{
-            		((OutputWriter)writer).Dispose2();
+            		((OutputWriter)writer).Flush();
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void SetFlag(object reader, bool value)
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void SetReaderAtEnd(object reader, bool value)
             	{
             		((ConfigReader2)reader).SetAtEnd(value);
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static TokenKind GetTokenKind(object reader)
             	{
-            		return ((ConfigReader2)reader).GetState();
+            		return ((ConfigReader2)reader).GetEntryKind();
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetText(object reader)
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static object GetReaderComment(object reader)
             	{
             		return ((ConfigReader2)reader).GetComment();
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] internal static int AddKeyName(object list, object value)
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static int AddLeadingComment(object list, object value)
             	{
             		return ((ArrayList)list).Add(value);
             	}
@@ -275,25 +274,25 @@ namespace App.HardwareInfo {
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static void AddSection(object sections, object section)
             	{
-            		((ConfigReader)sections).Add2((ConfigNode)section);
+            		((ConfigReader)sections).Add((ConfigNode)section);
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static void AddEntry(object section, object key, object value, object comment)
             	{
             		((ConfigNode)section).Put((string)key, (string)value, (string)comment);
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] internal static bool IsAtEnd(object reader)
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static bool ReadNextEntry(object reader)
             	{
             		return ((ConfigReader2)reader).ReadEntry();
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void SkipLine(object reader)
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void CloseConfigReader(object reader)
             	{
             		((ConfigReader2)reader).CloseReader();
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void SetQuoted(object reader, bool value)
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void SetReaderIgnoreSpace(object reader, bool value)
             	{
             		((ConfigReader2)reader).SetIgnoreSpace(value);
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void MarkComplete(object reader, bool value)
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void SetReaderHasValue(object reader, bool value)
             	{
             		((ConfigReader2)reader).SetHasValue(value);
             	}
@@ -326,7 +325,7 @@ namespace App.HardwareInfo {
             		// it is formatted with the invariant culture so the numbers do not vary with
             		// the user's locale, and the column is passed before the line.
             		if (lineParser == null) return base.Message;
-            		else return (string)FormatMessage(GetInvariantCulture(), BoxInt(2736), new object[] { base.Message, ColumnNumber(), LineNumber() });
+            		else return (string)FormatMessage(GetInvariantCulture(), GetResourceString(2736), new object[] { base.Message, ColumnNumber(), LineNumber() });
             	}
             }
             [MethodImpl(MethodImplOptions.NoInlining)] public ConfigException() : base()
@@ -334,7 +333,7 @@ namespace App.HardwareInfo {
                 Startup.InitializerHost.Warmup();
                 // The parameterless constructor fills detail from the resource string, so detail
                 // is never left empty.
-                detail = (string)BoxInt(2802);
+                detail = (string)GetResourceString(2802);
             }
             [MethodImpl(MethodImplOptions.NoInlining)] public ConfigException(string message, Exception innerException) : base(message, innerException)
             {
@@ -357,8 +356,8 @@ namespace App.HardwareInfo {
             	if (lineParser == null) return;
             	// The column and the line go under two separate names so both can be read back
             	// independently.
-            	AddSerializedValue(info, BoxInt(2848), lineParser.GetColumn());
-            	info.AddValue((string)BoxInt(2872), GetReaderLine(lineParser));
+            	AddSerializedValue(info, GetResourceString(2848), lineParser.GetColumn());
+            	info.AddValue((string)GetResourceString(2872), GetReaderLine(lineParser));
             }
             [MethodImpl(MethodImplOptions.NoInlining)] static ConfigException()
             {

@@ -18,13 +18,13 @@ namespace App.HardwareInfo
 
         internal partial class OutputWriter : IDisposable
         {
-            private Boolean autoFlush;
+            private Boolean quoteValues;
             private WriterState state;
-            private char itemSeparator;
+            private char commentDelimiter;
             private char keyValueSeparator;
             private TextWriter writer;
             private String lineEnding;
-            private StringBuilder buffer;
+            private StringBuilder cachedIndent;
             private Stream baseStream;
             private Boolean disposed;
             private int indentLevel;
@@ -47,25 +47,25 @@ namespace App.HardwareInfo
                     // Clear the cached indent before refilling it, so a lower level never keeps
                     // spaces left over from a higher one. Setting 4 and then 2 leaves exactly two
                     // spaces.
-                    this.buffer.Remove(0, this.buffer.Length);
-                    Int32 o = 0;
-                    while (o < value)
+                    this.cachedIndent.Remove(0, this.cachedIndent.Length);
+                    Int32 spaceCount = 0;
+                    while (spaceCount < value)
                     {
-                        this.buffer.Append(' ');
-                        o++;
+                        this.cachedIndent.Append(' ');
+                        spaceCount++;
                     }
                 }
             }
 
-            public Boolean AutoFlush
+            public Boolean QuoteValues
             {
                 get
                 {
-                    return autoFlush;
+                    return quoteValues;
                 }
                 set
                 {
-                    autoFlush = value;
+                    quoteValues = value;
                 }
             }
 
@@ -77,15 +77,15 @@ namespace App.HardwareInfo
                 }
             }
 
-            public char ItemSeparator
+            public char CommentDelimiter
             {
                 get
                 {
-                    return itemSeparator;
+                    return commentDelimiter;
                 }
                 set
                 {
-                    itemSeparator = value;
+                    commentDelimiter = value;
                 }
             }
 
@@ -109,29 +109,29 @@ namespace App.HardwareInfo
                 }
             }
 
-            public OutputWriter(TextWriter e)
+            public OutputWriter(TextWriter targetWriter)
             {
                 // BaseStream is only filled in when the wrapped writer is a StreamWriter. For any
                 // other TextWriter it stays null.
-                StreamWriter o = e as StreamWriter;
-                if (o != null)
+                StreamWriter targetStreamWriter = targetWriter as StreamWriter;
+                if (targetStreamWriter != null)
                 {
-                    baseStream = o.BaseStream;
+                    baseStream = targetStreamWriter.BaseStream;
                 }
-                // Defaults are '=' between key and value and ';' between items. Both can be
+                // Defaults are '=' between key and value and ';' before a comment. Both can be
                 // changed later through their properties.
                 this.keyValueSeparator = '=';
                 this.lineEnding = "\r\n";
-                this.buffer = new StringBuilder();
-                this.itemSeparator = ';';
-                this.writer = e;
+                this.cachedIndent = new StringBuilder();
+                this.commentDelimiter = ';';
+                this.writer = targetWriter;
             }
 
             /// <summary>
             /// State becomes Closed only after the writer's Close returns, so a Close that throws
             /// leaves State unchanged.
             /// </summary>
-            public void Close2()
+            public void Close()
             {
                 this.writer.Close();
                 state = WriterState.Closed;
@@ -140,7 +140,7 @@ namespace App.HardwareInfo
             /// <summary>
             /// This only flushes. The writer stays open and State is not touched.
             /// </summary>
-            public void Dispose2()
+            public void Flush()
             {
                 this.writer.Flush();
             }
@@ -155,19 +155,19 @@ namespace App.HardwareInfo
         {
             private OrderedMap sections;
 
-            public ConfigNode this[Int32 e]
+            public ConfigNode this[Int32 sectionPosition]
             {
                 get
                 {
-                    return (ConfigNode)sections.GetValueAt(e);
+                    return (ConfigNode)sections.GetValueAt(sectionPosition);
                 }
             }
 
-            public ConfigNode this[string e]
+            public ConfigNode this[string sectionName]
             {
                 get
                 {
-                    return (ConfigNode)sections[e];
+                    return (ConfigNode)sections[sectionName];
                 }
             }
 
@@ -175,28 +175,28 @@ namespace App.HardwareInfo
             public Object SyncRoot { get { return sections.SyncRoot; } }
             public Boolean IsSynchronized { get { return sections.IsSynchronized; } }
 
-            public void Add2(ConfigNode e)
+            public void Add(ConfigNode newSection)
             {
-                if (sections.Contains(e.Name))
+                if (sections.Contains(newSection.Name))
                 {
                     throw new ArgumentException("Параметр PhpAssemblyAction содержит повторяющийся ключ");
                 }
-                this.sections.Add(e.Name, e);
+                this.sections.Add(newSection.Name, newSection);
             }
 
-            public void Remove2(string e)
+            public void Remove(string sectionName)
             {
-                sections.Remove(e);
+                sections.Remove(sectionName);
             }
 
-            public void CopyTo(Array e, Int32 o)
+            public void CopyTo(Array targetArray, Int32 arrayIndex)
             {
-                sections.CopyTo(e, o);
+                sections.CopyTo(targetArray, arrayIndex);
             }
 
-            public void CopyTo2(ConfigNode[] e, Int32 o)
+            public void CopySectionsTo(ConfigNode[] targetArray, Int32 arrayIndex)
             {
-                sections.Values.CopyTo(e, o);
+                sections.Values.CopyTo(targetArray, arrayIndex);
             }
             public IEnumerator GetEnumerator()
             {
@@ -215,30 +215,30 @@ namespace App.HardwareInfo
             /// <summary>
             /// The section's own comment, written after its header.
             /// </summary>
-            private string defaultValue;
-            private Int32 zeauSSN0Vw;
+            private string sectionComment;
+            private Int32 generatedCount;
             private string name;
 
             public string Name { get { return name; } }
 
-            public ConfigNode(string e) : this(e, null)
+            public ConfigNode(string sectionName) : this(sectionName, null)
             {
             }
 
-            public ConfigNode(string e, string o)
+            public ConfigNode(string sectionName, string comment)
             {
-                name = e;
-                defaultValue = o;
+                name = sectionName;
+                sectionComment = comment;
                 itemTable = new OrderedMap();
             }
 
             /// <summary>
             /// The value stored under the key, or null when the section has no such entry.
             /// </summary>
-            public string GetValue(string e)
+            public string GetValue(string keyName)
             {
-                ConfigSetting o = (ConfigSetting)itemTable[e];
-                return (o == null) ? null : o.GetValue();
+                ConfigSetting setting = (ConfigSetting)itemTable[keyName];
+                return (setting == null) ? null : setting.GetValue();
             }
 
             public Int32 GetEntryCount()
@@ -246,14 +246,14 @@ namespace App.HardwareInfo
                 return itemTable.Count;
             }
 
-            public ConfigSetting GetEntryAt(Int32 e)
+            public ConfigSetting GetEntryAt(Int32 entryIndex)
             {
-                return (ConfigSetting)itemTable.GetValueAt(e);
+                return (ConfigSetting)itemTable.GetValueAt(entryIndex);
             }
 
             public string GetComment()
             {
-                return defaultValue;
+                return sectionComment;
             }
 
             /// <summary>
@@ -262,72 +262,72 @@ namespace App.HardwareInfo
             /// </summary>
             public string[] GetNames()
             {
-                ArrayList e = new ArrayList();
-                ConfigSetting o = null;
-                for (Int32 @as = 0; @as < itemTable.Count; @as++)
+                ArrayList foundNames = new ArrayList();
+                ConfigSetting setting = null;
+                for (Int32 entryIndex = 0; entryIndex < itemTable.Count; entryIndex++)
                 {
-                    o = (ConfigSetting)itemTable.GetValueAt(@as);
-                    if (o.GetKind() == TokenKind.Key)
+                    setting = (ConfigSetting)itemTable.GetValueAt(entryIndex);
+                    if (setting.GetKind() == TokenKind.Key)
                     {
-                        e.Add(o.Name);
+                        foundNames.Add(setting.Name);
                     }
                 }
-                string[] by = new string[e.Count];
-                e.CopyTo(by, 0);
-                return by;
+                string[] result = new string[foundNames.Count];
+                foundNames.CopyTo(result, 0);
+                return result;
             }
 
-            public bool Contains2(string e)
+            public bool Contains(string keyName)
             {
-                return (itemTable[e] != null);
+                return (itemTable[keyName] != null);
             }
 
             /// <summary>
             /// An existing entry is updated in place with the new value and comment. A new entry is
             /// always created as a Key.
             /// </summary>
-            public void Put(string e, string o, string @as)
+            public void Put(string keyName, string value, string comment)
             {
-                ConfigSetting by = null;
-                if (Contains2(e))
+                ConfigSetting setting = null;
+                if (Contains(keyName))
                 {
-                    by = (ConfigSetting)itemTable[e];
-                    by.SetValue(o);
-                    by.SetComment(@as);
+                    setting = (ConfigSetting)itemTable[keyName];
+                    setting.SetValue(value);
+                    setting.SetComment(comment);
                 }
                 else
                 {
-                    by = new ConfigSetting(e, o, TokenKind.Key, @as);
-                    itemTable.Add(e, by);
+                    setting = new ConfigSetting(keyName, value, TokenKind.Key, comment);
+                    itemTable.Add(keyName, setting);
                 }
             }
 
-            public void Upsert(string e, string o)
+            public void Upsert(string keyName, string value)
             {
-                ConfigSetting @as = null;
-                if (Contains2(e))
+                ConfigSetting setting = null;
+                if (Contains(keyName))
                 {
-                    @as = (ConfigSetting)itemTable[e];
-                    @as.SetValue(o);
-                    @as.SetComment(defaultValue);
+                    setting = (ConfigSetting)itemTable[keyName];
+                    setting.SetValue(value);
+                    setting.SetComment(sectionComment);
                 }
                 else
                 {
                     // A newly added entry starts with a null comment.
-                    @as = new ConfigSetting(e, o, TokenKind.Key, null);
-                    itemTable.Add(e, @as);
+                    setting = new ConfigSetting(keyName, value, TokenKind.Key, null);
+                    itemTable.Add(keyName, setting);
                 }
             }
 
-            public void AddGenerated(String e)
+            public void AddGenerated(String comment)
             {
-                // Generated names are "Param" followed by the counter. With zeauSSN0Vw at 3 the
-                // entry is "Param3", and the next call uses "Param4".
-                String o = ("Param" + zeauSSN0Vw);
+                // Generated names are "Param" followed by the counter. With generatedCount at 3
+                // the entry is "Param3", and the next call uses "Param4".
+                String entryName = ("Param" + generatedCount);
                 // The entry has kind Empty and no value. The argument becomes its comment.
-                ConfigSetting @as = new ConfigSetting(o, null, TokenKind.Empty, e);
-                itemTable.Add(o, @as);
-                zeauSSN0Vw ++;
+                ConfigSetting setting = new ConfigSetting(entryName, null, TokenKind.Empty, comment);
+                itemTable.Add(entryName, setting);
+                generatedCount ++;
             }
 
             public void AddGenerated()
@@ -335,12 +335,12 @@ namespace App.HardwareInfo
                 AddGenerated(null);
             }
 
-            public void Remove3(string e)
+            public void Remove(string keyName)
             {
                 // A name that is not present is ignored rather than treated as an error.
-                if (Contains2(e))
+                if (Contains(keyName))
                 {
-                    itemTable.Remove(e);
+                    itemTable.Remove(keyName);
                 }
             }
         }

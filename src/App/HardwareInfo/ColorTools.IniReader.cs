@@ -16,15 +16,15 @@ namespace App.HardwareInfo {
 		internal sealed partial class ConfigException : System.SystemException
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static int GetReaderLine(object e)
+			internal static int GetReaderLine(object lineReader)
 			{
-				return ((ConfigReader2)e).GetLine();
+				return ((ConfigReader2)lineReader).GetLine();
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static object GetMessage(object e)
+			internal static object GetMessage(object exception)
 			{
-				return ((System.Exception)e).Message;
+				return ((System.Exception)exception).Message;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -34,29 +34,29 @@ namespace App.HardwareInfo {
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static object BoxInt(int e)
+			internal static object GetResourceString(int resourceId)
 			{
-				return Resources2.Strings.GetString(e);
+				return Resources2.Strings.GetString(resourceId);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static object FormatMessage(object e, object o, object @as)
+			internal static object FormatMessage(object formatProvider, object formatText, object formatArguments)
 			{
 				// Formats the message with the given provider, so numbers in the message do not
 				// depend on the current thread culture.
-				return string.Format((IFormatProvider)e, (string)o, (object[])@as);
+				return string.Format((IFormatProvider)formatProvider, (string)formatText, (object[])formatArguments);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static void GetObjectDataInto(object e, object o, StreamingContext @as)
+			internal static void GetObjectDataInto(object exception, object serializationInfo, StreamingContext streamingContext)
 			{
-				((System.Exception)e).GetObjectData((SerializationInfo)o, @as);
+				((System.Exception)exception).GetObjectData((SerializationInfo)serializationInfo, streamingContext);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static void AddSerializedValue(object e, object o, int @as)
+			internal static void AddSerializedValue(object serializationInfo, object valueName, int value)
 			{
-				((SerializationInfo)e).AddValue((string)o, @as);
+				((SerializationInfo)serializationInfo).AddValue((string)valueName, value);
 			}
 		}
 
@@ -91,9 +91,9 @@ namespace App.HardwareInfo {
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
-			public void SetKind(TokenKind e)
+			public void SetKind(TokenKind newKind)
 			{
-				kind = e;
+				kind = newKind;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -105,9 +105,9 @@ namespace App.HardwareInfo {
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
-			public void SetValue(string e)
+			public void SetValue(string replacementValue)
 			{
-				value = e;
+				value = replacementValue;
 			}
 
 			public string Name
@@ -128,9 +128,9 @@ namespace App.HardwareInfo {
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
-			public void SetComment(string e)
+			public void SetComment(string newComment)
 			{
-				comment = e;
+				comment = newComment;
 			}
 		}
 
@@ -140,7 +140,7 @@ namespace App.HardwareInfo {
 
 			private int column;
 
-			private TokenKind state;
+			private TokenKind entryKind;
 
 			private TextReader reader;
 
@@ -152,7 +152,7 @@ namespace App.HardwareInfo {
 
 			private StringBuilder commentBuffer;
 
-			private ReaderState tokenKind;
+			private ReaderState readerState;
 
 			private bool hasComment;
 
@@ -162,7 +162,7 @@ namespace App.HardwareInfo {
 
 			private bool ignoreSpace;
 
-			private char[] nameSeparators;
+			private char[] commentDelimiters;
 
 			private char[] valueSeparators;
 
@@ -184,9 +184,9 @@ namespace App.HardwareInfo {
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
-			public TokenKind GetState()
+			public TokenKind GetEntryKind()
 			{
-				return state;
+				return entryKind;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -225,16 +225,16 @@ namespace App.HardwareInfo {
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
-			public void SetAtEnd(bool e)
+			public void SetAtEnd(bool enabled)
 			{
-				atEnd = e;
+				atEnd = enabled;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
-			public ReaderState GetTokenKind()
+			public ReaderState GetReaderState()
 			{
-				return tokenKind;
+				return readerState;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -246,9 +246,9 @@ namespace App.HardwareInfo {
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
-			public void SetHasValue(bool e)
+			public void SetHasValue(bool enabled)
 			{
-				hasValue = e;
+				hasValue = enabled;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -260,35 +260,35 @@ namespace App.HardwareInfo {
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
-			public void SetIgnoreSpace(bool e)
+			public void SetIgnoreSpace(bool enabled)
 			{
-				ignoreSpace = e;
+				ignoreSpace = enabled;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public ConfigReader2(TextReader e)
+			public ConfigReader2(TextReader textSource)
 			{
 				// Line and column count from 1, not 0.
 				line = 1;
 				column = 1;
-				state = TokenKind.Empty;
+				entryKind = TokenKind.Empty;
 				nameBuffer = new StringBuilder();
 				valueBuffer = new StringBuilder();
 				commentBuffer = new StringBuilder();
-				tokenKind = ReaderState.Initial;
-				// Space skipping is on by default. The defaults are ';' as the name separator and
-				// '=' as the value separator.
+				readerState = ReaderState.Initial;
+				// Space skipping is on by default. The defaults are ';' as the comment delimiter
+				// and '=' as the value separator.
 				ignoreSpace = true;
-				nameSeparators = new char[] { ';' };
+				commentDelimiters = new char[] { ';' };
 				valueSeparators = new char[] { '=' };
-				reader = e;
+				reader = textSource;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool ReadEntry()
 			{
 				bool result = false;
-				tokenKind = ReaderState.Interactive;
+				readerState = ReaderState.Interactive;
 				result = ReadLine();
 				return result;
 			}
@@ -302,7 +302,7 @@ namespace App.HardwareInfo {
 				do
 				{
 					result = ReadEntry();
-					if (state == TokenKind.Section)
+					if (entryKind == TokenKind.Section)
 					{
 						break;
 					}
@@ -320,12 +320,12 @@ namespace App.HardwareInfo {
 				do
 				{
 					result = ReadEntry();
-					if (state == TokenKind.Section)
+					if (entryKind == TokenKind.Section)
 					{
 						result = false;
 						break;
 					}
-					if (state == TokenKind.Key)
+					if (entryKind == TokenKind.Key)
 					{
 						break;
 					}
@@ -340,7 +340,7 @@ namespace App.HardwareInfo {
 				// Buffers are cleared before the state becomes Closed, so the last entry's text is
 				// no longer readable after closing.
 				FlushBuffers();
-				tokenKind = ReaderState.Closed;
+				readerState = ReaderState.Closed;
 				// A reader built with a null TextReader can still be closed without error.
 				if (reader != null)
 				{
@@ -355,13 +355,13 @@ namespace App.HardwareInfo {
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public char[] GetNameSeparators()
+			public char[] GetCommentDelimiters()
 			{
 				return new char[0];
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void SetNameSeparators(char[] e)
+			public void SetCommentDelimiters(char[] newDelimiters)
 			{
 			}
 
@@ -370,25 +370,25 @@ namespace App.HardwareInfo {
 			{
 				// Returns a copy, so changes a caller makes to the array do not alter the
 				// separators this reader uses.
-				char[] e = new char[valueSeparators.Length];
-				CopyArray(valueSeparators, 0, e, 0, valueSeparators.Length);
-				return e;
+				char[] separatorsCopy = new char[valueSeparators.Length];
+				CopyArray(valueSeparators, 0, separatorsCopy, 0, valueSeparators.Length);
+				return separatorsCopy;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void SetValueSeparators(char[] e)
+			public void SetValueSeparators(char[] newSeparators)
 			{
 				// An empty separator array is rejected, because at least one separator is
 				// required.
-				if (e.Length < 1)
+				if (newSeparators.Length < 1)
 				{
 					throw new ArgumentException((string)OutputWriter.GetResourceString(2900));
 				}
-				valueSeparators = e;
+				valueSeparators = newSeparators;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			protected virtual void Dispose(bool e)
+			protected virtual void Dispose(bool disposing)
 			{
 				// The disposed flag makes repeated calls, from Dispose and from the finalizer, do
 				// the work only once.
@@ -396,7 +396,7 @@ namespace App.HardwareInfo {
 				{
 					CloseTextReader(reader);
 					disposed = true;
-					if (e)
+					if (disposing)
 					{
 						OutputWriter.SuppressFinalizer(this);
 					}
@@ -417,7 +417,7 @@ namespace App.HardwareInfo {
 				OutputWriter.RemoveFromBuilder(nameBuffer, 0, OutputWriter.GetBuilderLength(nameBuffer));
 				OutputWriter.RemoveFromBuilder(valueBuffer, 0, OutputWriter.GetBuilderLength(valueBuffer));
 				OutputWriter.RemoveFromBuilder(commentBuffer, 0, OutputWriter.GetBuilderLength(commentBuffer));
-				state = TokenKind.Empty;
+				entryKind = TokenKind.Empty;
 				hasComment = false;
 			}
 
@@ -432,7 +432,7 @@ namespace App.HardwareInfo {
 				// remains.
 				if (IsCommentDelimiter(ch))
 				{
-					state = TokenKind.Empty;
+					entryKind = TokenKind.Empty;
 					ReadChar();
 					ReadCommentText();
 					return result;
@@ -442,7 +442,7 @@ namespace App.HardwareInfo {
 				// A value of -1 from the reader means the text is used up. The reader state
 				// becomes EndOfFile and false tells callers to stop.
 				case -1:
-					tokenKind = ReaderState.EndOfFile;
+					readerState = ReaderState.EndOfFile;
 					result = false;
 					break;
 				// Leading spaces, tabs and carriage returns are stepped over, and the line is read
@@ -516,7 +516,7 @@ namespace App.HardwareInfo {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private bool IsCommentDelimiter(int ch)
 			{
-				return Array.IndexOf(nameSeparators, (char)ch) >= 0;
+				return Array.IndexOf(commentDelimiters, (char)ch) >= 0;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -554,14 +554,14 @@ namespace App.HardwareInfo {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private void ReadSectionHeader()
 			{
-				state = TokenKind.Section;
+				entryKind = TokenKind.Section;
 				ReadChar();
 				int ch = PeekChar();
 				while (ch != ']')
 				{
 					if (IsEndOfLine(ch))
 					{
-						throw new ConfigException(this, (string)ConfigException.BoxInt(2802));
+						throw new ConfigException(this, (string)ConfigException.GetResourceString(2802));
 					}
 					OutputWriter.AppendToBuilder(nameBuffer, (char)ReadChar());
 					ch = PeekChar();
@@ -588,7 +588,7 @@ namespace App.HardwareInfo {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private void ReadKeyLine()
 			{
-				state = TokenKind.Key;
+				entryKind = TokenKind.Key;
 				int ch = PeekChar();
 				while (Array.IndexOf(valueSeparators, (char)ch) < 0)
 				{
@@ -596,7 +596,7 @@ namespace App.HardwareInfo {
 					{
 						if (!hasValue)
 						{
-							throw new ConfigException(this, (string)ConfigException.BoxInt(2802));
+							throw new ConfigException(this, (string)ConfigException.GetResourceString(2802));
 						}
 						break;
 					}

@@ -10,7 +10,6 @@ namespace App.HardwareInfo
 	{
 		internal partial class OutputWriter : IDisposable
 		{
-			// Methods
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void WriteSectionStart(string name)
 			{
@@ -21,13 +20,13 @@ namespace App.HardwareInfo
 				WriteLineText((string)ConcatThree(GetResourceString(0xcdc), name, GetResourceString(0xce2)));
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void WriteNamedValue(string name, string comment)
+			public void WriteSectionStart(string name, string comment)
 			{
 				ThrowIfClosed();
 				state = WriterState.Section;
-				// Same header as WriteSectionStart, with the comment appended as a trailing
-				// suffix; it also opens a section.
-				WriteLineText((string)ConcatFour(GetResourceString(0xcdc), name, GetResourceString(0xce2), FormatAttribute(comment)));
+				// Same header as the one-argument overload, with the comment appended as a
+				// trailing suffix; it also opens a section.
+				WriteLineText((string)ConcatFour(GetResourceString(0xcdc), name, GetResourceString(0xce2), FormatComment(comment)));
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void WriteKeyValue(string key, string value)
@@ -44,7 +43,7 @@ namespace App.HardwareInfo
 				WriteLineText(string.Concat(parts));
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void WriteQualifiedValue(string key, string value, string comment)
+			public void WriteKeyValue(string key, string value, string comment)
 			{
 				EnsureWritable();
 				object[] parts = new object[6];
@@ -53,7 +52,7 @@ namespace App.HardwareInfo
 				parts[2] = keyValueSeparator;
 				parts[3] = GetResourceString(0x140);
 				parts[4] = QuoteValue(value);
-				parts[5] = FormatAttribute(comment);
+				parts[5] = FormatComment(comment);
 				WriteLineText((string)ConcatArray(parts));
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -69,7 +68,7 @@ namespace App.HardwareInfo
 				WriteLineText(string.Empty);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void WriteOptionalLine(string comment)
+			public void WriteComment(string comment)
 			{
 				ThrowIfClosed();
 				if (state == WriterState.Start)
@@ -79,7 +78,7 @@ namespace App.HardwareInfo
 				// A null comment writes a plain blank line instead of a comment line.
 				if (comment != null)
 				{
-					WriteLineText((string)ConcatObjects(itemSeparator, GetResourceString(0x140), comment));
+					WriteLineText((string)ConcatObjects(commentDelimiter, GetResourceString(0x140), comment));
 					return;
 				}
 				WriteLineText(string.Empty);
@@ -109,9 +108,9 @@ namespace App.HardwareInfo
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private string QuoteValue(string value)
 			{
-				// When autoFlush is set, the value is wrapped in double quotes before stripping;
+				// When quoteValues is set, the value is wrapped in double quotes before stripping;
 				// otherwise it is only stripped.
-				if (autoFlush)
+				if (quoteValues)
 				{
 					return StripCharacters("\"" + value + "\"");
 				}
@@ -139,7 +138,7 @@ namespace App.HardwareInfo
 				}
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			private string FormatAttribute(string comment)
+			private string FormatComment(string comment)
 			{
 				// A null comment gives an empty suffix, so the line ends right after the value or
 				// header.
@@ -149,7 +148,7 @@ namespace App.HardwareInfo
 				}
 				object[] parts = new object[4];
 				parts[0] = GetResourceString(0x140);
-				parts[1] = itemSeparator;
+				parts[1] = commentDelimiter;
 				parts[2] = GetResourceString(0x140);
 				parts[3] = comment;
 				return (string)ConcatArray(parts);
@@ -157,8 +156,8 @@ namespace App.HardwareInfo
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private void WriteRaw(string text)
 			{
-				// The current buffer contents are put in front of every line written.
-				WriteToWriter(writer, buffer.ToString() + text);
+				// The cached indent is put in front of every line written.
+				WriteToWriter(writer, cachedIndent.ToString() + text);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private void WriteLineText(string text)
@@ -268,7 +267,6 @@ namespace App.HardwareInfo
 		}
 		internal sealed partial class OrderedMap : IDictionary, ICollection, IEnumerable
 		{
-			// Fields
 			private Hashtable keyIndex;
 			/// <summary>
 			/// keyIndex serves lookups and entryList keeps insertion order. Every change must
@@ -276,7 +274,6 @@ namespace App.HardwareInfo
 			/// </summary>
 			private ArrayList entryList;
 
-			// Methods
 			public int Count
 			{
 				[MethodImpl(MethodImplOptions.NoInlining)]

@@ -27,7 +27,7 @@ namespace App.HardwareInfo
                     CopyProperty(node, item, Resources2.Strings.GetString(776));
                     CopyProperty(node, item, Resources2.Strings.GetString(804));
                     CopyProperty(node, item, Resources2.Strings.GetString(822));
-                    inventory.Sections().Add2(node);
+                    inventory.Sections().Add(node);
                     // Only the first instance of each class is recorded, so the resulting
                     // inventory stays the same from one run to the next on the same hardware.
                     break;
@@ -45,7 +45,7 @@ namespace App.HardwareInfo
                 {
                     ConfigNode node = new ConfigNode(Resources2.Strings.GetString(894));
                     CopyProperty(node, item, Resources2.Strings.GetString(776));
-                    inventory.Sections().Add2(node);
+                    inventory.Sections().Add(node);
                     break;
                 }
             }
@@ -63,7 +63,7 @@ namespace App.HardwareInfo
                     CopyProperty(node, item, Resources2.Strings.GetString(776));
                     CopyProperty(node, item, Resources2.Strings.GetString(28));
                     CopyProperty(node, item, Resources2.Strings.GetString(964));
-                    inventory.Sections().Add2(node);
+                    inventory.Sections().Add(node);
                     break;
                 }
             }

@@ -12,11 +12,11 @@ namespace App.HardwareInfo
             /// in place unless every caller is known not to depend on that.
             /// </summary>
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            public void LoadSettings(ColorTools.ByteSource e)
+            public void LoadSettings(ColorTools.ByteSource settingsDocument)
             {
                 // Each local gets an explicit default so that every path through the later try
                 // blocks reads an assigned value.
-                ColorTools.ConfigNode o = default(ColorTools.ConfigNode);
+                ColorTools.ConfigNode settingsSection = default(ColorTools.ConfigNode);
                 string optionList = default(string);
                 string[] optionParts = default(string[]);
                 int i = default(int);
@@ -24,17 +24,17 @@ namespace App.HardwareInfo
 
                 // The first section holds the display, editing and text options. The same reader
                 // is opened again later for the second and third sections.
-                o = ((ColorTools.ConfigReader)GetReader(e))[Strings.Get(5814)];
+                settingsSection = ((ColorTools.ConfigReader)GetReader(settingsDocument))[Strings.Get(5814)];
                 // There is no guard here. A missing or non-boolean value throws out of the whole
                 // load, and every option after this line stays at its previous value.
-                ShowToolbar = bool.Parse(o.GetValue(Strings.Get(5850)));
+                ShowToolbar = bool.Parse(settingsSection.GetValue(Strings.Get(5850)));
 
                 // Most switches follow this pattern: a missing key gives the default in the else
                 // branch, and an unparsable value gives the same default from the catch. Keep both
                 // defaults equal when changing one.
                 try {
-                    if (o.GetValue(Strings.Get(6018)) != null) {
-                        ShowLineNumbers = bool.Parse(o.GetValue(Strings.Get(6018)));
+                    if (settingsSection.GetValue(Strings.Get(6018)) != null) {
+                        ShowLineNumbers = bool.Parse(settingsSection.GetValue(Strings.Get(6018)));
                     } else {
                         ShowLineNumbers = false;
                     }
@@ -42,8 +42,8 @@ namespace App.HardwareInfo
                     ShowLineNumbers = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6050)) != null) {
-                        WrapText = bool.Parse(o.GetValue(Strings.Get(6050)));
+                    if (settingsSection.GetValue(Strings.Get(6050)) != null) {
+                        WrapText = bool.Parse(settingsSection.GetValue(Strings.Get(6050)));
                     } else {
                         WrapText = false;
                     }
@@ -51,8 +51,8 @@ namespace App.HardwareInfo
                     WrapText = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(5912)) != null) {
-                        ShowStatusBar = bool.Parse(o.GetValue(Strings.Get(5912)));
+                    if (settingsSection.GetValue(Strings.Get(5912)) != null) {
+                        ShowStatusBar = bool.Parse(settingsSection.GetValue(Strings.Get(5912)));
                     } else {
                         ShowStatusBar = true;
                     }
@@ -60,8 +60,8 @@ namespace App.HardwareInfo
                     ShowStatusBar = true;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(5968)) != null) {
-                        EnableAutoSave = bool.Parse(o.GetValue(Strings.Get(5968)));
+                    if (settingsSection.GetValue(Strings.Get(5968)) != null) {
+                        EnableAutoSave = bool.Parse(settingsSection.GetValue(Strings.Get(5968)));
                     } else {
                         EnableAutoSave = false;
                     }
@@ -72,8 +72,8 @@ namespace App.HardwareInfo
                 FirstName = "";
 
                 try {
-                    if (o.GetValue(Strings.Get(6126)) != null) {
-                        Footer2 = o.GetValue(Strings.Get(6126));
+                    if (settingsSection.GetValue(Strings.Get(6126)) != null) {
+                        Footer2 = settingsSection.GetValue(Strings.Get(6126));
                     } else {
                         Footer2 = "";
                     }
@@ -81,8 +81,8 @@ namespace App.HardwareInfo
                     Footer2 = "";
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6146)) != null) {
-                        Body = o.GetValue(Strings.Get(6146));
+                    if (settingsSection.GetValue(Strings.Get(6146)) != null) {
+                        Body = settingsSection.GetValue(Strings.Get(6146));
                     } else {
                         Body = "";
                     }
@@ -90,8 +90,8 @@ namespace App.HardwareInfo
                     Body = "";
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6166)) != null) {
-                        Caption = o.GetValue(Strings.Get(6166));
+                    if (settingsSection.GetValue(Strings.Get(6166)) != null) {
+                        Caption = settingsSection.GetValue(Strings.Get(6166));
                     } else {
                         Caption = "";
                     }
@@ -101,13 +101,13 @@ namespace App.HardwareInfo
                 // This read and the next have no try block. A value that is present but is not
                 // "True" or "False" (case-insensitive) throws out of the load instead of falling
                 // back to false.
-                if (o.GetValue(Strings.Get(6342)) != null) {
-                    EnableAutoIndent = bool.Parse(o.GetValue(Strings.Get(6342)));
+                if (settingsSection.GetValue(Strings.Get(6342)) != null) {
+                    EnableAutoIndent = bool.Parse(settingsSection.GetValue(Strings.Get(6342)));
                 } else {
                     EnableAutoIndent = false;
                 }
-                if (o.GetValue(Strings.Get(6384)) != null) {
-                    EnableDoubleClick = bool.Parse(o.GetValue(Strings.Get(6384)));
+                if (settingsSection.GetValue(Strings.Get(6384)) != null) {
+                    EnableDoubleClick = bool.Parse(settingsSection.GetValue(Strings.Get(6384)));
                 } else {
                     EnableDoubleClick = false;
                 }
@@ -116,24 +116,24 @@ namespace App.HardwareInfo
                 // load. Only a missing key sets the default of true. ShowHeader, ConfirmDelete,
                 // ShowGrid and ShowTitleBar behave the same way.
                 try {
-                    if (o.GetValue(Strings.Get(6424)) != null) {
-                        AllowDrag = bool.Parse(o.GetValue(Strings.Get(6424)));
+                    if (settingsSection.GetValue(Strings.Get(6424)) != null) {
+                        AllowDrag = bool.Parse(settingsSection.GetValue(Strings.Get(6424)));
                     } else {
                         AllowDrag = true;
                     }
                 } catch {
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6468)) != null) {
-                        ShowHeader = bool.Parse(o.GetValue(Strings.Get(6468)));
+                    if (settingsSection.GetValue(Strings.Get(6468)) != null) {
+                        ShowHeader = bool.Parse(settingsSection.GetValue(Strings.Get(6468)));
                     } else {
                         ShowHeader = false;
                     }
                 } catch {
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6506)) != null) {
-                        UseDarkMode = bool.Parse(o.GetValue(Strings.Get(6506)));
+                    if (settingsSection.GetValue(Strings.Get(6506)) != null) {
+                        UseDarkMode = bool.Parse(settingsSection.GetValue(Strings.Get(6506)));
                     } else {
                         UseDarkMode = false;
                     }
@@ -141,16 +141,16 @@ namespace App.HardwareInfo
                     UseDarkMode = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6580)) != null) {
-                        ConfirmDelete = bool.Parse(o.GetValue(Strings.Get(6580)));
+                    if (settingsSection.GetValue(Strings.Get(6580)) != null) {
+                        ConfirmDelete = bool.Parse(settingsSection.GetValue(Strings.Get(6580)));
                     } else {
                         ConfirmDelete = true;
                     }
                 } catch {
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6630)) != null) {
-                        ShowTooltips = bool.Parse(o.GetValue(Strings.Get(6630)));
+                    if (settingsSection.GetValue(Strings.Get(6630)) != null) {
+                        ShowTooltips = bool.Parse(settingsSection.GetValue(Strings.Get(6630)));
                     } else {
                         ShowTooltips = false;
                     }
@@ -158,8 +158,8 @@ namespace App.HardwareInfo
                     ShowTooltips = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6668)) != null) {
-                        AllowResize = bool.Parse(o.GetValue(Strings.Get(6668)));
+                    if (settingsSection.GetValue(Strings.Get(6668)) != null) {
+                        AllowResize = bool.Parse(settingsSection.GetValue(Strings.Get(6668)));
                     } else {
                         AllowResize = true;
                     }
@@ -167,8 +167,8 @@ namespace App.HardwareInfo
                     AllowResize = true;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6714)) != null) {
-                        EnableSpellCheck = bool.Parse(o.GetValue(Strings.Get(6714)));
+                    if (settingsSection.GetValue(Strings.Get(6714)) != null) {
+                        EnableSpellCheck = bool.Parse(settingsSection.GetValue(Strings.Get(6714)));
                     } else {
                         EnableSpellCheck = false;
                     }
@@ -176,8 +176,8 @@ namespace App.HardwareInfo
                     EnableSpellCheck = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6750)) != null) {
-                        ShowSidebar = bool.Parse(o.GetValue(Strings.Get(6750)));
+                    if (settingsSection.GetValue(Strings.Get(6750)) != null) {
+                        ShowSidebar = bool.Parse(settingsSection.GetValue(Strings.Get(6750)));
                     } else {
                         ShowSidebar = false;
                     }
@@ -185,8 +185,8 @@ namespace App.HardwareInfo
                     ShowSidebar = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6788)) != null) {
-                        EnableSound = bool.Parse(o.GetValue(Strings.Get(6788)));
+                    if (settingsSection.GetValue(Strings.Get(6788)) != null) {
+                        EnableSound = bool.Parse(settingsSection.GetValue(Strings.Get(6788)));
                     } else {
                         EnableSound = false;
                     }
@@ -194,8 +194,8 @@ namespace App.HardwareInfo
                     EnableSound = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6834)) != null) {
-                        ShowIcons = bool.Parse(o.GetValue(Strings.Get(6834)));
+                    if (settingsSection.GetValue(Strings.Get(6834)) != null) {
+                        ShowIcons = bool.Parse(settingsSection.GetValue(Strings.Get(6834)));
                     } else {
                         ShowIcons = false;
                     }
@@ -203,8 +203,8 @@ namespace App.HardwareInfo
                     ShowIcons = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6872)) != null) {
-                        EnableNotifications = bool.Parse(o.GetValue(Strings.Get(6872)));
+                    if (settingsSection.GetValue(Strings.Get(6872)) != null) {
+                        EnableNotifications = bool.Parse(settingsSection.GetValue(Strings.Get(6872)));
                     } else {
                         EnableNotifications = false;
                     }
@@ -212,8 +212,8 @@ namespace App.HardwareInfo
                     EnableNotifications = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6908)) != null) {
-                        ShowBorders = bool.Parse(o.GetValue(Strings.Get(6908)));
+                    if (settingsSection.GetValue(Strings.Get(6908)) != null) {
+                        ShowBorders = bool.Parse(settingsSection.GetValue(Strings.Get(6908)));
                     } else {
                         ShowBorders = false;
                     }
@@ -221,8 +221,8 @@ namespace App.HardwareInfo
                     ShowBorders = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6950)) != null) {
-                        AllowUndo = bool.Parse(o.GetValue(Strings.Get(6950)));
+                    if (settingsSection.GetValue(Strings.Get(6950)) != null) {
+                        AllowUndo = bool.Parse(settingsSection.GetValue(Strings.Get(6950)));
                     } else {
                         AllowUndo = false;
                     }
@@ -230,8 +230,8 @@ namespace App.HardwareInfo
                     AllowUndo = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(6988)) != null) {
-                        EnableLogging = bool.Parse(o.GetValue(Strings.Get(6988)));
+                    if (settingsSection.GetValue(Strings.Get(6988)) != null) {
+                        EnableLogging = bool.Parse(settingsSection.GetValue(Strings.Get(6988)));
                     } else {
                         EnableLogging = false;
                     }
@@ -239,8 +239,8 @@ namespace App.HardwareInfo
                     EnableLogging = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(7032)) != null) {
-                        ShowWelcomePage = bool.Parse(o.GetValue(Strings.Get(7032)));
+                    if (settingsSection.GetValue(Strings.Get(7032)) != null) {
+                        ShowWelcomePage = bool.Parse(settingsSection.GetValue(Strings.Get(7032)));
                     } else {
                         ShowWelcomePage = false;
                     }
@@ -248,8 +248,8 @@ namespace App.HardwareInfo
                     ShowWelcomePage = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(7064)) != null) {
-                        ShowHistory = bool.Parse(o.GetValue(Strings.Get(7064)));
+                    if (settingsSection.GetValue(Strings.Get(7064)) != null) {
+                        ShowHistory = bool.Parse(settingsSection.GetValue(Strings.Get(7064)));
                     } else {
                         ShowHistory = true;
                     }
@@ -257,8 +257,8 @@ namespace App.HardwareInfo
                     ShowHistory = true;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(7096)) != null) {
-                        EnableUpdates = bool.Parse(o.GetValue(Strings.Get(7096)));
+                    if (settingsSection.GetValue(Strings.Get(7096)) != null) {
+                        EnableUpdates = bool.Parse(settingsSection.GetValue(Strings.Get(7096)));
                     } else {
                         EnableUpdates = true;
                     }
@@ -266,8 +266,8 @@ namespace App.HardwareInfo
                     EnableUpdates = true;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(7172)) != null) {
-                        ShowCheckboxes = bool.Parse(o.GetValue(Strings.Get(7172)));
+                    if (settingsSection.GetValue(Strings.Get(7172)) != null) {
+                        ShowCheckboxes = bool.Parse(settingsSection.GetValue(Strings.Get(7172)));
                     } else {
                         ShowCheckboxes = false;
                     }
@@ -275,8 +275,8 @@ namespace App.HardwareInfo
                     ShowCheckboxes = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(7236)) != null) {
-                        ShowPreview = bool.Parse(o.GetValue(Strings.Get(7236)));
+                    if (settingsSection.GetValue(Strings.Get(7236)) != null) {
+                        ShowPreview = bool.Parse(settingsSection.GetValue(Strings.Get(7236)));
                     } else {
                         ShowPreview = false;
                     }
@@ -284,8 +284,8 @@ namespace App.HardwareInfo
                     ShowPreview = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(7286)) != null) {
-                        AllowExport = bool.Parse(o.GetValue(Strings.Get(7286)));
+                    if (settingsSection.GetValue(Strings.Get(7286)) != null) {
+                        AllowExport = bool.Parse(settingsSection.GetValue(Strings.Get(7286)));
                     } else {
                         AllowExport = false;
                     }
@@ -293,8 +293,8 @@ namespace App.HardwareInfo
                     AllowExport = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(7350)) != null) {
-                        ShowRuler = bool.Parse(o.GetValue(Strings.Get(7350)));
+                    if (settingsSection.GetValue(Strings.Get(7350)) != null) {
+                        ShowRuler = bool.Parse(settingsSection.GetValue(Strings.Get(7350)));
                     } else {
                         ShowRuler = false;
                     }
@@ -302,8 +302,8 @@ namespace App.HardwareInfo
                     ShowRuler = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(7414)) != null) {
-                        EnableShortcuts = bool.Parse(o.GetValue(Strings.Get(7414)));
+                    if (settingsSection.GetValue(Strings.Get(7414)) != null) {
+                        EnableShortcuts = bool.Parse(settingsSection.GetValue(Strings.Get(7414)));
                     } else {
                         EnableShortcuts = false;
                     }
@@ -311,8 +311,8 @@ namespace App.HardwareInfo
                     EnableShortcuts = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(7484)) != null) {
-                        ShowScrollbars = bool.Parse(o.GetValue(Strings.Get(7484)));
+                    if (settingsSection.GetValue(Strings.Get(7484)) != null) {
+                        ShowScrollbars = bool.Parse(settingsSection.GetValue(Strings.Get(7484)));
                     } else {
                         ShowScrollbars = false;
                     }
@@ -320,8 +320,8 @@ namespace App.HardwareInfo
                     ShowScrollbars = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(7542)) != null) {
-                        EnableAnimations = bool.Parse(o.GetValue(Strings.Get(7542)));
+                    if (settingsSection.GetValue(Strings.Get(7542)) != null) {
+                        EnableAnimations = bool.Parse(settingsSection.GetValue(Strings.Get(7542)));
                     } else {
                         EnableAnimations = true;
                     }
@@ -329,8 +329,8 @@ namespace App.HardwareInfo
                     EnableAnimations = true;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(7588)) != null) {
-                        ShowStatistics = bool.Parse(o.GetValue(Strings.Get(7588)));
+                    if (settingsSection.GetValue(Strings.Get(7588)) != null) {
+                        ShowStatistics = bool.Parse(settingsSection.GetValue(Strings.Get(7588)));
                     } else {
                         ShowStatistics = false;
                     }
@@ -340,8 +340,8 @@ namespace App.HardwareInfo
                 // This is numeric rather than boolean. A missing key or text that Convert.ToInt32
                 // rejects (for example "nine", or a number outside the Int32 range) gives 9.
                 try {
-                    if (o.GetValue(Strings.Get(7656)) != null) {
-                        MaxRecentItems = Convert.ToInt32(o.GetValue(Strings.Get(7656)));
+                    if (settingsSection.GetValue(Strings.Get(7656)) != null) {
+                        MaxRecentItems = Convert.ToInt32(settingsSection.GetValue(Strings.Get(7656)));
                     } else {
                         MaxRecentItems = 9;
                     }
@@ -349,8 +349,8 @@ namespace App.HardwareInfo
                     MaxRecentItems = 9;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(7736)) != null) {
-                        ShowFooter = bool.Parse(o.GetValue(Strings.Get(7736)));
+                    if (settingsSection.GetValue(Strings.Get(7736)) != null) {
+                        ShowFooter = bool.Parse(settingsSection.GetValue(Strings.Get(7736)));
                     } else {
                         ShowFooter = false;
                     }
@@ -358,8 +358,8 @@ namespace App.HardwareInfo
                     ShowFooter = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(7832)) != null) {
-                        ShowDividers = bool.Parse(o.GetValue(Strings.Get(7832)));
+                    if (settingsSection.GetValue(Strings.Get(7832)) != null) {
+                        ShowDividers = bool.Parse(settingsSection.GetValue(Strings.Get(7832)));
                     } else {
                         ShowDividers = false;
                     }
@@ -367,8 +367,8 @@ namespace App.HardwareInfo
                     ShowDividers = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(7918)) != null) {
-                        EnableCompactMode = bool.Parse(o.GetValue(Strings.Get(7918)));
+                    if (settingsSection.GetValue(Strings.Get(7918)) != null) {
+                        EnableCompactMode = bool.Parse(settingsSection.GetValue(Strings.Get(7918)));
                     } else {
                         EnableCompactMode = true;
                     }
@@ -376,16 +376,16 @@ namespace App.HardwareInfo
                     EnableCompactMode = true;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(7970)) != null) {
-                        ShowGrid = bool.Parse(o.GetValue(Strings.Get(7970)));
+                    if (settingsSection.GetValue(Strings.Get(7970)) != null) {
+                        ShowGrid = bool.Parse(settingsSection.GetValue(Strings.Get(7970)));
                     } else {
                         ShowGrid = true;
                     }
                 } catch {
                 }
                 try {
-                    if (o.GetValue(Strings.Get(8022)) != null) {
-                        ShowTitleBar = bool.Parse(o.GetValue(Strings.Get(8022)));
+                    if (settingsSection.GetValue(Strings.Get(8022)) != null) {
+                        ShowTitleBar = bool.Parse(settingsSection.GetValue(Strings.Get(8022)));
                     } else {
                         ShowTitleBar = true;
                     }
@@ -393,20 +393,20 @@ namespace App.HardwareInfo
                 }
                 // This read is unguarded like the ones above it. A bad value aborts the rest of
                 // the load.
-                if (o.GetValue(Strings.Get(8228)) != null) {
-                    ShowBreadcrumbs = bool.Parse(o.GetValue(Strings.Get(8228)));
+                if (settingsSection.GetValue(Strings.Get(8228)) != null) {
+                    ShowBreadcrumbs = bool.Parse(settingsSection.GetValue(Strings.Get(8228)));
                 } else {
                     ShowBreadcrumbs = true;
                 }
                 // These three are assigned exactly as stored, so each may be null when its key is
                 // absent. Code using them must allow for that.
-                Footer = o.GetValue(Strings.Get(8320));
-                Separator = o.GetValue(Strings.Get(8390));
-                Notes = o.GetValue(Strings.Get(8470));
+                Footer = settingsSection.GetValue(Strings.Get(8320));
+                Separator = settingsSection.GetValue(Strings.Get(8390));
+                Notes = settingsSection.GetValue(Strings.Get(8470));
 
                 try {
-                    if (o.GetValue(Strings.Get(8510)) != null) {
-                        Comment = o.GetValue(Strings.Get(8510));
+                    if (settingsSection.GetValue(Strings.Get(8510)) != null) {
+                        Comment = settingsSection.GetValue(Strings.Get(8510));
                     } else {
                         Comment = "";
                     }
@@ -416,7 +416,7 @@ namespace App.HardwareInfo
                 // A missing key and a failed read both normalise to an empty string, so Tag is
                 // never null after this block.
                 try {
-                    Tag = o.GetValue(Strings.Get(8444));
+                    Tag = settingsSection.GetValue(Strings.Get(8444));
                     if (Tag == null) {
                         Tag = "";
                     }
@@ -424,8 +424,8 @@ namespace App.HardwareInfo
                     Tag = "";
                 }
                 try {
-                    if (o.GetValue(Strings.Get(8906)) != null) {
-                        Suffix = o.GetValue(Strings.Get(8906));
+                    if (settingsSection.GetValue(Strings.Get(8906)) != null) {
+                        Suffix = settingsSection.GetValue(Strings.Get(8906));
                     } else {
                         Suffix = "";
                     }
@@ -435,8 +435,8 @@ namespace App.HardwareInfo
                 // The fallback text comes from the resource table rather than being empty, so a
                 // missing key still shows a label.
                 try {
-                    if (o.GetValue(Strings.Get(8934)) != null) {
-                        Placeholder = o.GetValue(Strings.Get(8934));
+                    if (settingsSection.GetValue(Strings.Get(8934)) != null) {
+                        Placeholder = settingsSection.GetValue(Strings.Get(8934));
                     } else {
                         Placeholder = Strings.Get(3552);
                     }
@@ -444,8 +444,8 @@ namespace App.HardwareInfo
                     Placeholder = Strings.Get(3552);
                 }
                 try {
-                    if (o.GetValue(Strings.Get(8968)) != null) {
-                        Hint = o.GetValue(Strings.Get(8968));
+                    if (settingsSection.GetValue(Strings.Get(8968)) != null) {
+                        Hint = settingsSection.GetValue(Strings.Get(8968));
                     } else {
                         Hint = Strings.Get(3656);
                     }
@@ -454,9 +454,9 @@ namespace App.HardwareInfo
                 }
                 // Heading is taken as stored and may be null. Title and Description just below are
                 // normalised to an empty string.
-                Heading = o.GetValue(Strings.Get(8550));
+                Heading = settingsSection.GetValue(Strings.Get(8550));
                 try {
-                    Title = o.GetValue(Strings.Get(8618));
+                    Title = settingsSection.GetValue(Strings.Get(8618));
                     if (Title == null) {
                         Title = "";
                     }
@@ -464,7 +464,7 @@ namespace App.HardwareInfo
                     Title = "";
                 }
                 try {
-                    Description = o.GetValue(Strings.Get(8668));
+                    Description = settingsSection.GetValue(Strings.Get(8668));
                     if (Description == null) {
                         Description = "";
                     }
@@ -472,22 +472,22 @@ namespace App.HardwareInfo
                     Description = "";
                 }
                 // This read is unguarded and throws on a missing or invalid value.
-                EnableHover = bool.Parse(o.GetValue(Strings.Get(8742)));
+                EnableHover = bool.Parse(settingsSection.GetValue(Strings.Get(8742)));
                 // This is assigned only when the stored text is non-empty. A missing or empty
                 // value keeps whatever EnableFocusRing held before the load, and a non-empty
                 // non-boolean value throws.
-                if (o.GetValue(Strings.Get(8802)) != null && o.GetValue(Strings.Get(8802)).Length > 0) {
-                    EnableFocusRing = bool.Parse(o.GetValue(Strings.Get(8802)));
+                if (settingsSection.GetValue(Strings.Get(8802)) != null && settingsSection.GetValue(Strings.Get(8802)).Length > 0) {
+                    EnableFocusRing = bool.Parse(settingsSection.GetValue(Strings.Get(8802)));
                 }
 
                 // The stored value is passed to AssignKeyName together with the current
                 // Connection. Nothing here checks it for null first.
-                AssignKeyName(Connection, o.GetValue(Strings.Get(8842)));
-                ConnectionName = o.GetValue(Strings.Get(8864));
+                AssignKeyName(Connection, settingsSection.GetValue(Strings.Get(8842)));
+                ConnectionName = settingsSection.GetValue(Strings.Get(8864));
                 // The option list is stored as one string of alternating key and value pieces
                 // separated by '|'. A missing key leaves optionList null, and the Split below then
                 // throws.
-                optionList = o.GetValue(Strings.Get(9056));
+                optionList = settingsSection.GetValue(Strings.Get(9056));
                 // Pieces are taken in pairs. "a|1|b|2|c" gives 5 parts and 5 / 2 = 2 entries (a→1,
                 // b→2), and the unpaired trailing "c" is ignored. An empty string gives one part
                 // and no entries.
@@ -500,13 +500,13 @@ namespace App.HardwareInfo
                     OptionMap.Add(optionParts[i * 2].Replace(Strings.Get(9012), Strings.Get(9006)).Replace(Strings.Get(9028), Strings.Get(2460)), optionParts[i * 2 + 1].Replace(Strings.Get(9012), Strings.Get(9006)).Replace(Strings.Get(9028), Strings.Get(2460)));
                 }
                 // This read is unguarded and throws on a missing or invalid value.
-                EnableCrashReports = bool.Parse(o.GetValue(Strings.Get(9114)));
+                EnableCrashReports = bool.Parse(settingsSection.GetValue(Strings.Get(9114)));
 
                 // The second section holds the behaviour and output options.
-                o = ((ColorTools.ConfigReader)GetReader(e))[Strings.Get(9178)];
+                settingsSection = ((ColorTools.ConfigReader)GetReader(settingsDocument))[Strings.Get(9178)];
                 try {
-                    if (o.GetValue(Strings.Get(10696)) != null) {
-                        EnableSyncScroll = bool.Parse(o.GetValue(Strings.Get(10696)));
+                    if (settingsSection.GetValue(Strings.Get(10696)) != null) {
+                        EnableSyncScroll = bool.Parse(settingsSection.GetValue(Strings.Get(10696)));
                     } else {
                         EnableSyncScroll = true;
                     }
@@ -516,16 +516,16 @@ namespace App.HardwareInfo
                 // LastFolder is changed only when the key exists. A missing key keeps the previous
                 // value, and a failed read clears it to an empty string.
                 try {
-                    if (o.GetValue(Strings.Get(10770)) != null) {
-                        LastFolder = o.GetValue(Strings.Get(10770));
+                    if (settingsSection.GetValue(Strings.Get(10770)) != null) {
+                        LastFolder = settingsSection.GetValue(Strings.Get(10770));
                     }
                 } catch {
                     LastFolder = "";
                 }
                 // These two reads are unguarded. EnableCache must be present and valid, because
                 // the three switches after it take their defaults from it.
-                EnableReadOnly = bool.Parse(o.GetValue(Strings.Get(9208)));
-                EnableCache = bool.Parse(o.GetValue(Strings.Get(9412)));
+                EnableReadOnly = bool.Parse(settingsSection.GetValue(Strings.Get(9208)));
+                EnableCache = bool.Parse(settingsSection.GetValue(Strings.Get(9412)));
                 // Seed the three dependent switches from EnableCache before their own keys are
                 // read. Each one's missing and unparsable cases below fall back to EnableCache
                 // again, so they follow it unless stored explicitly.
@@ -534,8 +534,8 @@ namespace App.HardwareInfo
                 ShowProfileMenu = EnableCache;
 
                 try {
-                    if (o.GetValue(Strings.Get(9542)) != null) {
-                        ShowServerInfo = bool.Parse(o.GetValue(Strings.Get(9542)));
+                    if (settingsSection.GetValue(Strings.Get(9542)) != null) {
+                        ShowServerInfo = bool.Parse(settingsSection.GetValue(Strings.Get(9542)));
                     } else {
                         ShowServerInfo = EnableCache;
                     }
@@ -543,8 +543,8 @@ namespace App.HardwareInfo
                     ShowServerInfo = EnableCache;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(9258)) != null) {
-                        ShowAdvanced = bool.Parse(o.GetValue(Strings.Get(9258)));
+                    if (settingsSection.GetValue(Strings.Get(9258)) != null) {
+                        ShowAdvanced = bool.Parse(settingsSection.GetValue(Strings.Get(9258)));
                     } else {
                         ShowAdvanced = true;
                     }
@@ -552,8 +552,8 @@ namespace App.HardwareInfo
                     ShowAdvanced = true;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(9606)) != null) {
-                        EnableServerSync = bool.Parse(o.GetValue(Strings.Get(9606)));
+                    if (settingsSection.GetValue(Strings.Get(9606)) != null) {
+                        EnableServerSync = bool.Parse(settingsSection.GetValue(Strings.Get(9606)));
                     } else {
                         EnableServerSync = EnableCache;
                     }
@@ -561,8 +561,8 @@ namespace App.HardwareInfo
                     EnableServerSync = EnableCache;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(9474)) != null) {
-                        ShowProfileMenu = bool.Parse(o.GetValue(Strings.Get(9474)));
+                    if (settingsSection.GetValue(Strings.Get(9474)) != null) {
+                        ShowProfileMenu = bool.Parse(settingsSection.GetValue(Strings.Get(9474)));
                     } else {
                         ShowProfileMenu = EnableCache;
                     }
@@ -570,8 +570,8 @@ namespace App.HardwareInfo
                     ShowProfileMenu = EnableCache;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(9672)) != null) {
-                        IsDirty = bool.Parse(o.GetValue(Strings.Get(9672)));
+                    if (settingsSection.GetValue(Strings.Get(9672)) != null) {
+                        IsDirty = bool.Parse(settingsSection.GetValue(Strings.Get(9672)));
                     } else {
                         IsDirty = true;
                     }
@@ -579,15 +579,15 @@ namespace App.HardwareInfo
                     IsDirty = true;
                 }
                 // This read has no try block, so an invalid value throws here.
-                if (o.GetValue(Strings.Get(9308)) != null) {
-                    EnableWordWrap = bool.Parse(o.GetValue(Strings.Get(9308)));
+                if (settingsSection.GetValue(Strings.Get(9308)) != null) {
+                    EnableWordWrap = bool.Parse(settingsSection.GetValue(Strings.Get(9308)));
                 } else {
                     EnableWordWrap = true;
                 }
 
                 try {
-                    if (o.GetValue(Strings.Get(9360)) != null) {
-                        ShowTimestamps = bool.Parse(o.GetValue(Strings.Get(9360)));
+                    if (settingsSection.GetValue(Strings.Get(9360)) != null) {
+                        ShowTimestamps = bool.Parse(settingsSection.GetValue(Strings.Get(9360)));
                     } else {
                         ShowTimestamps = true;
                     }
@@ -596,30 +596,30 @@ namespace App.HardwareInfo
                 }
                 // ShowSeconds is read from two keys in turn: the second, when present, overrides the
                 // first. An invalid value in either key throws.
-                if (o.GetValue(Strings.Get(10016)) != null) {
-                    ShowSeconds = bool.Parse(o.GetValue(Strings.Get(10016)));
+                if (settingsSection.GetValue(Strings.Get(10016)) != null) {
+                    ShowSeconds = bool.Parse(settingsSection.GetValue(Strings.Get(10016)));
                 } else {
                     ShowSeconds = false;
                 }
-                if (o.GetValue(Strings.Get(9758)) != null) {
-                    ShowSeconds = bool.Parse(o.GetValue(Strings.Get(9758)));
+                if (settingsSection.GetValue(Strings.Get(9758)) != null) {
+                    ShowSeconds = bool.Parse(settingsSection.GetValue(Strings.Get(9758)));
                 }
 
                 // EnableCompression is always false after a load and is not read from the store.
                 EnableCompression = false;
                 // These three reads are unguarded. A present but non-boolean value throws.
-                if (o.GetValue(Strings.Get(11070)) != null) {
-                    ShowLogo = bool.Parse(o.GetValue(Strings.Get(11070)));
+                if (settingsSection.GetValue(Strings.Get(11070)) != null) {
+                    ShowLogo = bool.Parse(settingsSection.GetValue(Strings.Get(11070)));
                 } else {
                     ShowLogo = false;
                 }
-                if (o.GetValue(Strings.Get(11274)) != null) {
-                    EnableRetry = bool.Parse(o.GetValue(Strings.Get(11274)));
+                if (settingsSection.GetValue(Strings.Get(11274)) != null) {
+                    EnableRetry = bool.Parse(settingsSection.GetValue(Strings.Get(11274)));
                 } else {
                     EnableRetry = false;
                 }
-                if (o.GetValue(Strings.Get(11120)) != null) {
-                    EnableRemoteSave = bool.Parse(o.GetValue(Strings.Get(11120)));
+                if (settingsSection.GetValue(Strings.Get(11120)) != null) {
+                    EnableRemoteSave = bool.Parse(settingsSection.GetValue(Strings.Get(11120)));
                 } else {
                     EnableRemoteSave = false;
                 }
@@ -627,17 +627,17 @@ namespace App.HardwareInfo
                 // is case-sensitive here. A numeric string is also accepted by Enum.Parse. On any
                 // failure, or a missing key, DefaultFormat keeps its previous value.
                 try {
-                    if (o.GetValue(Strings.Get(11174)) != null) {
-                        DefaultFormat = (LicenseTypes.ExportFormat)Enum.Parse(typeof(LicenseTypes.ExportFormat), o.GetValue(Strings.Get(11174)));
+                    if (settingsSection.GetValue(Strings.Get(11174)) != null) {
+                        DefaultFormat = (LicenseTypes.ExportFormat)Enum.Parse(typeof(LicenseTypes.ExportFormat), settingsSection.GetValue(Strings.Get(11174)));
                     }
                 } catch {
                 }
                 // This read is unguarded and throws on a missing or invalid value.
-                EnableAutoUpdate = bool.Parse(o.GetValue(Strings.Get(10118)));
+                EnableAutoUpdate = bool.Parse(settingsSection.GetValue(Strings.Get(10118)));
 
                 try {
-                    if (o.GetValue(Strings.Get(9860)) != null) {
-                        EnableEncryption = bool.Parse(o.GetValue(Strings.Get(9860)));
+                    if (settingsSection.GetValue(Strings.Get(9860)) != null) {
+                        EnableEncryption = bool.Parse(settingsSection.GetValue(Strings.Get(9860)));
                     } else {
                         EnableEncryption = false;
                     }
@@ -645,8 +645,8 @@ namespace App.HardwareInfo
                     EnableEncryption = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(9898)) != null) {
-                        ShowConfirmations = bool.Parse(o.GetValue(Strings.Get(9898)));
+                    if (settingsSection.GetValue(Strings.Get(9898)) != null) {
+                        ShowConfirmations = bool.Parse(settingsSection.GetValue(Strings.Get(9898)));
                     } else {
                         ShowConfirmations = true;
                     }
@@ -654,8 +654,8 @@ namespace App.HardwareInfo
                     ShowConfirmations = true;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(9936)) != null) {
-                        EnableBackups = bool.Parse(o.GetValue(Strings.Get(9936)));
+                    if (settingsSection.GetValue(Strings.Get(9936)) != null) {
+                        EnableBackups = bool.Parse(settingsSection.GetValue(Strings.Get(9936)));
                     } else {
                         EnableBackups = true;
                     }
@@ -663,8 +663,8 @@ namespace App.HardwareInfo
                     EnableBackups = true;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(9978)) != null) {
-                        ShowGridLines = bool.Parse(o.GetValue(Strings.Get(9978)));
+                    if (settingsSection.GetValue(Strings.Get(9978)) != null) {
+                        ShowGridLines = bool.Parse(settingsSection.GetValue(Strings.Get(9978)));
                     } else {
                         ShowGridLines = true;
                     }
@@ -672,8 +672,8 @@ namespace App.HardwareInfo
                     ShowGridLines = true;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(10166)) != null) {
-                        EnableHistory = bool.Parse(o.GetValue(Strings.Get(10166)));
+                    if (settingsSection.GetValue(Strings.Get(10166)) != null) {
+                        EnableHistory = bool.Parse(settingsSection.GetValue(Strings.Get(10166)));
                     } else {
                         EnableHistory = false;
                     }
@@ -681,8 +681,8 @@ namespace App.HardwareInfo
                     EnableHistory = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(10222)) != null) {
-                        ShowMinimap = bool.Parse(o.GetValue(Strings.Get(10222)));
+                    if (settingsSection.GetValue(Strings.Get(10222)) != null) {
+                        ShowMinimap = bool.Parse(settingsSection.GetValue(Strings.Get(10222)));
                     } else {
                         ShowMinimap = false;
                     }
@@ -690,8 +690,8 @@ namespace App.HardwareInfo
                     ShowMinimap = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(10856)) != null) {
-                        ShowColorPicker = bool.Parse(o.GetValue(Strings.Get(10856)));
+                    if (settingsSection.GetValue(Strings.Get(10856)) != null) {
+                        ShowColorPicker = bool.Parse(settingsSection.GetValue(Strings.Get(10856)));
                     } else {
                         ShowColorPicker = false;
                     }
@@ -699,8 +699,8 @@ namespace App.HardwareInfo
                     ShowColorPicker = false;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(10918)) != null) {
-                        UseAccentColor = bool.Parse(o.GetValue(Strings.Get(10918)));
+                    if (settingsSection.GetValue(Strings.Get(10918)) != null) {
+                        UseAccentColor = bool.Parse(settingsSection.GetValue(Strings.Get(10918)));
                     } else {
                         UseAccentColor = true;
                     }
@@ -708,8 +708,8 @@ namespace App.HardwareInfo
                     UseAccentColor = true;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(10990)) != null) {
-                        EnableIcon = bool.Parse(o.GetValue(Strings.Get(10990)));
+                    if (settingsSection.GetValue(Strings.Get(10990)) != null) {
+                        EnableIcon = bool.Parse(settingsSection.GetValue(Strings.Get(10990)));
                     } else {
                         EnableIcon = false;
                     }
@@ -718,39 +718,39 @@ namespace App.HardwareInfo
                 }
                 // This is an exact, case-sensitive string comparison. Any other text, including a
                 // missing key (null), selects Runtime_Minutes.
-                if (o.GetValue(Strings.Get(10296)) == Strings.Get(12276)) {
+                if (settingsSection.GetValue(Strings.Get(10296)) == Strings.Get(12276)) {
                     PreferredFormat = LicenseTypes.ExportFormat.Trial_Days;
                 } else {
                     PreferredFormat = LicenseTypes.ExportFormat.Runtime_Minutes;
                 }
                 // Convert.ToInt32 returns 0 for a missing key (null) but throws on non-numeric
                 // text. There is no try block, so that throw ends the load.
-                TimeoutSeconds = Convert.ToInt32(o.GetValue(Strings.Get(10340)));
+                TimeoutSeconds = Convert.ToInt32(settingsSection.GetValue(Strings.Get(10340)));
 
                 // The numeric options from here on are changed only when present and convertible.
                 // Otherwise each keeps its previous value, except SelectedIndex, which falls back
                 // to -1.
                 try {
-                    if (o.GetValue(Strings.Get(11224)) != null) {
-                        Revision = Convert.ToInt32(o.GetValue(Strings.Get(11224)));
+                    if (settingsSection.GetValue(Strings.Get(11224)) != null) {
+                        Revision = Convert.ToInt32(settingsSection.GetValue(Strings.Get(11224)));
                     }
                 } catch {
                 }
                 try {
-                    if (o.GetValue(Strings.Get(10384)) != null) {
-                        RetryCount = Convert.ToInt32(o.GetValue(Strings.Get(10384)));
+                    if (settingsSection.GetValue(Strings.Get(10384)) != null) {
+                        RetryCount = Convert.ToInt32(settingsSection.GetValue(Strings.Get(10384)));
                     }
                 } catch {
                 }
                 try {
-                    if (o.GetValue(Strings.Get(10426)) != null) {
-                        FontSize = Convert.ToInt32(o.GetValue(Strings.Get(10426)));
+                    if (settingsSection.GetValue(Strings.Get(10426)) != null) {
+                        FontSize = Convert.ToInt32(settingsSection.GetValue(Strings.Get(10426)));
                     }
                 } catch {
                 }
                 try {
-                    if (o.GetValue(Strings.Get(10478)) != null) {
-                        SelectedIndex = Convert.ToInt32(o.GetValue(Strings.Get(10478)));
+                    if (settingsSection.GetValue(Strings.Get(10478)) != null) {
+                        SelectedIndex = Convert.ToInt32(settingsSection.GetValue(Strings.Get(10478)));
                     } else {
                         SelectedIndex = -1;
                     }
@@ -758,14 +758,14 @@ namespace App.HardwareInfo
                     SelectedIndex = -1;
                 }
                 try {
-                    if (o.GetValue(Strings.Get(10546)) != null) {
-                        PageSize = Convert.ToInt32(o.GetValue(Strings.Get(10546)));
+                    if (settingsSection.GetValue(Strings.Get(10546)) != null) {
+                        PageSize = Convert.ToInt32(settingsSection.GetValue(Strings.Get(10546)));
                     }
                 } catch {
                 }
                 try {
-                    if (o.GetValue(Strings.Get(10594)) != null) {
-                        IndentSize = Convert.ToInt32(o.GetValue(Strings.Get(10594)));
+                    if (settingsSection.GetValue(Strings.Get(10594)) != null) {
+                        IndentSize = Convert.ToInt32(settingsSection.GetValue(Strings.Get(10594)));
                     }
                 } catch {
                 }
@@ -774,10 +774,10 @@ namespace App.HardwareInfo
                 // day (month 13, day 31 of a 30-day month) throws inside the try, and LastSavedAt
                 // keeps its previous value.
                 try {
-                    if (o.GetValue(Strings.Get(10652)) != null) {
-                        savedYear = o.GetValue(Strings.Get(10652)).Substring(0, 4);
-                        savedMonth = o.GetValue(Strings.Get(10652)).Substring(4, 2);
-                        savedDay = o.GetValue(Strings.Get(10652)).Substring(6, 2);
+                    if (settingsSection.GetValue(Strings.Get(10652)) != null) {
+                        savedYear = settingsSection.GetValue(Strings.Get(10652)).Substring(0, 4);
+                        savedMonth = settingsSection.GetValue(Strings.Get(10652)).Substring(4, 2);
+                        savedDay = settingsSection.GetValue(Strings.Get(10652)).Substring(6, 2);
                         LastSavedAt = new DateTime(Convert.ToInt32(savedYear), Convert.ToInt32(savedMonth), Convert.ToInt32(savedDay));
                     }
                 } catch {
@@ -785,23 +785,23 @@ namespace App.HardwareInfo
                 // StartedAt uses the same 8-character positional layout and the same keep-previous
                 // rule on failure.
                 try {
-                    if (o.GetValue(Strings.Get(11338)) != null) {
-                        startYear = o.GetValue(Strings.Get(11338)).Substring(0, 4);
-                        startMonth = o.GetValue(Strings.Get(11338)).Substring(4, 2);
-                        startDay = o.GetValue(Strings.Get(11338)).Substring(6, 2);
+                    if (settingsSection.GetValue(Strings.Get(11338)) != null) {
+                        startYear = settingsSection.GetValue(Strings.Get(11338)).Substring(0, 4);
+                        startMonth = settingsSection.GetValue(Strings.Get(11338)).Substring(4, 2);
+                        startDay = settingsSection.GetValue(Strings.Get(11338)).Substring(6, 2);
                         StartedAt = new DateTime(Convert.ToInt32(startYear), Convert.ToInt32(startMonth), Convert.ToInt32(startDay));
                     }
                 } catch {
                 }
 
                 // The third section holds the server connection, file names and colours.
-                o = ((ColorTools.ConfigReader)GetReader(e))[Strings.Get(11388)];
+                settingsSection = ((ColorTools.ConfigReader)GetReader(settingsDocument))[Strings.Get(11388)];
                 // ServerName, ServerHost and ServerPort are taken as stored and may be null.
-                ServerName = o.GetValue(Strings.Get(11406));
+                ServerName = settingsSection.GetValue(Strings.Get(11406));
                 try {
                     // A missing subject falls back to resource text rather than to an empty
                     // string.
-                    Subject = o.GetValue(Strings.Get(11974));
+                    Subject = settingsSection.GetValue(Strings.Get(11974));
                     if (Subject == null) {
                         Subject = Strings.Get(5762);
                     }
@@ -809,33 +809,33 @@ namespace App.HardwareInfo
                     Subject = Strings.Get(5762);
                 }
                 try {
-                    ServerPath = o.GetValue(Strings.Get(11440));
+                    ServerPath = settingsSection.GetValue(Strings.Get(11440));
                     if (ServerPath == null) {
                         ServerPath = "";
                     }
                 } catch {
                     ServerPath = "";
                 }
-                ServerHost = o.GetValue(Strings.Get(11482));
-                ServerPort = o.GetValue(Strings.Get(11532));
+                ServerHost = settingsSection.GetValue(Strings.Get(11482));
+                ServerPort = settingsSection.GetValue(Strings.Get(11532));
                 try {
                     // Calling .Length on a missing key's null throws, and the empty catch then
                     // keeps the previous ServerUser. An empty string also keeps it, so only
                     // non-empty text replaces it.
-                    if (o.GetValue(Strings.Get(11572)).Length > 0) {
-                        ServerUser = o.GetValue(Strings.Get(11572));
+                    if (settingsSection.GetValue(Strings.Get(11572)).Length > 0) {
+                        ServerUser = settingsSection.GetValue(Strings.Get(11572));
                     }
                 } catch {
                 }
                 // This is read unguarded and may be null. It is also the fallback for
                 // ExportFileName below.
-                DefaultExportFileName = o.GetValue(Strings.Get(11694));
+                DefaultExportFileName = settingsSection.GetValue(Strings.Get(11694));
                 try {
                     // The fallback to DefaultExportFileName happens only through the catch, that
                     // is, when the key is missing and .Length throws on null. A stored empty
                     // string leaves ExportFileName unchanged instead.
-                    if (o.GetValue(Strings.Get(11746)).Length > 0) {
-                        ExportFileName = o.GetValue(Strings.Get(11746));
+                    if (settingsSection.GetValue(Strings.Get(11746)).Length > 0) {
+                        ExportFileName = settingsSection.GetValue(Strings.Get(11746));
                     }
                 } catch {
                     ExportFileName = DefaultExportFileName;
@@ -843,16 +843,16 @@ namespace App.HardwareInfo
                 try {
                     // ImportFileName is replaced only by non-empty stored text. A missing key or
                     // an empty string keeps its previous value.
-                    if (o.GetValue(Strings.Get(11794)).Length > 0) {
-                        ImportFileName = o.GetValue(Strings.Get(11794));
+                    if (settingsSection.GetValue(Strings.Get(11794)).Length > 0) {
+                        ImportFileName = settingsSection.GetValue(Strings.Get(11794));
                     }
                 } catch {
                 }
                 // Both colours are decoded without a guard. What happens with a missing or
                 // malformed value depends on ColorCodec.FromHexString, and any exception it throws
                 // leaves the caller to handle.
-                HeaderColor = ColorCodec.FromHexString(o.GetValue(Strings.Get(11858)));
-                AccentColor = ColorCodec.FromHexString(o.GetValue(Strings.Get(11918)));
+                HeaderColor = ColorCodec.FromHexString(settingsSection.GetValue(Strings.Get(11858)));
+                AccentColor = ColorCodec.FromHexString(settingsSection.GetValue(Strings.Get(11918)));
             }
         }
     }
