@@ -1,5 +1,5 @@
 // Stand-in for the runtime that the original build carried: its hidden string store, the cipher
-// factory and the two digest helpers. No string is decoded: every id gives the placeholder "s" + id.
+// factory and the two digest helpers. No string is revealed: every id gives the placeholder "s" + id.
 using System.Security.Cryptography;
 
 namespace Resources2

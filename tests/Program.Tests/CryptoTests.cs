@@ -104,7 +104,7 @@ namespace Program.Tests
             using (Graphics graphics = Graphics.FromImage(target))
             {
                 graphics.Clear(Color.White);
-                ColorTools.ColorCodec.DrawIcon2(icon, graphics);
+                ColorTools.ColorCodec.DrawIcon(icon, graphics);
             }
 
             Assert.Equal(Color.Red.ToArgb(), target.GetPixel(1, 1).ToArgb());

@@ -156,7 +156,7 @@ namespace App.HardwareInfo
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static void TouchProbe()
+            internal static void RegisterResources()
             {
                 EmbeddedResources.ResourceBootstrap.EnsureRegistered();
             }
@@ -176,20 +176,20 @@ namespace App.HardwareInfo
             /// Set once by InitCrc and never cleared, so the table and polynomial are fixed after
             /// the first successful InitCrc call.
             /// </summary>
-            private static bool isDone;
+            private static bool tableBuilt;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             private Checksum()
             {
-                Probe();
+                WarmUpRuntime();
                 InitializeBase(this);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             static Checksum()
             {
-                MarkProbe();
-                Probe();
+                RegisterResources();
+                WarmUpRuntime();
                 crcTable = new uint[256];
                 // 0xEDB88320 is the reflected form of the standard CRC-32 polynomial. It is only a
                 // default: the first InitCrc call replaces it.
@@ -200,7 +200,7 @@ namespace App.HardwareInfo
             [SpecialName]
             public static bool IsComplete()
             {
-                return isDone;
+                return tableBuilt;
             }
 
             [CLSCompliant(false)]
@@ -221,7 +221,7 @@ namespace App.HardwareInfo
             [CLSCompliant(false)]
             public static void InitCrc(uint polynomial)
             {
-                if (isDone)
+                if (tableBuilt)
                 {
                     return;
                 }
@@ -248,7 +248,7 @@ namespace App.HardwareInfo
                 }
                 // Set only after the whole table is written, so a half-built table is never marked
                 // usable.
-                isDone = true;
+                tableBuilt = true;
             }
 
             /// <summary>
@@ -257,25 +257,25 @@ namespace App.HardwareInfo
             /// built.
             /// </summary>
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public static void AddInt(int value)
+            public static void InitCrcFromInt(int value)
             {
                 byte[] bytes = (byte[])IntToBytes(value);
                 uint number = ReadUInt32(bytes, 0);
-                UpdateCrc(number);
+                InitCrcWith(number);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public static void AddLong(long value)
+            public static void InitCrcFromLong(long value)
             {
                 // Only the low 32 bits are kept. The high half of the long is dropped.
                 uint lowPart = (uint)(value & 0xFFFFFFFFu);
-                UpdateCrc(lowPart);
+                InitCrcWith(lowPart);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public static void ResetCrc()
+            public static void InitDefaultCrc()
             {
-                UpdateCrc(3988292384u);
+                InitCrcWith(3988292384u);
             }
 
             /// <summary>
@@ -286,7 +286,7 @@ namespace App.HardwareInfo
             [MethodImpl(MethodImplOptions.NoInlining)]
             public static byte[] ComputeChecksum(byte[] data)
             {
-                if (!isDone)
+                if (!tableBuilt)
                 {
                     // Guards against checksumming with an all-zero table, which would return a
                     // wrong value without any error.
@@ -307,9 +307,9 @@ namespace App.HardwareInfo
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public static byte[] ToAsciiBytes(string text)
+            public static byte[] ComputeAsciiChecksum(string text)
             {
-                return (byte[])EncodeWith(text, GetAsciiEncoding());
+                return (byte[])ChecksumWithEncoding(text, GetAsciiEncoding());
             }
 
             /// <summary>
@@ -342,13 +342,13 @@ namespace App.HardwareInfo
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static void Probe()
+            internal static void WarmUpRuntime()
             {
                 Startup.InitializerHost.Warmup();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static void MarkProbe()
+            internal static void RegisterResources()
             {
                 EmbeddedResources.ResourceBootstrap.EnsureRegistered();
             }
@@ -366,7 +366,7 @@ namespace App.HardwareInfo
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static void UpdateCrc(uint value)
+            internal static void InitCrcWith(uint value)
             {
                 InitCrc(value);
             }
@@ -384,7 +384,7 @@ namespace App.HardwareInfo
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object EncodeWith(object text, object encoding)
+            internal static object ChecksumWithEncoding(object text, object encoding)
             {
                 return GetChecksumBytes((string)text, (Encoding)encoding);
             }
@@ -420,7 +420,7 @@ namespace App.HardwareInfo
             [MethodImpl(MethodImplOptions.NoInlining)]
             public ConfigMap(string[] args)
             {
-                Touch();
+                WarmUpRuntime();
                 InitializeBase(this);
                 entries = new Hashtable();
                 Regex splitter = new Regex((string)GetString(2646), RegexOptions.Compiled);
@@ -502,11 +502,11 @@ namespace App.HardwareInfo
             [MethodImpl(MethodImplOptions.NoInlining)]
             static ConfigMap()
             {
-                TouchProbe();
+                RegisterResources();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static void Touch()
+            internal static void WarmUpRuntime()
             {
                 Startup.InitializerHost.Warmup();
             }
@@ -548,7 +548,7 @@ namespace App.HardwareInfo
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static void TouchProbe()
+            internal static void RegisterResources()
             {
                 EmbeddedResources.ResourceBootstrap.EnsureRegistered();
             }
@@ -561,14 +561,14 @@ namespace App.HardwareInfo
             private ArrayList leadingComments;
 
             /// <summary>
-            /// Chains to the ParseState overload first. Refresh runs only after that constructor
-            /// has finished.
+            /// Chains to the ParseState overload first. WarmUpRuntime runs only after that
+            /// constructor has finished.
             /// </summary>
             [MethodImpl(MethodImplOptions.NoInlining)]
             public ByteSource(TextReader reader)
                 : this(reader, default(ParseState))
             {
-                Refresh();
+                WarmUpRuntime();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]

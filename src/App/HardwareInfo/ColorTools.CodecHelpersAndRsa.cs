@@ -18,22 +18,22 @@ namespace App.HardwareInfo
 		internal partial class ColorCodec
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object ForwardFlagsToFirst(bool first, bool second, bool third, bool fourth)
+			internal static object ForwardToBuildThirdSegment(bool first, bool second, bool third, bool fourth)
 			{
 				return ColorTools.BuildThirdSegment(first, second, third, fourth);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object ForwardFlagsToSecond(bool first, bool second, bool third, bool fourth)
+			internal static object ForwardToBuildFifthSegment(bool first, bool second, bool third, bool fourth)
 			{
 				return ColorTools.BuildFifthSegment(first, second, third, fourth);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object ForwardFlagsToThird(bool first, bool second, bool third, bool fourth)
+			internal static object ForwardToBuildMachineKey(bool first, bool second, bool third, bool fourth)
 			{
 				return ColorTools.BuildMachineKey(first, second, third, fourth);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object ForwardFlagsToFourth(bool first, bool second, bool third, bool fourth)
+			internal static object ForwardToProtectMachineKey(bool first, bool second, bool third, bool fourth)
 			{
 				return ColorTools.ProtectMachineKey(first, second, third, fourth);
 			}
@@ -88,7 +88,7 @@ namespace App.HardwareInfo
 				return System.Text.Encoding.Unicode;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object GetDefaultEncoding()
+			internal static object GetBiosVersion()
 			{
 				return ColorTools.ReadBiosVersion();
 			}
@@ -103,7 +103,7 @@ namespace App.HardwareInfo
 				return Resources2.Strings.ComputeMd5((byte[])data);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object GetHelperValue()
+			internal static object GetSystemUuid()
 			{
 				return ColorTools.ReadSystemUuid();
 			}
@@ -143,7 +143,7 @@ namespace App.HardwareInfo
 				((System.IDisposable)disposable).Dispose();
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object GetDefaultHelper()
+			internal static object GetBaseboardSerial()
 			{
 				return ColorTools.ReadBaseboardSerial();
 			}
@@ -173,12 +173,12 @@ namespace App.HardwareInfo
 				return ((string)text)[index];
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static void InvokeRemoteStart()
+			internal static void RegisterResources()
 			{
 				EmbeddedResources.ResourceBootstrap.EnsureRegistered();
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static void InvokeRemoteStop()
+			internal static void WarmUpRuntime()
 			{
 				Startup.InitializerHost.Warmup();
 			}
@@ -188,7 +188,7 @@ namespace App.HardwareInfo
 				return Resources2.Strings.GetString(id);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object DecodeBlob(object text)
+			internal static object ComputeAsciiMd5(object text)
 			{
 				return Resources2.Strings.ComputeMd5(System.Text.Encoding.ASCII.GetBytes((string)text));
 			}

@@ -182,7 +182,7 @@ namespace App.HardwareInfo {
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] static ByteSource()
             	{
-            		InitStatics();
+            		RegisterResources();
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static bool AlwaysTrue()
             	{
@@ -192,7 +192,7 @@ namespace App.HardwareInfo {
             	{
             		return false;
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void Refresh()
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void WarmUpRuntime()
             	{
             		Startup.InitializerHost.Warmup();
             	}
@@ -296,7 +296,7 @@ namespace App.HardwareInfo {
             	{
             		((ConfigReader2)reader).SetHasValue(value);
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void InitStatics()
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void RegisterResources()
             	{
             		EmbeddedResources.ResourceBootstrap.EnsureRegistered();
             	}

@@ -10,13 +10,13 @@ namespace App.HardwareInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string ReadWmiSerialNumber()
 		{
-			if (cachedFlag3)
+			if (serialNumberLoaded)
 			{
 				return cachedSerialNumber;
 			}
 			// The flag is set before any query runs, so a query that throws or finds nothing is
 			// not repeated on later calls, which return the cached field as it stands.
-			cachedFlag3 = true;
+			serialNumberLoaded = true;
 			try
 			{
 				// Keys of drives that pass the filters but have no usable serial of their own.
@@ -64,7 +64,7 @@ namespace App.HardwareInfo
 				}
 				// The collection is fetched once and then enumerated again for each queued key.
 				managementObjectSearcher = new ManagementObjectSearcher(Resources2.Strings.GetString(1336));
-				ManagementObjectCollection managementObjectCollection2 = (ManagementObjectCollection)ColorCodec.GetManagementObjects(managementObjectSearcher);
+				ManagementObjectCollection secondPassCollection = (ManagementObjectCollection)ColorCodec.GetManagementObjects(managementObjectSearcher);
 				IEnumerator enumerator = (IEnumerator)ColorCodec.GetListEnumerator(arrayList);
 				try
 				{
@@ -73,11 +73,11 @@ namespace App.HardwareInfo
 						string value = (string)enumerator.Current;
 						// A fresh enumerator per key restarts the scan from the first object for
 						// every candidate.
-						using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator2 = (ManagementObjectCollection.ManagementObjectEnumerator)ColorCodec.GetManagementEnumerator(managementObjectCollection2))
+						using (ManagementObjectCollection.ManagementObjectEnumerator secondPassEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator)ColorCodec.GetManagementEnumerator(secondPassCollection))
 						{
-							while (ColorCodec.MoveNextManagement(managementObjectEnumerator2))
+							while (ColorCodec.MoveNextManagement(secondPassEnumerator))
 							{
-								ManagementObject managementObject = (ManagementObject)ColorCodec.GetCurrentManagementObject(managementObjectEnumerator2);
+								ManagementObject managementObject = (ManagementObject)ColorCodec.GetCurrentManagementObject(secondPassEnumerator);
 								if (ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1406)) == null)
 								{
 									continue;
@@ -129,12 +129,12 @@ namespace App.HardwareInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string ReadSystemUuid()
 		{
-			if (cachedFlag4)
+			if (systemUuidLoaded)
 			{
 				return cachedSystemUuid;
 			}
 			// As with the other readers, a failure is cached rather than retried.
-			cachedFlag4 = true;
+			systemUuidLoaded = true;
 			try
 			{
 				cachedSystemUuid = (string)ReadProcessorId2();
@@ -193,11 +193,11 @@ namespace App.HardwareInfo
 					while (enumerator.MoveNext())
 					{
 						string value = (string)enumerator.Current;
-						using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator2 = (ManagementObjectCollection.ManagementObjectEnumerator)ColorCodec.GetManagementEnumerator(managementObjectCollection))
+						using (ManagementObjectCollection.ManagementObjectEnumerator secondPassEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator)ColorCodec.GetManagementEnumerator(managementObjectCollection))
 						{
-							while (managementObjectEnumerator2.MoveNext())
+							while (secondPassEnumerator.MoveNext())
 							{
-								ManagementObject managementObject = (ManagementObject)ColorCodec.GetCurrentManagementObject(managementObjectEnumerator2);
+								ManagementObject managementObject = (ManagementObject)ColorCodec.GetCurrentManagementObject(secondPassEnumerator);
 								if (ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1406)) == null)
 								{
 									continue;
@@ -296,7 +296,7 @@ namespace App.HardwareInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string ReadDiskSerial()
 		{
-			if (!cachedFlag7)
+			if (!diskSerialLoaded)
 			{
 				string text = string.Empty;
 				try
@@ -339,7 +339,7 @@ namespace App.HardwareInfo
 				cachedDiskSerial = text;
 				// The flag is set after the result is stored, including when the query threw, so a
 				// failure yields "" on every later call.
-				cachedFlag7 = true;
+				diskSerialLoaded = true;
 			}
 			if (ColorCodec.EqualStrings(cachedDiskSerial, string.Empty))
 			{
@@ -351,7 +351,7 @@ namespace App.HardwareInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string ReadProcessorId()
 		{
-			if (!cachedFlag8)
+			if (!processorIdLoaded)
 			{
 				try
 				{
@@ -397,19 +397,19 @@ namespace App.HardwareInfo
 					}
 					// An exception on a single object leaves value empty and moves on. An
 					// exception outside the loop leaves the cached field unchanged.
-					cachedText8 = value;
+					cachedProcessorId = value;
 				}
 				catch
 				{
 				}
-				cachedFlag8 = true;
+				processorIdLoaded = true;
 			}
-			if (!ColorCodec.EqualStrings(cachedText8, string.Empty))
+			if (!ColorCodec.EqualStrings(cachedProcessorId, string.Empty))
 			{
-				return cachedText8;
+				return cachedProcessorId;
 			}
-			cachedText8 = "";
-			return cachedText8;
+			cachedProcessorId = "";
+			return cachedProcessorId;
 		}
 	}
 }

@@ -848,7 +848,7 @@ namespace App.HardwareInfo
                     }
                 } catch {
                 }
-                // Both colours are decoded without a guard. What happens with a missing or
+                // Both colours are parsed without a guard. What happens with a missing or
                 // malformed value depends on ColorCodec.FromHexString, and any exception it throws
                 // leaves the caller to handle.
                 HeaderColor = ColorCodec.FromHexString(settingsSection.GetValue(Strings.Get(11858)));

@@ -29,24 +29,24 @@ namespace App.HardwareInfo
             internal static string BuildCode(bool flag1, bool flag2, bool flag3, bool flag4)
             {
                 string code = (string)BuildFirstSegment(flag1, flag2, flag3, flag4);
-                // Decoding runs before the provider is initialised. Encoding runs after it, since
-                // it relies on that provider.
-                byte[] decoded = (byte[])DecodeBlob(code);
-                Checksum.ResetCrc();
-                byte[] encoded = (byte[])Checksum.ToAsciiBytes(code);
+                // The digest needs no table. The checksum runs after InitDefaultCrc, since it
+                // relies on the CRC table that builds.
+                byte[] md5Digest = (byte[])ComputeAsciiMd5(code);
+                Checksum.InitDefaultCrc();
+                byte[] crcBytes = (byte[])Checksum.ComputeAsciiChecksum(code);
                 code = "";
-                // The encoded bytes are written first and the decoded bytes after them, so
+                // The checksum bytes are written first and the digest bytes after them, so
                 // changing this order changes every code produced for the same machine.
-                for (int i = 0; i < encoded.Length; i++)
+                for (int i = 0; i < crcBytes.Length; i++)
                 {
-                    code = (string)Checksum.ConcatStrings(code, encoded[i].ToString((string)GetResourceString(996)));
+                    code = (string)Checksum.ConcatStrings(code, crcBytes[i].ToString((string)GetResourceString(996)));
                 }
-                for (int i = 0; i < decoded.Length; i++)
+                for (int i = 0; i < md5Digest.Length; i++)
                 {
-                    code += decoded[i].ToString((string)GetResourceString(996));
+                    code += md5Digest[i].ToString((string)GetResourceString(996));
                 }
                 // Only the first 20 hex characters are kept. With two characters per byte, the
-                // encoded and decoded bytes together must give at least ten bytes, or the slice
+                // checksum and digest bytes together must give at least ten bytes, or the slice
                 // cannot yield five full groups.
                 code = (string)AppSettings.SubstringRange(code, 0, 20);
 
@@ -69,17 +69,17 @@ namespace App.HardwareInfo
             internal static string BuildCodeVariant(bool flag1, bool flag2, bool flag3, bool flag4)
             {
                 string code = (string)BuildSecondSegment(flag1, flag2, flag3, flag4);
-                byte[] decoded = (byte[])DecodeBlob(code);
-                Checksum.ResetCrc();
-                byte[] encoded = (byte[])Checksum.ToAsciiBytes(code);
+                byte[] md5Digest = (byte[])ComputeAsciiMd5(code);
+                Checksum.InitDefaultCrc();
+                byte[] crcBytes = (byte[])Checksum.ComputeAsciiChecksum(code);
                 code = "";
-                for (int i = 0; i < encoded.Length; i++)
+                for (int i = 0; i < crcBytes.Length; i++)
                 {
-                    code = (string)Checksum.ConcatStrings(code, encoded[i].ToString((string)GetResourceString(996)));
+                    code = (string)Checksum.ConcatStrings(code, crcBytes[i].ToString((string)GetResourceString(996)));
                 }
-                for (int i = 0; i < decoded.Length; i++)
+                for (int i = 0; i < md5Digest.Length; i++)
                 {
-                    code = (string)Checksum.ConcatStrings(code, decoded[i].ToString((string)GetResourceString(996)));
+                    code = (string)Checksum.ConcatStrings(code, md5Digest[i].ToString((string)GetResourceString(996)));
                 }
                 // BuildCodeVariant and BuildCodeFallback follow the same layout as BuildCode and
                 // differ only in the seed source. Codes stay comparable only while all three keep
@@ -102,18 +102,18 @@ namespace App.HardwareInfo
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static string BuildCodeFallback(bool flag1, bool flag2, bool flag3, bool flag4)
             {
-                string code = (string)ForwardFlagsToFirst(flag1, flag2, flag3, flag4);
-                byte[] decoded = (byte[])DecodeBlob(code);
-                Checksum.ResetCrc();
-                byte[] encoded = (byte[])Checksum.ToAsciiBytes(code);
+                string code = (string)ForwardToBuildThirdSegment(flag1, flag2, flag3, flag4);
+                byte[] md5Digest = (byte[])ComputeAsciiMd5(code);
+                Checksum.InitDefaultCrc();
+                byte[] crcBytes = (byte[])Checksum.ComputeAsciiChecksum(code);
                 code = "";
-                for (int i = 0; i < encoded.Length; i++)
+                for (int i = 0; i < crcBytes.Length; i++)
                 {
-                    code = (string)Checksum.ConcatStrings(code, encoded[i].ToString((string)GetResourceString(996)));
+                    code = (string)Checksum.ConcatStrings(code, crcBytes[i].ToString((string)GetResourceString(996)));
                 }
-                for (int i = 0; i < decoded.Length; i++)
+                for (int i = 0; i < md5Digest.Length; i++)
                 {
-                    code = (string)Checksum.ConcatStrings(code, decoded[i].ToString((string)GetResourceString(996)));
+                    code = (string)Checksum.ConcatStrings(code, md5Digest[i].ToString((string)GetResourceString(996)));
                 }
                 code = code.Substring(0, 20);
 
@@ -133,19 +133,19 @@ namespace App.HardwareInfo
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static string ComputeLegacyCode(bool flag1, bool flag2, bool flag3, bool flag4)
             {
-                return (string)ForwardFlagsToSecond(flag1, flag2, flag3, flag4);
+                return (string)ForwardToBuildFifthSegment(flag1, flag2, flag3, flag4);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static string ComputeModernCode(bool flag1, bool flag2, bool flag3, bool flag4)
             {
-                return (string)ForwardFlagsToThird(flag1, flag2, flag3, flag4);
+                return (string)ForwardToBuildMachineKey(flag1, flag2, flag3, flag4);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static string ComputeAlternateCode(bool flag1, bool flag2, bool flag3, bool flag4)
             {
-                return (string)ForwardFlagsToFourth(flag1, flag2, flag3, flag4);
+                return (string)ForwardToProtectMachineKey(flag1, flag2, flag3, flag4);
             }
 
             /// <summary>
@@ -176,7 +176,7 @@ namespace App.HardwareInfo
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public static void DrawIcon2(Icon icon, Graphics graphics)
+            public static void DrawIcon(Icon icon, Graphics graphics)
             {
                 // The icon is always drawn at the top-left origin of the target surface.
                 DrawIconOnGraphics(graphics, icon, 0, 0);

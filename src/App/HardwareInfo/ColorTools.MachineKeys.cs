@@ -26,7 +26,7 @@ namespace App.HardwareInfo
 			RSACryptoServiceProvider.UseMachineKeyStore = true;
 			if (option1)
 			{
-				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetDefaultEncoding()));
+				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetBiosVersion()));
 				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString((string)ColorCodec.GetResourceString(996)));
 				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), ColorCodec.GetResourceString(990));
 			}
@@ -56,7 +56,7 @@ namespace App.HardwareInfo
 
 			if (option3)
 			{
-				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Encoding.Unicode, ColorCodec.GetHelperValue()));
+				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Encoding.Unicode, ColorCodec.GetSystemUuid()));
 				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.GetString(996)));
 				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), ColorCodec.GetResourceString(990));
 			}
@@ -108,7 +108,7 @@ namespace App.HardwareInfo
 			RSACryptoServiceProvider.UseMachineKeyStore = true;
 			if (option1)
 			{
-				bytes = (byte[])ColorCodec.ComputeMd5(((Encoding)Checksum.GetAsciiEncoding()).GetBytes((string)ColorCodec.GetDefaultEncoding()));
+				bytes = (byte[])ColorCodec.ComputeMd5(((Encoding)Checksum.GetAsciiEncoding()).GetBytes((string)ColorCodec.GetBiosVersion()));
 				key += bytes[3].ToString((string)ColorCodec.GetResourceString(996));
 				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), Strings.GetString(990));
 			}
@@ -119,7 +119,7 @@ namespace App.HardwareInfo
 
 			if (option2)
 			{
-				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetDefaultHelper()));
+				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetBaseboardSerial()));
 				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.GetString(996)));
 				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), Strings.GetString(990));
 			}
@@ -132,7 +132,7 @@ namespace App.HardwareInfo
 
 			if (option3)
 			{
-				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetHelperValue()));
+				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetSystemUuid()));
 				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.GetString(996)));
 				key = string.Concat(key, bytes[11].ToString(Strings.GetString(996)), (string)ColorCodec.GetResourceString(990));
 			}
@@ -170,13 +170,13 @@ namespace App.HardwareInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string ReadDiskDriveId()
 		{
-			if (cachedFlag1)
+			if (diskDriveIdLoaded)
 			{
-				return cachedText1;
+				return cachedDiskDriveId;
 			}
 			// The flag is set before the query runs. A call made while this one is still in
 			// progress gets the old cached text, not a new read.
-			cachedFlag1 = true;
+			diskDriveIdLoaded = true;
 			try
 			{
 				string id = string.Empty;
@@ -251,31 +251,31 @@ namespace App.HardwareInfo
 				{
 					id = "";
 				}
-				cachedText1 = id;
-				if (cachedText1.Length > 0)
+				cachedDiskDriveId = id;
+				if (cachedDiskDriveId.Length > 0)
 				{
 					// Keeps only the text after the last backslash. A value with no backslash is
 					// kept as it is.
 					char[] separators = { '\\' };
-					string[] parts = cachedText1.Split(separators);
-					cachedText1 = parts[parts.Length - 1];
+					string[] parts = cachedDiskDriveId.Split(separators);
+					cachedDiskDriveId = parts[parts.Length - 1];
 				}
 			}
 			catch
 			{
-				cachedText1 = "";
+				cachedDiskDriveId = "";
 			}
-			return cachedText1;
+			return cachedDiskDriveId;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string ReadProcessorId2()
 		{
-			if (cachedFlag2)
+			if (processorId2Loaded)
 			{
-				return cachedText2;
+				return cachedProcessorId2;
 			}
-			cachedFlag2 = true;
+			processorId2Loaded = true;
 			try
 			{
 				string id = string.Empty;
@@ -334,19 +334,19 @@ namespace App.HardwareInfo
 				{
 					id = "";
 				}
-				cachedText2 = id;
-				if (ColorCodec.GetStringLength(cachedText2) > 0)
+				cachedProcessorId2 = id;
+				if (ColorCodec.GetStringLength(cachedProcessorId2) > 0)
 				{
 					char[] separators = { '\\' };
-					string[] parts = (string[])AppSettings.SplitChars(cachedText2, separators);
-					cachedText2 = parts[parts.Length - 1];
+					string[] parts = (string[])AppSettings.SplitChars(cachedProcessorId2, separators);
+					cachedProcessorId2 = parts[parts.Length - 1];
 				}
 			}
 			catch
 			{
-				cachedText2 = "";
+				cachedProcessorId2 = "";
 			}
-			return cachedText2;
+			return cachedProcessorId2;
 		}
 	}
 }

@@ -245,7 +245,7 @@ internal sealed partial class ColorTools
         RSACryptoServiceProvider.UseMachineKeyStore = true;
         if (includeFirst)
         {
-            // Only this identifier is encoded as UTF-16; the others use ASCII. Changing either
+            // Only this identifier is hashed as UTF-16; the others use ASCII. Changing either
             // encoding changes the resulting bytes and breaks existing fingerprints.
             byte[] firstHash = (byte[])ColorCodec.ComputeMd5(Encoding.Unicode.GetBytes(ReadBiosVersion()));
             // Each included part adds two bytes of its hash, at indexes 3 and 11, formatted with

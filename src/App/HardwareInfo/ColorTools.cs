@@ -16,34 +16,22 @@ namespace App.HardwareInfo
 
 		private string alternateIv;
 
-		private static string cachedText1;
-		private static bool cachedFlag1;
-		private static string cachedText2;
-		private static bool cachedFlag2;
+		private static string cachedDiskDriveId;
+		private static bool diskDriveIdLoaded;
+		private static string cachedProcessorId2;
+		private static bool processorId2Loaded;
 		private static string cachedSerialNumber;
-		private static bool cachedFlag3;
+		private static bool serialNumberLoaded;
 		private static string cachedSystemUuid;
-		private static bool cachedFlag4;
+		private static bool systemUuidLoaded;
 		private static string cachedBaseboardSerial;
 		private static bool baseboardSerialLoaded;
 		private static string cachedBiosVersion;
 		private static bool biosVersionLoaded;
 		private static string cachedDiskSerial;
-		private static bool cachedFlag7;
-		private static string cachedText8;
-		private static bool cachedFlag8;
-		private static string cachedText9;
-		private static bool cachedFlag9;
-		private static string cachedText10;
-		private static bool cachedFlag10;
-		private static string cachedText11;
-		private static bool cachedFlag11;
-		private static string cachedText12;
-		private static bool cachedFlag12;
-		private static string cachedText13;
-		private static bool cachedFlag13;
-		private static string cachedText14;
-		private static bool cachedFlag14;
+		private static bool diskSerialLoaded;
+		private static string cachedProcessorId;
+		private static bool processorIdLoaded;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void LoadConfiguration()
