@@ -60,7 +60,7 @@ namespace App.HardwareInfo
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object ReadBytes3(object reader, int count)
+            internal static object ReadBytes(object reader, int count)
             {
                 return ((BinaryReader)reader).ReadBytes(count);
             }

@@ -130,7 +130,7 @@ namespace App.HardwareInfo
             stream.Position = 0L;
 
             ColorTools tools = new ColorTools();
-            parts = (byte[])AppSettings.DeserializeStream(tools, stream, true);
+            parts = (byte[])AppSettings.DecryptWithBuiltInKey(tools, stream, true);
 
             string yearFormat = Resources2.Strings.GetString(1648);
             // The two year bytes are formatted and joined back into a number, so 20 and 24 rebuild

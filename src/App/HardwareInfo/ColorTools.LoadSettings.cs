@@ -480,9 +480,9 @@ namespace App.HardwareInfo
                     EnableFocusRing = bool.Parse(settingsSection.GetValue(Strings.Get(8802)));
                 }
 
-                // The stored value is passed to AssignKeyName together with the current
+                // The stored value is passed to LoadKeyFromXml together with the current
                 // Connection. Nothing here checks it for null first.
-                AssignKeyName(Connection, settingsSection.GetValue(Strings.Get(8842)));
+                LoadKeyFromXml(Connection, settingsSection.GetValue(Strings.Get(8842)));
                 ConnectionName = settingsSection.GetValue(Strings.Get(8864));
                 // The option list is stored as one string of alternating key and value pieces
                 // separated by '|'. A missing key leaves optionList null, and the Split below then

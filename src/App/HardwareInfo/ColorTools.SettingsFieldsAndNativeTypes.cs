@@ -57,7 +57,7 @@ namespace App.HardwareInfo
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static object WrapColor(Color color)
+			internal static object ColorToHex(Color color)
 			{
 				return ColorCodec.ToHexString(color);
 			}
@@ -69,7 +69,7 @@ namespace App.HardwareInfo
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static void WriteToReport(object source, object writer)
+			internal static void WriteDocument(object source, object writer)
 			{
 				((ByteSource)source).WriteTo((TextWriter)writer);
 			}
@@ -100,7 +100,7 @@ namespace App.HardwareInfo
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static object ReadWithFlag(object tools, object stream, bool flag)
+			internal static object EncryptWithBuiltInKey(object tools, object stream, bool flag)
 			{
 				return ((ColorTools)tools).EncryptStream((MemoryStream)stream, flag);
 			}
@@ -170,7 +170,7 @@ namespace App.HardwareInfo
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static void SetReportText(object source, object path)
+			internal static void SaveDocument(object source, object path)
 			{
 				((ByteSource)source).SaveTo((string)path);
 			}
@@ -198,7 +198,7 @@ namespace App.HardwareInfo
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static void AssignKeyName(object holder, object text)
+			internal static void LoadKeyFromXml(object holder, object text)
 			{
 				((AsymmetricKeyHolder)holder).InitializeFromText((string)text);
 			}
@@ -275,7 +275,7 @@ namespace App.HardwareInfo
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static object DeserializeStream(object tools, object stream, bool flag)
+			internal static object DecryptWithBuiltInKey(object tools, object stream, bool flag)
 			{
 				return ((ColorTools)tools).DecryptStream((MemoryStream)stream, flag);
 			}

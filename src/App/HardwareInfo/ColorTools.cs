@@ -36,7 +36,7 @@ namespace App.HardwareInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void LoadConfiguration()
 		{
-			string text = (string)DecodeString(436);
+			string text = (string)GetResourceString(436);
 			if (text.Length == 12)
 			{
 				text = string.Concat(text, Resources2.Strings.GetString(488));
@@ -46,10 +46,10 @@ namespace App.HardwareInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ColorTools()
 		{
-			defaultKey = (string)DecodeString(494);
+			defaultKey = (string)GetResourceString(494);
 			defaultIv = Resources2.Strings.GetString(562);
 			alternateKey = Resources2.Strings.GetString(598);
-			alternateIv = (string)DecodeString(666);
+			alternateIv = (string)GetResourceString(666);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -130,7 +130,7 @@ namespace App.HardwareInfo
 			{
 				try
 				{
-					WriteLog(string.Concat(Resources2.Strings.GetString(702), "0", (string)DecodeString(320), ex.ToString()));
+					WriteLog(string.Concat(Resources2.Strings.GetString(702), "0", (string)GetResourceString(320), ex.ToString()));
 				}
 				catch
 				{
@@ -207,7 +207,7 @@ namespace App.HardwareInfo
 			{
 				try
 				{
-					WriteLog(string.Concat((string)DecodeString(702), "0", Resources2.Strings.GetString(320), ex.ToString()));
+					WriteLog(string.Concat((string)GetResourceString(702), "0", Resources2.Strings.GetString(320), ex.ToString()));
 				}
 				catch
 				{
@@ -248,7 +248,7 @@ namespace App.HardwareInfo
 			{
 				try
 				{
-					WriteLog(string.Concat((string)DecodeString(702), "0", (string)DecodeString(320), ex.ToString()));
+					WriteLog(string.Concat((string)GetResourceString(702), "0", (string)GetResourceString(320), ex.ToString()));
 				}
 				catch
 				{
@@ -320,7 +320,7 @@ namespace App.HardwareInfo
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object DecodeString(int id)
+		internal static object GetResourceString(int id)
 		{
 			return Resources2.Strings.GetString(id);
 		}
