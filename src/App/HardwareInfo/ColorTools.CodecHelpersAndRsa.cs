@@ -1,16 +1,3 @@
-using System;
-using System.IO;
-using System.Linq;
-using System.Text;
-using System.Management;
-using System.Drawing;
-using System.Security.Cryptography;
-using System.Collections;
-using System.ServiceModel;
-using System.ServiceModel.Channels;
-using System.Xml;
-using System.Xml.Serialization;
-
 namespace App.HardwareInfo
 {
 	internal sealed partial class ColorTools
@@ -272,13 +259,12 @@ namespace App.HardwareInfo
 			public override void FromXmlString(string xmlString)
 			{
 				System.IO.StringReader stringReader = new System.IO.StringReader(xmlString);
-				System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader((System.IO.TextReader)stringReader);
+				System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader(stringReader);
 				reader.XmlResolver = null;
 				this.modulus = this.exponent = this.prime1 = this.prime2 = this.exponent1 = this.exponent2 = this.coefficient = this.privateExponent = null;
 				while (true)
 				{
-					System.Xml.XmlNodeType nodeType = MoveToContent(reader);
-					switch (nodeType)
+					switch (MoveToContent(reader))
 					{
 					case System.Xml.XmlNodeType.Element:
 						string localName = (string)GetLocalName(reader);
@@ -311,10 +297,10 @@ namespace App.HardwareInfo
 			{
 				this.modulus = new ColorTools.BigNumber(parameters.Modulus);
 				this.exponent = new ColorTools.BigNumber(parameters.Exponent);
-				this.prime1 = (!object.ReferenceEquals((object)parameters.P, (object)null) ? new ColorTools.BigNumber(parameters.P) : null);
-				this.prime2 = (!object.ReferenceEquals((object)parameters.Q, (object)null) ? new ColorTools.BigNumber(parameters.Q) : null);
+				this.prime1 = (!object.ReferenceEquals(parameters.P, null) ? new ColorTools.BigNumber(parameters.P) : null);
+				this.prime2 = (!object.ReferenceEquals(parameters.Q, null) ? new ColorTools.BigNumber(parameters.Q) : null);
 				this.exponent1 = (!IsSameReference(parameters.DP, null) ? new ColorTools.BigNumber(parameters.DP) : null);
-				this.exponent2 = (!object.ReferenceEquals((object)parameters.DQ, (object)null) ? new ColorTools.BigNumber(parameters.DQ) : null);
+				this.exponent2 = (!object.ReferenceEquals(parameters.DQ, null) ? new ColorTools.BigNumber(parameters.DQ) : null);
 				this.coefficient = (!IsSameReference(parameters.InverseQ, null) ? new ColorTools.BigNumber(parameters.InverseQ) : null);
 				this.privateExponent = (!IsSameReference(parameters.D, null) ? new ColorTools.BigNumber(parameters.D) : null);
 			}

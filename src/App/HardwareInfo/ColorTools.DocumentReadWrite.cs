@@ -30,8 +30,6 @@ namespace App.HardwareInfo {
             		int settingIndex;
             		IEnumerator enumerator;
             		writer = new OutputWriter(textWriter);
-            		setting = null;
-            		section = null;
             		// Top-level comment lines are written before any section, in the order they
             		// were read.
             		enumerator = leadingComments.GetEnumerator();

@@ -83,7 +83,7 @@ namespace App.HardwareInfo
 									continue;
 								}
 								string deviceId = ColorCodec.GetManagementProperty(managementObject, ColorCodec.GetResourceString(1406)).ToString();
-								if (!(deviceId == value))
+								if (deviceId != value)
 								{
 									continue;
 								}
@@ -137,7 +137,7 @@ namespace App.HardwareInfo
 			systemUuidLoaded = true;
 			try
 			{
-				cachedSystemUuid = (string)ReadProcessorId2();
+				cachedSystemUuid = ReadProcessorId2();
 			}
 			catch
 			{
@@ -255,7 +255,7 @@ namespace App.HardwareInfo
 					{
 						while (ColorCodec.MoveNextManagement(managementObjectEnumerator))
 						{
-							ManagementObject managementObject = (ManagementObject)(object)managementObjectEnumerator.Current;
+							ManagementObject managementObject = (ManagementObject)managementObjectEnumerator.Current;
 							if (value == string.Empty)
 							{
 								// A property read that throws on one object is swallowed so the
@@ -315,8 +315,7 @@ namespace App.HardwareInfo
 								{
 									try
 									{
-										string value2 = ColorCodec.GetPropertyValue(((PropertyDataCollection)ColorCodec.GetProperties(managementObject))[(string)ColorCodec.GetResourceString(1308)]).ToString();
-										text = value2;
+										text = ColorCodec.GetPropertyValue(((PropertyDataCollection)ColorCodec.GetProperties(managementObject))[(string)ColorCodec.GetResourceString(1308)]).ToString();
 										// The loop stops at the first object with a non-empty
 										// serial. Empty ones are skipped.
 										if (text.Length != 0)
@@ -365,7 +364,7 @@ namespace App.HardwareInfo
 							ManagementObject managementObject = (ManagementObject)ColorCodec.GetCurrentManagementObject(managementObjectEnumerator);
 							// Once a value has been found, the next iteration ends the loop, so
 							// only the first qualifying object is used.
-							if (!(value == string.Empty))
+							if (value != string.Empty)
 							{
 								break;
 							}

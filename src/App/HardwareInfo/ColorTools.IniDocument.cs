@@ -263,7 +263,7 @@ namespace App.HardwareInfo
             public string[] GetNames()
             {
                 ArrayList foundNames = new ArrayList();
-                ConfigSetting setting = null;
+                ConfigSetting setting;
                 for (Int32 entryIndex = 0; entryIndex < itemTable.Count; entryIndex++)
                 {
                     setting = (ConfigSetting)itemTable.GetValueAt(entryIndex);
@@ -288,7 +288,7 @@ namespace App.HardwareInfo
             /// </summary>
             public void Put(string keyName, string value, string comment)
             {
-                ConfigSetting setting = null;
+                ConfigSetting setting;
                 if (Contains(keyName))
                 {
                     setting = (ConfigSetting)itemTable[keyName];
@@ -304,7 +304,7 @@ namespace App.HardwareInfo
 
             public void Upsert(string keyName, string value)
             {
-                ConfigSetting setting = null;
+                ConfigSetting setting;
                 if (Contains(keyName))
                 {
                     setting = (ConfigSetting)itemTable[keyName];

@@ -1,15 +1,9 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Net.NetworkInformation;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
-using System.Runtime.Versioning;
-using System.Security.Cryptography.X509Certificates;
 using System.Text;
-using System.Timers;
-using System.Windows.Forms;
-using System.Xml.Schema;
 
 namespace App.HardwareInfo {
 	internal sealed partial class ColorTools {
@@ -287,10 +281,8 @@ namespace App.HardwareInfo {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool ReadEntry()
 			{
-				bool result = false;
 				readerState = ReaderState.Interactive;
-				result = ReadLine();
-				return result;
+				return ReadLine();
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -298,7 +290,7 @@ namespace App.HardwareInfo {
 			{
 				// Returns true when it stops on a section header. It returns false once the text
 				// is used up.
-				bool result = false;
+				bool result;
 				do
 				{
 					result = ReadEntry();
@@ -316,7 +308,7 @@ namespace App.HardwareInfo {
 			{
 				// Returns true only when a key entry is reached. Reaching a section header, or the
 				// end of the text, returns false, so a scan stays inside the current section.
-				bool result = false;
+				bool result;
 				do
 				{
 					result = ReadEntry();
@@ -470,7 +462,7 @@ namespace App.HardwareInfo {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private void ReadCommentText()
 			{
-				int ch = -1;
+				int ch;
 				SkipWhiteSpace();
 				// The comment flag is set before any text is read, so an empty comment still
 				// counts as present.

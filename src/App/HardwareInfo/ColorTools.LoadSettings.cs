@@ -14,13 +14,11 @@ namespace App.HardwareInfo
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public void LoadSettings(ColorTools.ByteSource settingsDocument)
             {
-                // Each local gets an explicit default so that every path through the later try
-                // blocks reads an assigned value.
-                ColorTools.ConfigNode settingsSection = default(ColorTools.ConfigNode);
-                string optionList = default(string);
-                string[] optionParts = default(string[]);
-                int i = default(int);
-                string savedYear = default(string), savedMonth = default(string), savedDay = default(string), startYear = default(string), startMonth = default(string), startDay = default(string);
+                ColorTools.ConfigNode settingsSection;
+                string optionList;
+                string[] optionParts;
+                int i;
+                string savedYear, savedMonth, savedDay, startYear, startMonth, startDay;
 
                 // The first section holds the display, editing and text options. The same reader
                 // is opened again later for the second and third sections.

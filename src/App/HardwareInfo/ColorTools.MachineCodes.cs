@@ -28,12 +28,12 @@ namespace App.HardwareInfo
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static string BuildCode(bool flag1, bool flag2, bool flag3, bool flag4)
             {
-                string code = (string)BuildFirstSegment(flag1, flag2, flag3, flag4);
+                string code = BuildFirstSegment(flag1, flag2, flag3, flag4);
                 // The digest needs no table. The checksum runs after InitDefaultCrc, since it
                 // relies on the CRC table that builds.
                 byte[] md5Digest = (byte[])ComputeAsciiMd5(code);
                 Checksum.InitDefaultCrc();
-                byte[] crcBytes = (byte[])Checksum.ComputeAsciiChecksum(code);
+                byte[] crcBytes = Checksum.ComputeAsciiChecksum(code);
                 code = "";
                 // The checksum bytes are written first and the digest bytes after them, so
                 // changing this order changes every code produced for the same machine.
@@ -68,10 +68,10 @@ namespace App.HardwareInfo
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static string BuildCodeVariant(bool flag1, bool flag2, bool flag3, bool flag4)
             {
-                string code = (string)BuildSecondSegment(flag1, flag2, flag3, flag4);
+                string code = BuildSecondSegment(flag1, flag2, flag3, flag4);
                 byte[] md5Digest = (byte[])ComputeAsciiMd5(code);
                 Checksum.InitDefaultCrc();
-                byte[] crcBytes = (byte[])Checksum.ComputeAsciiChecksum(code);
+                byte[] crcBytes = Checksum.ComputeAsciiChecksum(code);
                 code = "";
                 for (int i = 0; i < crcBytes.Length; i++)
                 {
@@ -105,7 +105,7 @@ namespace App.HardwareInfo
                 string code = (string)ForwardToBuildThirdSegment(flag1, flag2, flag3, flag4);
                 byte[] md5Digest = (byte[])ComputeAsciiMd5(code);
                 Checksum.InitDefaultCrc();
-                byte[] crcBytes = (byte[])Checksum.ComputeAsciiChecksum(code);
+                byte[] crcBytes = Checksum.ComputeAsciiChecksum(code);
                 code = "";
                 for (int i = 0; i < crcBytes.Length; i++)
                 {
@@ -159,11 +159,10 @@ namespace App.HardwareInfo
             [MethodImpl(MethodImplOptions.NoInlining)]
             public static string ToHexString(Color color)
             {
-                byte red = color.R;
                 // Red, green and blue are formatted one after another with the same format string.
                 // FromHexString reads fixed three-character fields, so round-tripping depends on
                 // that format producing exactly three characters per channel.
-                return (string)ConcatStrings(red.ToString((string)GetResourceString(1632)), color.G.ToString((string)GetResourceString(1632)), color.B.ToString((string)GetResourceString(1632)));
+                return (string)ConcatStrings(color.R.ToString((string)GetResourceString(1632)), color.G.ToString((string)GetResourceString(1632)), color.B.ToString((string)GetResourceString(1632)));
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]

@@ -113,7 +113,7 @@ namespace App.HardwareInfo
 				{
 					ivBytes[j] = Convert.ToByte(iv[j]);
 				}
-				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)Resources2.Strings.CreateCipher();
+				SymmetricAlgorithm algorithm = Resources2.Strings.CreateCipher();
 				algorithm.Mode = CipherMode.CBC;
 				ICryptoTransform transform = algorithm.CreateEncryptor(keyBytes, ivBytes);
 				MemoryStream memoryStream = new MemoryStream();
@@ -191,7 +191,7 @@ namespace App.HardwareInfo
 				{
 					ivBytes[j] = Convert.ToByte(iv[j]);
 				}
-				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)Resources2.Strings.CreateCipher();
+				SymmetricAlgorithm algorithm = Resources2.Strings.CreateCipher();
 				algorithm.Mode = CipherMode.CBC;
 				ICryptoTransform transform = algorithm.CreateEncryptor(keyBytes, ivBytes);
 				MemoryStream memoryStream = new MemoryStream();
@@ -231,7 +231,7 @@ namespace App.HardwareInfo
 				{
 					ivBytes[i] = Convert.ToByte(iv[i]);
 				}
-				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)Resources2.Strings.CreateCipher();
+				SymmetricAlgorithm algorithm = Resources2.Strings.CreateCipher();
 				algorithm.Mode = CipherMode.CBC;
 				ICryptoTransform transform = algorithm.CreateEncryptor(key, ivBytes);
 				MemoryStream memoryStream = new MemoryStream();
@@ -286,7 +286,7 @@ namespace App.HardwareInfo
 			{
 				ivBytes[j] = Convert.ToByte(iv[j]);
 			}
-			SymmetricAlgorithm algorithm = (SymmetricAlgorithm)Resources2.Strings.CreateCipher();
+			SymmetricAlgorithm algorithm = Resources2.Strings.CreateCipher();
 			algorithm.Mode = CipherMode.CBC;
 			ICryptoTransform transform = algorithm.CreateDecryptor(keyBytes, ivBytes);
 			MemoryStream memoryStream = new MemoryStream();
