@@ -84,11 +84,11 @@ namespace Program.Tests
         [Fact]
         public void ColoursReadThreeDecimalFields()
         {
-            Color color = ColorTools.ColorCodec.FromHexString("255128000");
+            Color color = ColorTools.ColorCodec.ParseColor("255128000");
 
             Assert.Equal(new byte[] { 255, 128, 0 }, new[] { color.R, color.G, color.B });
-            Assert.Throws<ArgumentOutOfRangeException>(() => ColorTools.ColorCodec.FromHexString("25512800"));
-            Assert.Equal(Strings.Get(1632) + Strings.Get(1632) + Strings.Get(1632), ColorTools.ColorCodec.ToHexString(color));
+            Assert.Throws<ArgumentOutOfRangeException>(() => ColorTools.ColorCodec.ParseColor("25512800"));
+            Assert.Equal(Strings.Get(1632) + Strings.Get(1632) + Strings.Get(1632), ColorTools.ColorCodec.FormatColor(color));
         }
 
         [Fact]

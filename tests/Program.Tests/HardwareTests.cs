@@ -93,7 +93,7 @@ namespace Program.Tests
             byte[] bytes = inventory.GetBytes();
             Assert.Equal(bytes.Length, new ColorTools().GetHexFingerprint().Length / Strings.Get(1632).Length);
             string file = Path.GetTempFileName();
-            ColorTools.WriteBytesToFile(file);
+            ColorTools.WriteInventoryToFile(file);
             Assert.Equal(bytes, File.ReadAllBytes(file));
         }
     }

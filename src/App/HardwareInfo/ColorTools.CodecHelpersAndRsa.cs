@@ -20,9 +20,9 @@ namespace App.HardwareInfo
 				return ColorTools.BuildMachineKey(first, second, third, fourth);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object ForwardToProtectMachineKey(bool first, bool second, bool third, bool fourth)
+			internal static object ForwardToBuildAlternateMachineKey(bool first, bool second, bool third, bool fourth)
 			{
-				return ColorTools.ProtectMachineKey(first, second, third, fourth);
+				return ColorTools.BuildAlternateMachineKey(first, second, third, fourth);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object ConcatStrings(object first, object second, object third)
@@ -90,9 +90,9 @@ namespace App.HardwareInfo
 				return Resources2.Strings.ComputeMd5((byte[])data);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object GetSystemUuid()
+			internal static object GetDiskDriveIdOrFallback()
 			{
-				return ColorTools.ReadSystemUuid();
+				return ColorTools.ReadDiskDriveIdOrFallback();
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static int ListAdd(object list, object item)
@@ -325,7 +325,7 @@ namespace App.HardwareInfo
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			public byte[] PadForEncryption(byte[] data)
+			public byte[] EncryptBlock(byte[] data)
 			{
 				if (data.Length != this.keySizeBytes)
 				{
@@ -373,7 +373,7 @@ namespace App.HardwareInfo
 				{
 					return false;
 				}
-				byte[] block = this.PadForEncryption(signature);
+				byte[] block = this.EncryptBlock(signature);
 				if (block[0] != 0)
 				{
 					return false;
@@ -422,7 +422,7 @@ namespace App.HardwareInfo
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public override byte[] EncryptValue(byte[] rgb)
 			{
-				return this.PadForEncryption(rgb);
+				return this.EncryptBlock(rgb);
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

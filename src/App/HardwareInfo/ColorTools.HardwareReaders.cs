@@ -127,25 +127,25 @@ namespace App.HardwareInfo
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static string ReadSystemUuid()
+		private static string ReadDiskDriveIdOrFallback()
 		{
-			if (systemUuidLoaded)
+			if (diskDriveIdOrFallbackLoaded)
 			{
-				return cachedSystemUuid;
+				return cachedDiskDriveIdOrFallback;
 			}
 			// As with the other readers, a failure is cached rather than retried.
-			systemUuidLoaded = true;
+			diskDriveIdOrFallbackLoaded = true;
 			try
 			{
-				cachedSystemUuid = ReadProcessorId2();
+				cachedDiskDriveIdOrFallback = ReadLooseDiskDriveId();
 			}
 			catch
 			{
 				// If the lookup throws, a fixed fallback text is cached in place of the
 				// identifier.
-				cachedSystemUuid = Resources2.Strings.GetString(1416);
+				cachedDiskDriveIdOrFallback = Resources2.Strings.GetString(1416);
 			}
-			return cachedSystemUuid;
+			return cachedDiskDriveIdOrFallback;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

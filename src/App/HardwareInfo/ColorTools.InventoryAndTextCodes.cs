@@ -108,7 +108,7 @@ namespace App.HardwareInfo
             parts[1] = Convert.ToByte(date.Year.ToString(Resources2.Strings.GetString(1640)).Substring(2, 2));
             parts[2] = Convert.ToByte(date.Month);
             parts[3] = Convert.ToByte(date.Day);
-            return CompressBytes(parts);
+            return EncryptToText(parts);
         }
 
         public static DateTime DecodeDateToken(string token)
@@ -147,7 +147,7 @@ namespace App.HardwareInfo
             return result;
         }
 
-        public static string CompressBytes(byte[] data)
+        public static string EncryptToText(byte[] data)
         {
             MemoryStream stream = new MemoryStream();
             stream.Write(data, 0, data.Length);
@@ -158,7 +158,7 @@ namespace App.HardwareInfo
             return ToHexString(tools.EncryptStream(stream, true));
         }
 
-        public static string DecryptString(string text, byte[] key)
+        public static string EncryptToTrimmedBase64(string text, byte[] key)
         {
             byte[] bytes = new byte[text.Length];
             for (int i = 0; i < text.Length; i++)
@@ -215,14 +215,14 @@ namespace App.HardwareInfo
             return result;
         }
 
-        public static string CompressString(string text)
+        public static string EncryptStringToText(string text)
         {
             byte[] bytes = new byte[text.Length];
             for (int i = 0; i < text.Length; i++)
             {
                 bytes[i] = Convert.ToByte(text[i]);
             }
-            return CompressBytes(bytes);
+            return EncryptToText(bytes);
         }
     }
 }

@@ -847,10 +847,10 @@ namespace App.HardwareInfo
                 } catch {
                 }
                 // Both colours are parsed without a guard. What happens with a missing or
-                // malformed value depends on ColorCodec.FromHexString, and any exception it throws
+                // malformed value depends on ColorCodec.ParseColor, and any exception it throws
                 // leaves the caller to handle.
-                HeaderColor = ColorCodec.FromHexString(settingsSection.GetValue(Strings.Get(11858)));
-                AccentColor = ColorCodec.FromHexString(settingsSection.GetValue(Strings.Get(11918)));
+                HeaderColor = ColorCodec.ParseColor(settingsSection.GetValue(Strings.Get(11858)));
+                AccentColor = ColorCodec.ParseColor(settingsSection.GetValue(Strings.Get(11918)));
             }
         }
     }

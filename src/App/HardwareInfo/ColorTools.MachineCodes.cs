@@ -145,7 +145,7 @@ namespace App.HardwareInfo
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static string ComputeAlternateCode(bool flag1, bool flag2, bool flag3, bool flag4)
             {
-                return (string)ForwardToProtectMachineKey(flag1, flag2, flag3, flag4);
+                return (string)ForwardToBuildAlternateMachineKey(flag1, flag2, flag3, flag4);
             }
 
             /// <summary>
@@ -157,16 +157,16 @@ namespace App.HardwareInfo
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public static string ToHexString(Color color)
+            public static string FormatColor(Color color)
             {
                 // Red, green and blue are formatted one after another with the same format string.
-                // FromHexString reads fixed three-character fields, so round-tripping depends on
+                // ParseColor reads fixed three-character fields, so round-tripping depends on
                 // that format producing exactly three characters per channel.
                 return (string)ConcatStrings(color.R.ToString((string)GetResourceString(1632)), color.G.ToString((string)GetResourceString(1632)), color.B.ToString((string)GetResourceString(1632)));
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public static Color FromHexString(string text)
+            public static Color ParseColor(string text)
             {
                 // The input is read as three fixed three-character decimal fields for red, green
                 // and blue, so it must be at least nine characters long. A shorter string makes

@@ -14,7 +14,7 @@ namespace App.HardwareInfo
 		/// the output. Reordering them changes every key already issued.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static string ProtectMachineKey(bool option1, bool option2, bool option3, bool option4)
+		internal static string BuildAlternateMachineKey(bool option1, bool option2, bool option3, bool option4)
 		{
 			// The key starts empty. The else branches of later blocks derive their bytes from the
 			// key built so far, so each step depends on all the steps before it.
@@ -56,7 +56,7 @@ namespace App.HardwareInfo
 
 			if (option3)
 			{
-				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Encoding.Unicode, ColorCodec.GetSystemUuid()));
+				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Encoding.Unicode, ColorCodec.GetDiskDriveIdOrFallback()));
 				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.GetString(996)));
 				key = (string)ColorCodec.ConcatStrings(key, bytes[11].ToString((string)ColorCodec.GetResourceString(996)), ColorCodec.GetResourceString(990));
 			}
@@ -94,9 +94,9 @@ namespace App.HardwareInfo
 		}
 
 		/// <summary>
-		/// Follows the same step pattern as ProtectMachineKey but uses other sources and helpers.
-		/// The two methods are not interchangeable, so any stored key must be checked with the
-		/// method that produced it.
+		/// Follows the same step pattern as BuildAlternateMachineKey but uses other sources and
+		/// helpers. The two methods are not interchangeable, so any stored key must be checked with
+		/// the method that produced it.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static string BuildMachineKey(bool option1, bool option2, bool option3, bool option4)
@@ -132,7 +132,7 @@ namespace App.HardwareInfo
 
 			if (option3)
 			{
-				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetSystemUuid()));
+				bytes = (byte[])ColorCodec.ComputeMd5(ColorCodec.EncodingGetBytes(Checksum.GetAsciiEncoding(), ColorCodec.GetDiskDriveIdOrFallback()));
 				key = (string)Checksum.ConcatStrings(key, bytes[3].ToString(Strings.GetString(996)));
 				key = string.Concat(key, bytes[11].ToString(Strings.GetString(996)), (string)ColorCodec.GetResourceString(990));
 			}
@@ -269,13 +269,13 @@ namespace App.HardwareInfo
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static string ReadProcessorId2()
+		private static string ReadLooseDiskDriveId()
 		{
-			if (processorId2Loaded)
+			if (looseDiskDriveIdLoaded)
 			{
-				return cachedProcessorId2;
+				return cachedLooseDiskDriveId;
 			}
-			processorId2Loaded = true;
+			looseDiskDriveIdLoaded = true;
 			try
 			{
 				string id = string.Empty;
@@ -334,19 +334,19 @@ namespace App.HardwareInfo
 				{
 					id = "";
 				}
-				cachedProcessorId2 = id;
-				if (ColorCodec.GetStringLength(cachedProcessorId2) > 0)
+				cachedLooseDiskDriveId = id;
+				if (ColorCodec.GetStringLength(cachedLooseDiskDriveId) > 0)
 				{
 					char[] separators = { '\\' };
-					string[] parts = (string[])AppSettings.SplitChars(cachedProcessorId2, separators);
-					cachedProcessorId2 = parts[parts.Length - 1];
+					string[] parts = (string[])AppSettings.SplitChars(cachedLooseDiskDriveId, separators);
+					cachedLooseDiskDriveId = parts[parts.Length - 1];
 				}
 			}
 			catch
 			{
-				cachedProcessorId2 = "";
+				cachedLooseDiskDriveId = "";
 			}
-			return cachedProcessorId2;
+			return cachedLooseDiskDriveId;
 		}
 	}
 }

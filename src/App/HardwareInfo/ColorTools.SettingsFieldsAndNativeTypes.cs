@@ -57,9 +57,9 @@ namespace App.HardwareInfo
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static object ColorToHex(Color color)
+			internal static object ColorToText(Color color)
 			{
-				return ColorCodec.ToHexString(color);
+				return ColorCodec.FormatColor(color);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -84,7 +84,7 @@ internal sealed partial class ColorTools
         return BitConverter.ToString(array).Replace("-", String.Empty).ToLower();
 	}
 
-	public static void WriteBytesToFile(string pathToFile)
+	public static void WriteInventoryToFile(string pathToFile)
 	{
         ByteSource source = CollectInventory();
         byte[] buffer = source.GetBytes();
@@ -197,7 +197,7 @@ internal sealed partial class ColorTools
             {
                 text += Strings.Get(990);
             }
-            text += ReadSystemUuid();
+            text += ReadDiskDriveIdOrFallback();
         }
         return text;
     }
@@ -287,7 +287,7 @@ internal sealed partial class ColorTools
         }
         if (includeFourth)
         {
-            byte[] fourthHash = (byte[])ColorCodec.ComputeMd5(Encoding.ASCII.GetBytes(ReadProcessorId2()));
+            byte[] fourthHash = (byte[])ColorCodec.ComputeMd5(Encoding.ASCII.GetBytes(ReadLooseDiskDriveId()));
             text += fourthHash[3].ToString(Strings.Get(996));
             text = string.Concat(text, fourthHash[11].ToString(Strings.Get(996)), Strings.Get(990));
         }

@@ -18,12 +18,12 @@ namespace App.HardwareInfo
 
 		private static string cachedDiskDriveId;
 		private static bool diskDriveIdLoaded;
-		private static string cachedProcessorId2;
-		private static bool processorId2Loaded;
+		private static string cachedLooseDiskDriveId;
+		private static bool looseDiskDriveIdLoaded;
 		private static string cachedSerialNumber;
 		private static bool serialNumberLoaded;
-		private static string cachedSystemUuid;
-		private static bool systemUuidLoaded;
+		private static string cachedDiskDriveIdOrFallback;
+		private static bool diskDriveIdOrFallbackLoaded;
 		private static string cachedBaseboardSerial;
 		private static bool baseboardSerialLoaded;
 		private static string cachedBiosVersion;
@@ -85,7 +85,7 @@ namespace App.HardwareInfo
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public byte[] ReadFileWithKey(string path, byte[] key)
+		public byte[] EncryptFileWithKey(string path, byte[] key)
 		{
 			byte[] array = File.ReadAllBytes(path);
 			return EncryptStreamWithKey(new MemoryStream(array), key, false);
