@@ -57,7 +57,7 @@ namespace MessageDialogApp {
         }
     #endregion
 
-    #region C# static
+    #region Static helpers
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static ProgressForm() {
             // Runs once before the first use of ProgressForm, so the resource lookups in

@@ -162,18 +162,18 @@ namespace App.HardwareInfo {
             		reader = new ConfigReader2(textReader);
             		switch (style)
             		{
-            			// The colon variant turns off SetIgnoreSpace and splits keys from values
+            			// The colon variant turns off inline comments and splits keys from values
             			// on ':' only.
             			case ParseState.ColonSeparated:
-            				SetReaderIgnoreSpace(reader, false);
+            				SetReaderInlineComments(reader, false);
             				char[] separators = new char[1];
             				separators[0] = ':';
             				reader.SetValueSeparators(separators);
             				break;
-            			// The strict variant turns off SetIgnoreSpace and calls SetHasValue(true).
+            			// The strict variant turns off inline comments and allows keys without a value.
             			case ParseState.Strict:
-            				SetReaderIgnoreSpace(reader, false);
-            				SetReaderHasValue(reader, true);
+            				SetReaderInlineComments(reader, false);
+            				SetReaderBareKeysAllowed(reader, true);
             				break;
             		}
             		return reader;
@@ -286,13 +286,13 @@ namespace App.HardwareInfo {
             	{
             		((ConfigReader2)reader).CloseReader();
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void SetReaderIgnoreSpace(object reader, bool value)
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void SetReaderInlineComments(object reader, bool value)
             	{
-            		((ConfigReader2)reader).SetIgnoreSpace(value);
+            		((ConfigReader2)reader).SetInlineComments(value);
             	}
-            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void SetReaderHasValue(object reader, bool value)
+            	[MethodImpl(MethodImplOptions.NoInlining)] internal static void SetReaderBareKeysAllowed(object reader, bool value)
             	{
-            		((ConfigReader2)reader).SetHasValue(value);
+            		((ConfigReader2)reader).SetBareKeysAllowed(value);
             	}
             	[MethodImpl(MethodImplOptions.NoInlining)] internal static void RegisterResources()
             	{

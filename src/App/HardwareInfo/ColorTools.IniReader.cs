@@ -152,9 +152,9 @@ namespace App.HardwareInfo {
 
 			private bool disposed;
 
-			private bool hasValue;
+			private bool bareKeysAllowed;
 
-			private bool ignoreSpace;
+			private bool inlineComments;
 
 			private char[] commentDelimiters;
 
@@ -233,30 +233,30 @@ namespace App.HardwareInfo {
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
-			public bool GetHasValue()
+			public bool GetBareKeysAllowed()
 			{
-				return hasValue;
+				return bareKeysAllowed;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
-			public void SetHasValue(bool enabled)
+			public void SetBareKeysAllowed(bool enabled)
 			{
-				hasValue = enabled;
+				bareKeysAllowed = enabled;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
-			public bool GetIgnoreSpace()
+			public bool GetInlineComments()
 			{
-				return ignoreSpace;
+				return inlineComments;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
-			public void SetIgnoreSpace(bool enabled)
+			public void SetInlineComments(bool enabled)
 			{
-				ignoreSpace = enabled;
+				inlineComments = enabled;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -270,9 +270,9 @@ namespace App.HardwareInfo {
 				valueBuffer = new StringBuilder();
 				commentBuffer = new StringBuilder();
 				readerState = ReaderState.Initial;
-				// Space skipping is on by default. The defaults are ';' as the comment delimiter
+				// Inline comments are on by default. The defaults are ';' as the comment delimiter
 				// and '=' as the value separator.
-				ignoreSpace = true;
+				inlineComments = true;
 				commentDelimiters = new char[] { ';' };
 				valueSeparators = new char[] { '=' };
 				reader = textSource;
@@ -572,10 +572,10 @@ namespace App.HardwareInfo {
 			}
 
 			/// <summary>
-			/// Reads "name=value" with any of the value separators. With ignoreSpace on, a comment
-			/// delimiter after the value starts a comment; surrounding quotes are taken off the
-			/// value. A line without a separator throws unless hasValue is on, and is then a key
-			/// with an empty value.
+			/// Reads "name=value" with any of the value separators. With inlineComments on, a
+			/// comment delimiter after the value starts a comment; surrounding quotes are taken off
+			/// the value. A line without a separator throws unless bareKeysAllowed is on, and is then
+			/// a key with an empty value.
 			/// </summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private void ReadKeyLine()
@@ -586,7 +586,7 @@ namespace App.HardwareInfo {
 				{
 					if (IsEndOfLine(ch))
 					{
-						if (!hasValue)
+						if (!bareKeysAllowed)
 						{
 							throw new ConfigException(this, (string)ConfigException.GetResourceString(2802));
 						}
@@ -605,7 +605,7 @@ namespace App.HardwareInfo {
 				ch = ReadChar();
 				while (!IsEndOfLine(ch))
 				{
-					if (ignoreSpace && IsCommentDelimiter(ch))
+					if (inlineComments && IsCommentDelimiter(ch))
 					{
 						ReadCommentText();
 						break;
