@@ -398,11 +398,11 @@ namespace App.HardwareInfo
 							return false;
 						}
 						block[index + 13] = 0;
-						if (!BytesEqual(block, index, CustomRsa.expectedHeader, 0, 18))
+						if (!BytesEqual(block, index, CustomRsa.expectedHeader, 0, CustomRsa.expectedHeader.Length))
 						{
 							return false;
 						}
-						return BytesEqual(block, index + 18, hash, 0, 16);
+						return BytesEqual(block, index + CustomRsa.expectedHeader.Length, hash, 0, 16);
 					}
 					if (current != 255)
 					{
